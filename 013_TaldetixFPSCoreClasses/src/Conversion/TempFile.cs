@@ -1,0 +1,37 @@
+using System;
+using Alphaleonis.Win32.Filesystem;
+using Path = Alphaleonis.Win32.Filesystem.Path;
+
+namespace Taldetix.FPSCore.Classes.Conversion
+{
+    /// <summary>
+    /// A uniquely named temp path, identifier_guid.ext (".tmp" when no extension), tracked as
+    /// active until disposed. The file itself is not created here.
+    /// </summary>
+    public class TempFile : RememberActiveItems, IDisposable
+    {
+        public TempFile(string tempPath, string identifier, string extension)
+        {
+            _path = Path.Combine(tempPath, String.Format("{0}_{1}.{2}", identifier, Guid.NewGuid(), String.IsNullOrEmpty(extension) ? "tmp" : extension));
+            RememberActiveItems.AddActiveItem(_path);
+        }
+
+        public string FilePath => _path;
+
+        public void Dispose()
+        {
+            try
+            {
+                // Delete and untrack are attempted together; if deletion fails the path stays
+                // tracked, so it can be found later as an old item.
+                File.Delete(_path);
+                RememberActiveItems.RemoveActiveItem(_path);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        protected string _path;
+    }
+}
