@@ -35,8 +35,6 @@ namespace BootstrapperUI {
                 }
             };
             p.Start();
-            p.BeginOutputReadLine();
-            p.BeginErrorReadLine();
 
             var bld = new StringBuilder();
             p.OutputDataReceived += (sender, args) => {
@@ -46,6 +44,8 @@ namespace BootstrapperUI {
             p.ErrorDataReceived += (sender, args) => {
                 _logAction?.Invoke(LogLevel.Error, args.Data);
             };
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
             p.WaitForExit();
             var exitCode = p.ExitCode;
             if (exitCode != 0) {

@@ -5,8 +5,7 @@ using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Microsoft.Web.Administration;
 using LogLevel = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel;
 
-namespace BootstrapperUI {
-    public class IISTools {
+namespace IISTools {
 
         public class WebSite {
             public long Identity { get; set; }
@@ -17,6 +16,8 @@ namespace BootstrapperUI {
             public string Protocol { get; set; }
             public string PhysicalPath { get; set; }
         }
+
+    public class IISTools {
 
         /// <summary>
         /// Matches a virtual directory of the root app, or an app path, case-insensitively with
@@ -115,6 +116,7 @@ namespace BootstrapperUI {
             }
         
         }
+    }
 
         /// <summary>
         /// The names must match the server's site state names for the parse above to succeed.
@@ -129,5 +131,4 @@ namespace BootstrapperUI {
             Paused = 6,
             Continuing = 7
         }
-    }
 }

@@ -1,4 +1,5 @@
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+using IISTools;
 
 namespace BootstrapperUI {
     /// <summary>
