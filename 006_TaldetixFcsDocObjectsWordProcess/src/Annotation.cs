@@ -120,7 +120,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// bStart is passed to DestinationElement along with the Annotation element type.
 		/// </summary>
 		public Annotation([MarshalAs(UnmanagedType.U1)] bool bStart)
-			: base(DocElementTypes.Annotation, bStart)
+			: base(DocElementTypes.WPannotation, bStart)
 		{
 		}
 	}

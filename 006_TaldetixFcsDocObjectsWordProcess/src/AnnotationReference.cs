@@ -49,7 +49,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		}
 
 		public AnnotationReference()
-			: base(DocElementTypes.AnnotationReference)
+			: base(DocElementTypes.WPannotationReference)
 		{
 		}
 	}

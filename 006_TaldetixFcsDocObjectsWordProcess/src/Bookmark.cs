@@ -48,7 +48,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		}
 
 		public Bookmark()
-			: base(DocElementTypes.Bookmark)
+			: base(DocElementTypes.WPbookmark)
 		{
 		}
 	}

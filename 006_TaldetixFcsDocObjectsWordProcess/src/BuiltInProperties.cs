@@ -46,7 +46,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// DestinationElement.
 		/// </summary>
 		public BuiltInProperties([MarshalAs(UnmanagedType.U1)] bool bStart)
-			: base(DocElementTypes.DocumentPropertiesBuiltIn, bStart)
+			: base(DocElementTypes.WPbuiltInProperties, bStart)
 		{
 		}
 	}

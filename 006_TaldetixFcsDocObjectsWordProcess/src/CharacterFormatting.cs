@@ -14,7 +14,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         private Field m_oSymbolField;
 
         public CharacterFormatting([MarshalAs(UnmanagedType.U1)] bool bStart)
-            : base(DocElementTypes.CharacterFormatting, bStart)
+            : base(DocElementTypes.WPcharacterFormatting, bStart)
         {
         }
 

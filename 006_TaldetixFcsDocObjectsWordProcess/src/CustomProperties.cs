@@ -11,7 +11,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Forwards bStart to the base class and fixes the element type as OtherProperties, so
 		/// custom properties share the general document property handling.
 		/// </summary>
-		public CustomProperties(bool bStart) : base (Taldetix.Fcs.Base.DocElementTypes.OtherProperties, bStart)
+		public CustomProperties(bool bStart) : base (Taldetix.Fcs.Base.DocElementTypes.WPcustomProperties, bStart)
 		{
 		}
 

@@ -10,7 +10,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 	{
 		#region Public Interface
 
-		public DataField(bool bStart) : base (DocElementTypes.DataField,bStart)
+		public DataField(bool bStart) : base (DocElementTypes.WPdataField,bStart)
 		{
  			// The collection is created here, so Data is never null and starts empty.
  			m_Data = new Collection<byte>();

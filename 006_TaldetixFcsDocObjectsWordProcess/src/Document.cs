@@ -14,7 +14,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// bStart tells the start marker from the end marker.
         /// </summary>
-        public Document([MarshalAs (UnmanagedType.U1)] bool bStart) : base (DocElementTypes.Document, bStart)
+        public Document([MarshalAs (UnmanagedType.U1)] bool bStart) : base (DocElementTypes.WordProcessorDocument, bStart)
         {
         }
 

@@ -16,7 +16,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// Element type is fixed here; only ApplicationName varies between instances.
         /// </summary>
-        public DocumentCreatedBy () : base (DocElementTypes.DocumentCreatedBy)
+        public DocumentCreatedBy () : base (DocElementTypes.WPdocumentCreationApplicaitonInformation)
 		{
 		}
 

@@ -22,7 +22,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// <summary>
 		/// Parameterless constructor. Performs all initialisation.
 		/// </summary>
-		public DocumentFormatting() : base(DocElementTypes.DocumentFormatting) {
+		public DocumentFormatting() : base(DocElementTypes.WPdocumentFormatting) {
             // 720 is in twips, so the default tab stop is every half inch (720 / 1440 = 0.5 in).
             DefaultTabWidth = 720;
             // -1 leaves the hot zone unset, so the consumer's own default applies rather than a
@@ -152,9 +152,9 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// U1 marshals each bool as one byte instead of the four-byte Win32 BOOL, so native layouts
 		/// line up.
 		/// </summary>
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool HyphenateCapitalizedWords { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool AutoHyphenate { get; set; }
 		/// <summary>
 		/// default numbering for text beginning on the first page. May be changed
@@ -162,7 +162,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// number). Has no effect on page number fields, which count from 1.
 		/// </summary>
 		public int StartingLineNumber { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool UseFractionalCharacterWidths { get; set; }
 		/// <summary>
 		/// build-up string that allows tracking of where in a document chain the
@@ -175,13 +175,13 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// on any <see cref="Section"/> properties exactly as they appear in this document.
 		/// </summary>
 		public string TemplateFile { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool MakeBackup { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool DefaultFormatIsRtf { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool PSOver { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool DocumentIsTemplate { get; set; }
 		public int DefaultLanguage { get; set; }
 		/// <summary>
@@ -193,19 +193,19 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// </summary>
 		public string WindowCaption { get; set; }
 		public AutoFormatDocumentTypes AutoFormatDocumentType { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool WasPlainText { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool WasHtml { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool HorizontalRendering { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool VerticalRendering { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool CompressingJustification { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool ExpandingJustification { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool LinesBasedOnGrid { get; set; }
 		public ViewKinds DefaultView { get; set; }
 		/// <summary>
@@ -213,9 +213,9 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// </summary>
 		public int DefaultZoom { get; set; }
 		public ZoomKinds ZoomKind { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool ShowBackgroundShapesInPageLayout { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool AutoUpdateStylesFromTemplate { get; set; }
         /// <summary>
         /// Null until set; the constructor creates no note styles or page layout.
@@ -223,40 +223,40 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         public NoteStyleInformation FootnoteStyle { get; set; }
         public NoteStyleInformation EndnoteStyle { get; set; }
 		public FCSPageInformation DefaultPageLayout { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool DocumentProtectedForForms { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool DocumentAllProtected { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool ShadeForms { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool FormControlSelected { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool PrintFormDataOnly { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool MarkRevisions { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool RevisionMarkingLockedOn { get; set; }
 		public RevisionMarkingStyles RevisionMarkingStyle { get; set; }
 		public RevisionBarLocations RevisionBarLocation { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool ReadOnly { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool CommentOnly { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool StylesLocked { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool EnforcingStyleLock { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool AutoFormatAllowedToOverrideStyleLock { get; set; }
 		/// <summary>
 		/// Stored as a number, not a name; 0 is the value when none was read.
 		/// </summary>
 		public int DefaultTableStyle { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool LeftToRightDoc { get; set; }
 		public string ClickAndTypeStyle { get; set; }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool StrictKinsukoCharacterSet { get; set; }
 		/// <summary>
 		/// Never set by the constructor, so it reads 0 until a reader fills it in.
@@ -279,7 +279,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
             // Like the following set, this list starts empty and is changed in place.
             get { return m_LeadingKinsukoCharacters;}
         }
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool AsianTypographOnlyKernLatinText { get; set; }
         /// <summary>
         /// Gets or sets the drawing grid horizontal spacing.
@@ -337,13 +337,13 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// http://msdn.microsoft.com/en-us/library/aa526272(office.11).aspx.
         /// </remarks>
         /// <value>The snap to drawing grid.</value>
-        [MarshalAs (UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool SnapToDrawingGrid { get; set; }
         /// <summary>
         /// Gets or sets a value indicating whether [drawing grid follows margins].
         /// </summary>
         /// <value><c>true</c> if [drawing grid follows margins]; otherwise, <c>false</c>.</value>
-        [MarshalAs(UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool DrawingGridFollowsMargins { get; set; }
 
 		/// <summary>

@@ -13,7 +13,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// Parameterless constructor.
         /// </summary>
-        public DocumentProperty () : base (DocElementTypes.DocumentProperty)
+        public DocumentProperty () : base (DocElementTypes.WPdocumentProperty)
         {
         }
 
@@ -37,7 +37,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// <summary>
 		/// When true, Value is taken from the bookmark the property links to, not stored directly.
 		/// </summary>
-		[MarshalAs(UnmanagedType.U1)]
+		[field: MarshalAs(UnmanagedType.U1)]
 		public bool IsLinkToBookmark { get; set; }
 
 		#endregion

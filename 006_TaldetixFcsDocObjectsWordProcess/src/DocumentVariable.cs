@@ -15,7 +15,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// Name and Value both start null; an empty string is a different value from null.
         /// </summary>
-        public DocumentVariable () : base (DocElementTypes.DocumentVariable)
+        public DocumentVariable () : base (DocElementTypes.WPdocumentVariable)
 		{
 		}
 

@@ -35,7 +35,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// Identifies this file within its table.
         /// </summary>
         public int FileNumber { get; set; }
-        [MarshalAs (UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool RelativePath { get; set; }
         /// <summary>
         /// Only has meaning when SourceFileSystem is Macintosh.

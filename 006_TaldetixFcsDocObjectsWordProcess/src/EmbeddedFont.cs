@@ -24,7 +24,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// True if TrueType format, otherwise Type1.
         /// </summary>
-        [MarshalAs (UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool TrueType { get; set; }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// bStart marks whether this is the opening or the closing element of the pair.
         /// </summary>
-        public EmbeddedObject ([MarshalAs (UnmanagedType.U1)] bool bStart) : base (DocElementTypes.EmbeddedObject, bStart)
+        public EmbeddedObject ([MarshalAs (UnmanagedType.U1)] bool bStart) : base (DocElementTypes.WPembeddedObject, bStart)
         {
 
         }
@@ -52,13 +52,13 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// </summary>
         public ObjectTypes ObjectType { get; set; }
 
-        [MarshalAs (UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool LinksToThisDocument { get; set; }
 
-        [MarshalAs (UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool Locked { get; set; }
 
-        [MarshalAs (UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool UpdateBeforeDisplay { get; set; }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// </summary>
         public Int32 Width { get; set; }
 
-        [MarshalAs (UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool ForceClientSize { get; set; }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
             }
         }
 
-        [MarshalAs (UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool MergeResultFormatting { get; set; }
 
         public ResultTypes PreferredResultType { get; set; }
@@ -129,7 +129,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// Marks the object as standing in for an email attachment, not normal content.
         /// </summary>
-        [MarshalAs (UnmanagedType.U1)]
+        [field: MarshalAs(UnmanagedType.U1)]
         public bool IsEmailAttachmentPlaceholder { get; set; }
         #region Instance members
 

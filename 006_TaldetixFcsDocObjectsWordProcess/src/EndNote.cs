@@ -10,7 +10,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// The end note's text body; a start element and an end element bracket its content.
         /// </summary>
-        public EndNote ([MarshalAs (UnmanagedType.U1)] bool bStart) : base (DocElementTypes.EndnoteText, bStart)
+        public EndNote ([MarshalAs (UnmanagedType.U1)] bool bStart) : base (DocElementTypes.WPendNote, bStart)
         {
         }
 

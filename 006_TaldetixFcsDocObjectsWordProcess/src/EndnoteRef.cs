@@ -9,7 +9,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// Marks where an end note is referenced in the text.
         /// </summary>
-        public EndnoteRef() : base(DocElementTypes.EndnoteReference)
+        public EndnoteRef() : base(DocElementTypes.WPendnoteRef)
         {
         }
 

@@ -39,7 +39,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// FldStart without being set.
 		/// </summary>
 		public Field()
-			:base(DocElementTypes.Field, true)
+			:base(DocElementTypes.WPfield, true)
 		{
 			// begins
 		}
@@ -48,7 +48,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// set afterwards.
 		/// </summary>
 		public Field([MarshalAs(UnmanagedType.U1)] bool bStart)
-			:base(DocElementTypes.Field, bStart)
+			:base(DocElementTypes.WPfield, bStart)
 		{
 			if(bStart) 
 				FieldCharacterType = FieldCharType.FldStart;

@@ -16,11 +16,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// <summary>
 		/// Parameterless form builds the start marker.
 		/// </summary>
-		public FieldInstruction():base(DocElementTypes.FieldInstruction, true)
+		public FieldInstruction():base(DocElementTypes.WPfieldInstruction, true)
 		{
 		}
 		public FieldInstruction([MarshalAs(UnmanagedType.U1)]bool bStart)
-			:base(DocElementTypes.FieldInstruction, bStart)
+			:base(DocElementTypes.WPfieldInstruction, bStart)
 		{
 		}
 		public bool NoteRefIsToEndNote

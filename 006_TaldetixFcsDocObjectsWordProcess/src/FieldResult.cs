@@ -12,7 +12,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Start and end markers bracket a field's result; bStart picks which one.
 		/// </summary>
 		public FieldResult([MarshalAs(UnmanagedType.U1)] bool bStart)
-			:base(DocElementTypes.FieldResult, bStart)
+			:base(DocElementTypes.WPfieldResult, bStart)
 		{
 		}
 	}

@@ -14,7 +14,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         private Dictionary<string, FCSFont> m_fonts;
 
         public FontTable()
-            : base(DocElementTypes.FontTable)
+            : base(DocElementTypes.WPfontTable)
         {
             m_fonts = new Dictionary<string, FCSFont>();
         }

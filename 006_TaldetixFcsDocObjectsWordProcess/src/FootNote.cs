@@ -14,7 +14,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		private int m_nId;
 
 		public FootNote([MarshalAs(UnmanagedType.U1)]bool bStart)
-			:base(DocElementTypes.Footnote, bStart)
+			:base(DocElementTypes.WPfootNote, bStart)
 		{}
 
 		public int Id

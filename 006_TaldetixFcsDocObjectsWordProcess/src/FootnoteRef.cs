@@ -11,7 +11,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// Marks where a footnote reference sits, with no data of its own.
         /// </summary>
         public FootnoteRef()
-            : base(DocElementTypes.FootnoteRef)
+            : base(DocElementTypes.WPfootnoteRef)
         {
         }
     }

@@ -31,7 +31,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// bStart picks the start or end marker of the header or footer.
 		/// </summary>
 		public HeaderFooter([MarshalAs(UnmanagedType.U1)] bool bStart)
-			: base(DocElementTypes.HeaderFooter, bStart)
+			: base(DocElementTypes.WPheaderFooter, bStart)
 		{
 		}
 

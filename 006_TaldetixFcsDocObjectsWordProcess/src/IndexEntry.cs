@@ -27,7 +27,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// bStart picks whether this marks the start or end of the entry.
 		/// </summary>
 		public IndexEntry([MarshalAs(UnmanagedType.U1)] bool bStart)
-			: base(DocElementTypes.IndexEntry, bStart)
+			: base(DocElementTypes.WPindexEntry, bStart)
 		{}
 		public byte IndexNumber
 		{

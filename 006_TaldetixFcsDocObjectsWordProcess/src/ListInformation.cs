@@ -16,7 +16,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		public ListInformation() : base(DocElementTypes.ListInformation)
+		public ListInformation() : base(DocElementTypes.WPlistInformation)
 		{
 			this.m_ListTable = new Dictionary<string, FCSList>();
 			this.m_ListOverrideTable = new Dictionary<string, ListOverride>();

@@ -12,7 +12,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Constructor
 		/// </summary>
 		public MoveFromRangeEnd() 
-            : base(DocElementTypes.MoveFromEnd)
+            : base(DocElementTypes.WPmoveFromRangeEnd)
 		{
 		}
 	}

@@ -12,7 +12,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Constructor
 		/// </summary>
 		public MoveFromRangeStart() 
-            : base(DocElementTypes.MoveFromStart)
+            : base(DocElementTypes.WPmoveFromRangeStart)
 		{
 		}
 	}

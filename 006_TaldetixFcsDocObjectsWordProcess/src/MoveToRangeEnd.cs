@@ -12,7 +12,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Constructor
 		/// </summary>
 		public MoveToRangeEnd() 
-            : base(DocElementTypes.MoveToEnd)
+            : base(DocElementTypes.WPmoveToRangeEnd)
 		{
 		}
 	}

@@ -12,7 +12,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Constructor
 		/// </summary>
 		public MoveToRangeStart() 
-            : base(DocElementTypes.MoveToStart)
+            : base(DocElementTypes.WPmoveToRangeStart)
 		{
 		}
 	}

@@ -40,7 +40,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// Constructor
         /// </summary>
         public NoteReference()
-            : base(DocElementTypes.NoteReference)
+            : base(DocElementTypes.WPnoteReference)
         {
         }
 

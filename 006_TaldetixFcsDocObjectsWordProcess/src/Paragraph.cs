@@ -35,7 +35,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Constructor
 		/// </summary>
         public Paragraph([MarshalAs(UnmanagedType.U1)] bool bStart)
-            : base(DocElementTypes.Paragraph, bStart)
+            : base(DocElementTypes.WPparagraph, bStart)
 		{
 			// Set through the property so the paragraph starts with the flag on rather than the
 			// default false.

@@ -17,7 +17,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// Constructor
         /// </summary>
         public ParagraphGroupPropertiesTable()
-            : base(DocElementTypes.ParagraphGroupPropertiesTable)
+            : base(DocElementTypes.WPparagraphGroupPropertiesTable)
         {
             // Created here so ParagraphGroups is never null.
             m_ParagraphGroups = new Collection<ParagraphGroupProperties>();

@@ -191,7 +191,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Constructor
 		/// </summary>
 		public Picture() 
-            : base(DocElementTypes.Picture)
+            : base(DocElementTypes.WPpicture)
 		{
 			// Both collections are created here, so PictureData and PictureProperties are never
 			// null.

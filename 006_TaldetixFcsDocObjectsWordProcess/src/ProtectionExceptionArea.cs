@@ -20,7 +20,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// </summary>
         /// <param name="bStart"></param>
         public ProtectionExceptionArea([MarshalAs(UnmanagedType.U1)] bool bStart)
-            : base(DocElementTypes.ProtectionExceptionArea, bStart)
+            : base(DocElementTypes.WPprotectionExceptionArea, bStart)
 		{
 			// Each area starts with no excepted names.
 			this.m_ExceptedUserNames = new Collection<string>();

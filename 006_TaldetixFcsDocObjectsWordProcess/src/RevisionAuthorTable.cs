@@ -18,7 +18,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// Constructor
         /// </summary>
         public RevisionAuthorTable()
-            : base(DocElementTypes.RevisionAuthorTable)
+            : base(DocElementTypes.WPrevisionAuthorTable)
         {
             // Created here so Authors is never null.
             m_Authors = new Collection<RevisionAuthor>();

@@ -19,7 +19,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Constructor
 		/// </summary>
         public Section([MarshalAs(UnmanagedType.U1)] bool bStart)
-            : base(DocElementTypes.Section, bStart)
+            : base(DocElementTypes.WPsection, bStart)
 		{
 			// Matches the bool default; stated so that only the body's last section is set true by
 			// the builder.

@@ -49,7 +49,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// Constructor
 		/// </summary>
 		public Separator([MarshalAs(UnmanagedType.U1)] bool bStart)
-            : base(DocElementTypes.Separator, bStart)
+            : base(DocElementTypes.WPseparator, bStart)
 		{
 		}
 

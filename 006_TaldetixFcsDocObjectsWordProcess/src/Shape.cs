@@ -86,7 +86,12 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// <summary>
 		/// Constructs a Shape object.
 		/// </summary>
-		public Shape() : base(DocElementTypes.Shape, false, true, false) { }
+		public Shape() : base(DocElementTypes.WPshape, false, true, false) { }
+
+		/// <summary>
+		/// Constructs the start (true) or end (false) marker of a shape.
+		/// </summary>
+		public Shape(bool isTraceable) : base(DocElementTypes.WPshape, false, isTraceable, !isTraceable) { }
 
 		#region Properties
 		/// <summary>

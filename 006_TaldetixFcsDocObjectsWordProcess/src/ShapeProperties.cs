@@ -101,7 +101,57 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 			TightlyAround = 5,
 			/// <summary>All text in the document that occurs near the drawing, will be wrapped along the boundary
 			/// of the drawing (including any transparent regions bounded by the outer edge of the drawing).</summary>
-			Through = 6
+			Through = 6,
+			/// <summary>The drawing sits in the line of text like a character.</summary>
+			Inline = 7
+		}
+
+		/// <summary>
+		/// Values of the AnchorText shape property (where text is anchored in a text box).
+		/// </summary>
+		public enum AnchorText
+		{
+			Top = 0,
+			Middle = 1,
+			Bottom = 2,
+			TopCenter = 3,
+			MiddleCenter = 4,
+			BottomCenter = 5
+		}
+
+		/// <summary>
+		/// Values of the SizeRelH shape property (what a percentage width is relative to).
+		/// </summary>
+		public enum WidthRelativeTo
+		{
+			Margin = 0,
+			Page = 1,
+			LeftMarginArea = 2,
+			RightMarginArea = 3,
+			InnerMarginArea = 4,
+			OuterMarginArea = 5
+		}
+
+		/// <summary>
+		/// Values of the SizeRelV shape property (what a percentage height is relative to).
+		/// </summary>
+		public enum HeightRelativeTo
+		{
+			Margin = 0,
+			Page = 1,
+			TopMarginArea = 2,
+			BottomMarginArea = 3,
+			InnerMarginArea = 4,
+			OuterMarginArea = 5
+		}
+
+		/// <summary>
+		/// Values of the WrapText shape property.
+		/// </summary>
+		public enum Wrap
+		{
+			Square = 0,
+			None = 2
 		}
 
 	

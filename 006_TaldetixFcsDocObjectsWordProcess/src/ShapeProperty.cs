@@ -101,7 +101,9 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 			ThreeDOK = 35,
 			UseShapeAnchor = 36,
 			WrapText = 37,
-			ZIndex = 38
+			ZIndex = 38,
+			LockSize = 39,
+			Locked = 40
 		}
 	
 		#endregion

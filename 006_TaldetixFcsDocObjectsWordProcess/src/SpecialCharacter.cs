@@ -58,7 +58,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// Constructs a SpecialCharacter object.
         /// </summary>
-        public SpecialCharacter() : base(DocElementTypes.SpecialCharacter) { }
+        public SpecialCharacter() : base(DocElementTypes.WPspecialCharacter) { }
 
         #region Properties
         /// <summary>

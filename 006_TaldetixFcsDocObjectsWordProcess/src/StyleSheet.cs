@@ -29,7 +29,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// <summary>
 		/// Constructs a StyleSheet object.
 		/// </summary>
-		public StyleSheet() : base(DocElementTypes.StyleSheet)
+		public StyleSheet() : base(DocElementTypes.WPstyleSheet)
         {
             // Both dictionaries are created here and exposed without setters, so they are never
             // null.

@@ -16,7 +16,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// <summary>
         /// Constructs a <b>SubdocumentReference</b> object.
         /// </summary>
-        public SubdocumentReference() : base(DocElementTypes.SubdocumentReference) { }
+        public SubdocumentReference() : base(DocElementTypes.WPsubDocument) { }
 
         #region Properties
 

@@ -43,7 +43,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// </summary>
 		/// <param name="bStart">True if the element is starting, 
 		/// false if the element if ending.</param>
-		public Table([MarshalAs(UnmanagedType.U1)] bool bStart) : base(DocElementTypes.Table, bStart) { }
+		public Table([MarshalAs(UnmanagedType.U1)] bool bStart) : base(DocElementTypes.WPtable, bStart) { }
 
 		#region Properties
 		/// <summary>

@@ -18,7 +18,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// </summary>
         /// <param name="bStart">True if the table cell is starting, 
         /// false if the table cell if ending.</param>
-        public TableCell([MarshalAs(UnmanagedType.U1)] bool bStart) : base(DocElementTypes.TableCell, bStart)
+        public TableCell([MarshalAs(UnmanagedType.U1)] bool bStart) : base(DocElementTypes.WPtableCell, bStart)
         {
             // Created up front so CellFormatting is not null on a new cell; the setter can still
             // store null.

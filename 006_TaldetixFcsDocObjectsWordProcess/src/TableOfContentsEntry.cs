@@ -23,7 +23,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         /// </summary>
         /// <param name="bStart">True if the table of contents entry is starting, 
         /// false if the table of contents entry if ending.</param>
-        public TableOfContentsEntry([MarshalAs(UnmanagedType.U1)] bool bStart) : base(DocElementTypes.TableOfContentsEntry, bStart) { }
+        public TableOfContentsEntry([MarshalAs(UnmanagedType.U1)] bool bStart) : base(DocElementTypes.WPtableOfContentsEntry, bStart) { }
 
         #region Properties
         /// <summary>

@@ -30,7 +30,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// <param name="bStart">True if the table element is starting, 
 		/// false if the table element if ending.</param>
 		public TableRow([MarshalAs(UnmanagedType.U1)] bool bStart)
-			: base(DocElementTypes.TableRow, bStart)
+			: base(DocElementTypes.WPtableRow, bStart)
 		{
 		}
 

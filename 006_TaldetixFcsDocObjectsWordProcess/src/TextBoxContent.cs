@@ -12,7 +12,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// </summary>
 		/// <param name="bStart">Indicates if this is a start element.</param>
 		public TextBoxContent (bool bStart)
-			: base ( DocElementTypes.TextBoxContent, bStart )
+			: base ( DocElementTypes.WPtextBox, bStart )
 		{
 		}
 	}

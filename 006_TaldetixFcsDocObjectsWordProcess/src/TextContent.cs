@@ -106,7 +106,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// content is stored as given, so null or an empty string is accepted.
 		/// </summary>
 		public TextContent(string content)
-			: base(DocElementTypes.Text)
+			: base(DocElementTypes.WPtext)
 		{
 			m_content = content;
 		}

@@ -27,7 +27,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// The default constructor.
 		/// </summary>
 		public ThemeTable ()
-			: base ( DocElementTypes.ThemeTable )
+			: base ( DocElementTypes.WPthemeTable )
 
 		{
 			// Created at construction so that Colors is never null and callers can add to it

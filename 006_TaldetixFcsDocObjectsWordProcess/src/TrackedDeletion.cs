@@ -23,7 +23,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// </summary>
 		/// <param name="bStart">Indicates if this is a start element.</param>
 		public TrackedDeletion (bool bStart)
-			: base ( DocElementTypes.TrackedDeletion, bStart )
+			: base ( DocElementTypes.WPtrackedDeletion, bStart )
 		{
 		}
 	

@@ -28,7 +28,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// </summary>
 		/// <param name="bStart">Indicates if this is a start element.</param>
 		public TrackedFormattingChange (bool bStart)
-			: base ( DocElementTypes.TrackedFormattingChange, bStart )
+			: base ( DocElementTypes.WPtrackedFormattingChange, bStart )
 		{
 		}
 	

@@ -23,7 +23,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// </summary>
 		/// <param name="bStart">Indicates if this is a start element.</param>
 		public TrackedInsertion (bool bStart)
-			: base ( DocElementTypes.TrackedInsertion, bStart)
+			: base ( DocElementTypes.WPtrackedInsertion, bStart)
 		{
 		}
 	

@@ -1,5 +1,5 @@
 namespace Taldetix.Fcs.DocXReader{using System;using System.Collections.Generic;using System.Linq;
-using System.Text;using System.Xml;using System.Diagnostics;using Taldetix.Fcs.Base.Log;using Taldetix.Fcs.DocObjects.WordProcessor;
+using System.Text;using System.Xml;using System.Diagnostics;using Taldetix.Fcs.DocObjects.WordProcessor;
 
 /// <summary>
 /// Class that provides services to parse OpenXml node
@@ -40,12 +40,12 @@ using System.Text;using System.Xml;using System.Diagnostics;using Taldetix.Fcs.B
 			{
 			case "separator":
 			{
-				m_dataObject.SeparatorType = Separator.SeparatorTypes.Separator;
+				m_dataObject.SeparatorType = Separator.SeparatorTypes.FootnoteSeparator;
 				break;
 			}
 			case "continuationSeparator":
 			{
-				m_dataObject.SeparatorType = Separator.SeparatorTypes.ContinuationSeparator;
+				m_dataObject.SeparatorType = Separator.SeparatorTypes.FootnoteContinuationSeparator;
 				break;
 			}
 			}

@@ -34,7 +34,7 @@ namespace Taldetix.Fcs.DocXReader
             switch (reader.LocalName)
             {
                 // Only section properties are handed to a sub-handler.
-                case WORDPROCESSINGML_accessor.SECTPR:
+                case Tags.sectPr:
                     SubConsumer = new docInfoSectPr_Handler(Context);
                     break;
             }

@@ -434,23 +434,23 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "none":
-                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.Unknown;
+                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.None;
                     break;
                 case "print":
-                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.Print;
+                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.PageLayout;
                     break;
                 case "outline":
                     m_dataObject.DefaultView = DocumentFormatting.ViewKinds.Outline;
                     break;
                 case "masterPages":
-                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.MasterPages;
+                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.MasterDocument;
                     break;
                 case "normal":
-                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.Normal;
+                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.Unknown;
                     break;
                 case "web":
-                    // The schema value 'web' corresponds to the model's Online view.
-                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.Online;
+                    // The schema value 'web' corresponds to the model's WebLayout view.
+                    m_dataObject.DefaultView = DocumentFormatting.ViewKinds.WebLayout;
                     break;
             }
         }
@@ -466,7 +466,7 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "notSpecified":
-                    m_dataObject.AutoFormatDocumentType = DocumentFormatting.AutoFormatDocumentTypes.NotSpecified;
+                    m_dataObject.AutoFormatDocumentType = DocumentFormatting.AutoFormatDocumentTypes.General;
                     break;
                 case "letter":
                     m_dataObject.AutoFormatDocumentType = DocumentFormatting.AutoFormatDocumentTypes.Letter;
@@ -705,7 +705,7 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "bidirectional":
-                    m_dataObject.Family = FCSFont.FontFamilies.Bidi;
+                    m_dataObject.Family = FCSFont.FontFamilies.Bidirectional;
                     break;
                 case "auto":
                     m_dataObject.Family = FCSFont.FontFamilies.Auto;

@@ -83,72 +83,72 @@ namespace Taldetix.Fcs.DocXReader
 		}
 
 		/// <summary>
-		/// Fills in sides from the style only where the target already has that side with the None
-		/// style and the source side has a real style. Null sides are never created, and explicit
+		/// Fills in sides from the style only where the target already has that side with no style (NotSet or
+		/// None) and the source side has a real style. Null sides are never created, and explicit
 		/// target borders are never overwritten.
 		/// </summary>
 		public static void SetBorderProperties(BorderDefinition bordersSource, BorderDefinition bordersTarget)
 		{
-			if ((bordersSource.Top != null) && (bordersSource.Top.BorderLineStyle != Border.BorderStyle.None))
+			if ((bordersSource.Top != null) && (bordersSource.Top.BorderLineStyle > Border.BorderStyle.None))
 			{
-				if ((bordersTarget.Top != null) && (bordersTarget.Top.BorderLineStyle == Border.BorderStyle.None))
+				if ((bordersTarget.Top != null) && (bordersTarget.Top.BorderLineStyle <= Border.BorderStyle.None))
 				{
 					SetBorderProperties(bordersSource.Top, bordersTarget.Top);
 				}
 			}
-			if ((bordersSource.Left != null) && (bordersSource.Left.BorderLineStyle != Border.BorderStyle.None))
+			if ((bordersSource.Left != null) && (bordersSource.Left.BorderLineStyle > Border.BorderStyle.None))
 			{
-				if ((bordersTarget.Left != null) && (bordersTarget.Left.BorderLineStyle == Border.BorderStyle.None))
+				if ((bordersTarget.Left != null) && (bordersTarget.Left.BorderLineStyle <= Border.BorderStyle.None))
 				{
 					SetBorderProperties(bordersSource.Left, bordersTarget.Left);
 				}
 			}
-			if ((bordersSource.Bottom != null) && (bordersSource.Bottom.BorderLineStyle != Border.BorderStyle.None))
+			if ((bordersSource.Bottom != null) && (bordersSource.Bottom.BorderLineStyle > Border.BorderStyle.None))
 			{
-				if ((bordersTarget.Bottom != null) && (bordersTarget.Bottom.BorderLineStyle == Border.BorderStyle.None))
+				if ((bordersTarget.Bottom != null) && (bordersTarget.Bottom.BorderLineStyle <= Border.BorderStyle.None))
 				{
 					SetBorderProperties(bordersSource.Bottom, bordersTarget.Bottom);
 				}
 			}
-			if ((bordersSource.Right != null) && (bordersSource.Right.BorderLineStyle != Border.BorderStyle.None))
+			if ((bordersSource.Right != null) && (bordersSource.Right.BorderLineStyle > Border.BorderStyle.None))
 			{
-				if ((bordersTarget.Right != null) && (bordersTarget.Right.BorderLineStyle == Border.BorderStyle.None))
+				if ((bordersTarget.Right != null) && (bordersTarget.Right.BorderLineStyle <= Border.BorderStyle.None))
 				{
 					SetBorderProperties(bordersSource.Right, bordersTarget.Right);
 				}
 			}
-			if ((bordersSource.VerticalInside != null) && (bordersSource.VerticalInside.BorderLineStyle != Border.BorderStyle.None))
+			if ((bordersSource.VerticalInside != null) && (bordersSource.VerticalInside.BorderLineStyle > Border.BorderStyle.None))
 			{
-				if ((bordersTarget.VerticalInside != null) && (bordersTarget.VerticalInside.BorderLineStyle == Border.BorderStyle.None))
+				if ((bordersTarget.VerticalInside != null) && (bordersTarget.VerticalInside.BorderLineStyle <= Border.BorderStyle.None))
 				{
 					SetBorderProperties(bordersSource.VerticalInside, bordersTarget.VerticalInside);
 				}
 			}
-			if ((bordersSource.HorizontalInside != null) && (bordersSource.HorizontalInside.BorderLineStyle != Border.BorderStyle.None))
+			if ((bordersSource.HorizontalInside != null) && (bordersSource.HorizontalInside.BorderLineStyle > Border.BorderStyle.None))
 			{
-				if ((bordersTarget.HorizontalInside != null) && (bordersTarget.HorizontalInside.BorderLineStyle == Border.BorderStyle.None))
+				if ((bordersTarget.HorizontalInside != null) && (bordersTarget.HorizontalInside.BorderLineStyle <= Border.BorderStyle.None))
 				{
 					SetBorderProperties(bordersSource.HorizontalInside, bordersTarget.HorizontalInside);
 				}
 			}
 
-			if ((bordersSource.Between != null) && (bordersSource.Between.BorderLineStyle != Border.BorderStyle.None))
+			if ((bordersSource.Between != null) && (bordersSource.Between.BorderLineStyle > Border.BorderStyle.None))
 			{
-				if ((bordersTarget.Between != null) && (bordersTarget.Between.BorderLineStyle == Border.BorderStyle.None))
+				if ((bordersTarget.Between != null) && (bordersTarget.Between.BorderLineStyle <= Border.BorderStyle.None))
 				{
 					SetBorderProperties(bordersSource.Between, bordersTarget.Between);
 				}
 			}
-			if ((bordersSource.BorderBar != null) && (bordersSource.BorderBar.BorderLineStyle != Border.BorderStyle.None))
+			if ((bordersSource.BorderBar != null) && (bordersSource.BorderBar.BorderLineStyle > Border.BorderStyle.None))
 			{
-				if ((bordersTarget.BorderBar != null) && (bordersTarget.BorderBar.BorderLineStyle == Border.BorderStyle.None))
+				if ((bordersTarget.BorderBar != null) && (bordersTarget.BorderBar.BorderLineStyle <= Border.BorderStyle.None))
 				{
 					SetBorderProperties(bordersSource.BorderBar, bordersTarget.BorderBar);
 				}
 			}
-			if ((bordersSource.Box != null) && (bordersSource.Box.BorderLineStyle != Border.BorderStyle.None))
+			if ((bordersSource.Box != null) && (bordersSource.Box.BorderLineStyle > Border.BorderStyle.None))
 			{
-				if ((bordersTarget.Box != null) && (bordersTarget.Box.BorderLineStyle == Border.BorderStyle.None))
+				if ((bordersTarget.Box != null) && (bordersTarget.Box.BorderLineStyle <= Border.BorderStyle.None))
 				{
 					SetBorderProperties(bordersSource.Box, bordersTarget.Box);
 				}
@@ -381,7 +381,7 @@ namespace Taldetix.Fcs.DocXReader
 
 				case "mso-height-percent":
 					// The value must be an integer, or Int32.Parse throws.
-					ShapeProperty heightProp = new ShapeProperty(ShapeProperty.PropertyType.PctHoriz, Int32.Parse(parameter[1]));
+					ShapeProperty heightProp = new ShapeProperty(ShapeProperty.PropertyType.PctHeight, Int32.Parse(parameter[1]));
 					shapeProps.Items.Add(heightProp);
 					break;
 
@@ -406,7 +406,7 @@ namespace Taldetix.Fcs.DocXReader
 					break;
 
 				case "mso-width-percent":
-					ShapeProperty widthProp = new ShapeProperty(ShapeProperty.PropertyType.PctVert, Int32.Parse(parameter[1]));
+					ShapeProperty widthProp = new ShapeProperty(ShapeProperty.PropertyType.PctWidth, Int32.Parse(parameter[1]));
 					shapeProps.Items.Add(widthProp);
 					break;
 
@@ -459,12 +459,12 @@ namespace Taldetix.Fcs.DocXReader
 					int order = Int32.Parse(parameter[1]);
 					if (order > 0)
 					{
-						shapeProps.WrappingType = ShapeProperties.WrappingTypes.InFrontOfText;
-						ShapeProperty proptyOrder = new ShapeProperty(ShapeProperty.PropertyType.ZOrder, order);
+						shapeProps.WrappingType = ShapeProperties.WrappingTypes.NoneTxInFront;
+						ShapeProperty proptyOrder = new ShapeProperty(ShapeProperty.PropertyType.ZIndex, order);
 						shapeProps.Items.Add(proptyOrder);
 					}
 					else
-						shapeProps.WrappingType = ShapeProperties.WrappingTypes.BehindText;
+						shapeProps.WrappingType = ShapeProperties.WrappingTypes.NoneTxBehind;
 					break;
 
 				case "direction":
@@ -555,9 +555,9 @@ namespace Taldetix.Fcs.DocXReader
 			if (origin.Length > 1)
 				originY = Int32.Parse(origin[1]);
 
-			ShapeProperty originProp = new ShapeProperty(ShapeProperty.PropertyType.CoordOriginX, originX);
+			ShapeProperty originProp = new ShapeProperty(ShapeProperty.PropertyType.GroupLeft, originX);
 			shapeProps.Items.Add(originProp);
-			originProp = new ShapeProperty(ShapeProperty.PropertyType.CoordOriginY, originY);
+			originProp = new ShapeProperty(ShapeProperty.PropertyType.GroupTop, originY);
 			shapeProps.Items.Add(originProp);
 
 			if (string.IsNullOrEmpty(coordSize))
@@ -573,9 +573,9 @@ namespace Taldetix.Fcs.DocXReader
 			int sizeY = Int32.Parse(size[1]);
 			sizeY += originY;
 
-			originProp = new ShapeProperty(ShapeProperty.PropertyType.CoordRightBorder, sizeX);
+			originProp = new ShapeProperty(ShapeProperty.PropertyType.GroupRight, sizeX);
 			shapeProps.Items.Add(originProp);
-			originProp = new ShapeProperty(ShapeProperty.PropertyType.CoordLowerBorder, sizeY);
+			originProp = new ShapeProperty(ShapeProperty.PropertyType.GroupBottom, sizeY);
 			shapeProps.Items.Add(originProp);
 		}
 
@@ -594,28 +594,28 @@ namespace Taldetix.Fcs.DocXReader
 			if (valid > 0)
 			{
 				int position = ResolvePosition(insets[0], ShapeProperties.RtfMeasurementUnits.EMU);
-				ShapeProperty leftTextBoxMarginProp = new ShapeProperty(ShapeProperty.PropertyType.TextBoxLeftMargin, position);
+				ShapeProperty leftTextBoxMarginProp = new ShapeProperty(ShapeProperty.PropertyType.DxTextLeft, position);
 				shapeProps.Items.Add(leftTextBoxMarginProp);
 			}
 
 			if (valid > 1)
 			{
 				int position = ResolvePosition(insets[1], ShapeProperties.RtfMeasurementUnits.EMU);
-				ShapeProperty topTextBoxMarginProp = new ShapeProperty(ShapeProperty.PropertyType.TextBoxTopMargin, position);
+				ShapeProperty topTextBoxMarginProp = new ShapeProperty(ShapeProperty.PropertyType.DyTextTop, position);
 				shapeProps.Items.Add(topTextBoxMarginProp);
 			}
 
 			if (valid > 2)
 			{
 				int position = ResolvePosition(insets[2], ShapeProperties.RtfMeasurementUnits.EMU);
-				ShapeProperty rightTextBoxMarginProp = new ShapeProperty(ShapeProperty.PropertyType.TextBoxRightMargin, position);
+				ShapeProperty rightTextBoxMarginProp = new ShapeProperty(ShapeProperty.PropertyType.DxTextRight, position);
 				shapeProps.Items.Add(rightTextBoxMarginProp);
 			}
 
 			if (valid > 3)
 			{
 				int position = ResolvePosition(insets[3], ShapeProperties.RtfMeasurementUnits.EMU);
-				ShapeProperty bottomTextBoxMarginProp = new ShapeProperty(ShapeProperty.PropertyType.TextBoxBottomMargin, position);
+				ShapeProperty bottomTextBoxMarginProp = new ShapeProperty(ShapeProperty.PropertyType.DyTextBottom, position);
 				shapeProps.Items.Add(bottomTextBoxMarginProp);
 			}
 		}
@@ -629,20 +629,20 @@ namespace Taldetix.Fcs.DocXReader
 			switch (flip)
 			{
 				case "x":
-					ShapeProperty flipProp = new ShapeProperty(ShapeProperty.PropertyType.FlippedHorz, true);
+					ShapeProperty flipProp = new ShapeProperty(ShapeProperty.PropertyType.FlipH, true);
 					shapeProps.Items.Add(flipProp);
 					break;
 
 				case "y":
-					ShapeProperty rotateProp = new ShapeProperty(ShapeProperty.PropertyType.FlippedVert, true);
+					ShapeProperty rotateProp = new ShapeProperty(ShapeProperty.PropertyType.FlipV, true);
 					shapeProps.Items.Add(rotateProp);
 					break;
 
 				case "xy":
 				case "yx":
-					flipProp = new ShapeProperty(ShapeProperty.PropertyType.FlippedHorz, true);
+					flipProp = new ShapeProperty(ShapeProperty.PropertyType.FlipH, true);
 					shapeProps.Items.Add(flipProp);
-					rotateProp = new ShapeProperty(ShapeProperty.PropertyType.FlippedVert, true);
+					rotateProp = new ShapeProperty(ShapeProperty.PropertyType.FlipV, true);
 					shapeProps.Items.Add(rotateProp);
 					break;
 			}
@@ -661,11 +661,11 @@ namespace Taldetix.Fcs.DocXReader
 					break;
 
 				case "static":
-					shapeProps.ElementPosition = ShapeProperties.PositionType.Relative;
+					shapeProps.ElementPosition = ShapeProperties.PositionType.Static;
 					break;
 
 				case "relative":
-					shapeProps.ElementPosition = ShapeProperties.PositionType.Fixed;
+					shapeProps.ElementPosition = ShapeProperties.PositionType.Relative;
 					break;
 			}
 		}
@@ -679,32 +679,32 @@ namespace Taldetix.Fcs.DocXReader
 			switch (position)
 			{
 				case "absolute":
-					ShapeProperty absProp = new ShapeProperty(ShapeProperty.PropertyType.VertPos, 0);
+					ShapeProperty absProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 0);
 					shapeProps.Items.Add(absProp);
 					break;
 
 				case "top":
-					ShapeProperty topProp = new ShapeProperty(ShapeProperty.PropertyType.VertPos, 2);
+					ShapeProperty topProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 2);
 					shapeProps.Items.Add(topProp);
 					break;
 
 				case "center":
-					ShapeProperty ctrProp = new ShapeProperty(ShapeProperty.PropertyType.VertPos, 1);
+					ShapeProperty ctrProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 1);
 					shapeProps.Items.Add(ctrProp);
 					break;
 
 				case "bottom":
-					ShapeProperty bottomProp = new ShapeProperty(ShapeProperty.PropertyType.VertPos, 3);
+					ShapeProperty bottomProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 3);
 					shapeProps.Items.Add(bottomProp);
 					break;
 
 				case "inside":
-					ShapeProperty insideProp = new ShapeProperty(ShapeProperty.PropertyType.VertPos, 4);
+					ShapeProperty insideProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 4);
 					shapeProps.Items.Add(insideProp);
 					break;
 
 				case "outside":
-					ShapeProperty outsideProp = new ShapeProperty(ShapeProperty.PropertyType.VertPos, 5);
+					ShapeProperty outsideProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 5);
 					shapeProps.Items.Add(outsideProp);
 					break;
 			}
@@ -720,42 +720,42 @@ namespace Taldetix.Fcs.DocXReader
 			{
 				case "absolute":
 					ShapeProperty absProp = new ShapeProperty(
-						ShapeProperty.PropertyType.HorzPos,
+						ShapeProperty.PropertyType.PosH,
 						0);
 					shapeProps.Items.Add(absProp);
 					break;
 
 				case "left":
 					ShapeProperty leftProp = new ShapeProperty(
-						ShapeProperty.PropertyType.HorzPos,
+						ShapeProperty.PropertyType.PosH,
 						1);
 					shapeProps.Items.Add(leftProp);
 					break;
 
 				case "center":
 					ShapeProperty ctrProp = new ShapeProperty(
-						ShapeProperty.PropertyType.HorzPos,
+						ShapeProperty.PropertyType.PosH,
 						2);
 					shapeProps.Items.Add(ctrProp);
 					break;
 
 				case "right":
 					ShapeProperty rightProp = new ShapeProperty(
-						ShapeProperty.PropertyType.HorzPos,
+						ShapeProperty.PropertyType.PosH,
 						3);
 					shapeProps.Items.Add(rightProp);
 					break;
 
 				case "inside":
 					ShapeProperty insideProp = new ShapeProperty(
-						ShapeProperty.PropertyType.HorzPos,
+						ShapeProperty.PropertyType.PosH,
 						4);
 					shapeProps.Items.Add(insideProp);
 					break;
 
 				case "outside":
 					ShapeProperty outsideProp = new ShapeProperty(
-						ShapeProperty.PropertyType.HorzPos,
+						ShapeProperty.PropertyType.PosH,
 						5);
 					shapeProps.Items.Add(outsideProp);
 					break;
@@ -907,42 +907,42 @@ namespace Taldetix.Fcs.DocXReader
 			{
 				case "margin":
 					ShapeProperty margProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeX,
+						ShapeProperty.PropertyType.SizeRelH,
 						(int)ShapeProperties.WidthRelativeTo.Margin);
 					shapeProps.Items.Add(margProp);
 					break;
 
 				case "outer-margin-area":
 					ShapeProperty outerMargProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeX,
+						ShapeProperty.PropertyType.SizeRelH,
 						(int)ShapeProperties.WidthRelativeTo.OuterMarginArea);
 					shapeProps.Items.Add(outerMargProp);
 					break;
 
 				case "left-margin-area":
 					ShapeProperty leftMargProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeX,
+						ShapeProperty.PropertyType.SizeRelH,
 						(int)ShapeProperties.WidthRelativeTo.LeftMarginArea);
 					shapeProps.Items.Add(leftMargProp);
 					break;
 
 				case "inner-margin-area":
 					ShapeProperty innerMargProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeX,
+						ShapeProperty.PropertyType.SizeRelH,
 						(int)ShapeProperties.WidthRelativeTo.InnerMarginArea);
 					shapeProps.Items.Add(innerMargProp);
 					break;
 
 				case "right-margin-area":
 					ShapeProperty rightMargProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeX,
+						ShapeProperty.PropertyType.SizeRelH,
 						(int)ShapeProperties.WidthRelativeTo.RightMarginArea);
 					shapeProps.Items.Add(rightMargProp);
 					break;
 
 				default:
 					ShapeProperty pageProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeX,
+						ShapeProperty.PropertyType.SizeRelH,
 						(int)ShapeProperties.WidthRelativeTo.Page);
 					shapeProps.Items.Add(pageProp);
 					break;
@@ -958,42 +958,42 @@ namespace Taldetix.Fcs.DocXReader
 			{
 				case "margin":
 					ShapeProperty margProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeY,
+						ShapeProperty.PropertyType.SizeRelV,
 						(int)ShapeProperties.HeightRelativeTo.Margin);
 					shapeProps.Items.Add(margProp);
 					break;
 
 				case "outer-margin-area":
 					ShapeProperty outerMargProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeY,
+						ShapeProperty.PropertyType.SizeRelV,
 						(int)ShapeProperties.HeightRelativeTo.OuterMarginArea);
 					shapeProps.Items.Add(outerMargProp);
 					break;
 
 				case "top-margin-area":
 					ShapeProperty topMargProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeY,
+						ShapeProperty.PropertyType.SizeRelV,
 						(int)ShapeProperties.HeightRelativeTo.TopMarginArea);
 					shapeProps.Items.Add(topMargProp);
 					break;
 
 				case "inner-margin-area":
 					ShapeProperty innerMargProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeY,
+						ShapeProperty.PropertyType.SizeRelV,
 						(int)ShapeProperties.HeightRelativeTo.InnerMarginArea);
 					shapeProps.Items.Add(innerMargProp);
 					break;
 
 				case "bottom-margin-area":
 					ShapeProperty bottomMargProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeY,
+						ShapeProperty.PropertyType.SizeRelV,
 						(int)ShapeProperties.HeightRelativeTo.BottomMarginArea);
 					shapeProps.Items.Add(bottomMargProp);
 					break;
 
 				default:
 					ShapeProperty pageProp = new ShapeProperty(
-						ShapeProperty.PropertyType.RelSizeY,
+						ShapeProperty.PropertyType.SizeRelV,
 						(int)ShapeProperties.HeightRelativeTo.Page);
 					shapeProps.Items.Add(pageProp);
 					break;
@@ -1002,8 +1002,9 @@ namespace Taldetix.Fcs.DocXReader
 
 		/// <summary>
 		/// Converts a CSS-style length into the requested unit and returns -1 for "auto", null or
-		/// empty input. Values without a two-letter unit suffix are parsed as plain numbers with no
-		/// scaling. Parsing uses the current culture, and malformed numbers throw.
+		/// empty input. Values without a two-letter unit suffix, and px, pc, em
+		/// and ex values, are parsed as plain numbers with no scaling. Parsing uses the invariant
+		/// culture, and malformed numbers throw.
 		/// </summary>
 		static int ResolvePosition(string position, ShapeProperties.RtfMeasurementUnits rtfUnits)
 		{
@@ -1025,7 +1026,7 @@ namespace Taldetix.Fcs.DocXReader
 					// Points allow fractions and are truncated after scaling. At 20 twips or 12700
 					// EMU per point, "12.5pt" becomes 250 twips or 158750 EMU.
 					case "pt":
-						decimal ptPos = Decimal.Parse(number);
+						decimal ptPos = Decimal.Parse(number, CultureInfo.InvariantCulture);
 						if (rtfUnits == ShapeProperties.RtfMeasurementUnits.Twips)
 							return (int)(ptPos * 20);
 						else if (rtfUnits == ShapeProperties.RtfMeasurementUnits.EMU)
@@ -1033,33 +1034,32 @@ namespace Taldetix.Fcs.DocXReader
 						else
 							return (int)ptPos;
 
-					// Inches and centimetres are parsed as whole numbers, so a fractional value
-					// such as "1.5in" throws here instead of being rounded. "2in" becomes 2880
-					// twips or 1828800 EMU.
+					// Inches and centimetres allow fractions and are truncated after scaling. "2in"
+					// becomes 2880 twips or 1828800 EMU.
 					case "in":
-						int inPos = Int32.Parse(number);
+						decimal inPos = Decimal.Parse(number, CultureInfo.InvariantCulture);
 						if (rtfUnits == ShapeProperties.RtfMeasurementUnits.Twips)
-							return inPos * 1440;
+							return (int)(inPos * 1440);
 						else if (rtfUnits == ShapeProperties.RtfMeasurementUnits.EMU)
-							return inPos * 914400;
+							return (int)(inPos * 914400);
 						else
-							return inPos;
+							return (int)inPos;
 
 					// A centimetre is 567 twips or 360000 EMU, so "2cm" becomes 1134 twips or
 					// 720000 EMU.
 					case "cm":
-						int cmPos = Int32.Parse(number);
+						decimal cmPos = Decimal.Parse(number, CultureInfo.InvariantCulture);
 						if (rtfUnits == ShapeProperties.RtfMeasurementUnits.Twips)
-							return cmPos * 567;
+							return (int)(cmPos * 567);
 						else if (rtfUnits == ShapeProperties.RtfMeasurementUnits.EMU)
-							return cmPos * 360000;
+							return (int)(cmPos * 360000);
 						else
-							return cmPos;
+							return (int)cmPos;
 
 					// Millimetres allow fractions and are truncated after scaling. "10mm" becomes
 					// 567 twips or 360000 EMU.
 					case "mm":
-						decimal mmPos = Decimal.Parse(number);
+						decimal mmPos = Decimal.Parse(number, CultureInfo.InvariantCulture);
 						if (rtfUnits == ShapeProperties.RtfMeasurementUnits.Twips)
 							return (int)(mmPos * 56.7m);
 						else if (rtfUnits == ShapeProperties.RtfMeasurementUnits.EMU)
@@ -1068,11 +1068,11 @@ namespace Taldetix.Fcs.DocXReader
 							return (int)mmPos;
 
 					default:
-						return (int)Decimal.Parse(position);
+						return (int)Decimal.Parse(number, CultureInfo.InvariantCulture);
 				}
 			}
 
-			return (int)Decimal.Parse(position);
+			return (int)Decimal.Parse(position, CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>

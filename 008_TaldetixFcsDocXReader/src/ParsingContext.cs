@@ -561,7 +561,7 @@ namespace Taldetix.Fcs.DocXReader
 		{
 			switch (style.Type)
 			{
-				case Style.StyleTypes.STYLE_PARA:
+				case Style.StyleTypes.Character:
 					// Assumes FCSFormatting is not null for every style type that reaches this
 					// switch.
 					if (style.FCSFormatting.CharacterProperties == null)
@@ -570,7 +570,7 @@ namespace Taldetix.Fcs.DocXReader
 					}
 
 					break;
-				case Style.StyleTypes.STYLE_PARABASED:
+				case Style.StyleTypes.Paragraph:
 					if (style.FCSFormatting.ParagraphProperties == null)
 					{
 						style.FCSFormatting.ParagraphProperties = new ParagraphProperties();
@@ -580,11 +580,8 @@ namespace Taldetix.Fcs.DocXReader
 						style.FCSFormatting.CharacterProperties = new CharacterProperties();
 					}
 					break;
-				case Style.StyleTypes.STYLE_TABLEBASED:
+				case Style.StyleTypes.Table:
 					// parent style will alway have full table details
-					break;
-				case Style.StyleTypes.STYLE_NUMBERING:
-					// Is required.
 					break;
 			}
 

@@ -83,13 +83,13 @@ namespace Taldetix.Fcs.DocXReader
 			switch (XMLConsumer.GetAttributeValue(reader, "fldCharType", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"))
 			{
 				case "begin":
-					this.m_dataObject.FieldCharacterType = Field.FieldCharType.Begin;
+					this.m_dataObject.FieldCharacterType = Field.FieldCharType.FldStart;
 					break;
 				case "end":
-					this.m_dataObject.FieldCharacterType = Field.FieldCharType.End;
+					this.m_dataObject.FieldCharacterType = Field.FieldCharType.FldEnd;
 					break;
 				case "separate":
-					this.m_dataObject.FieldCharacterType = Field.FieldCharType.Separate;
+					this.m_dataObject.FieldCharacterType = Field.FieldCharType.FldSeparator;
 					break;
 				default:
 					break;

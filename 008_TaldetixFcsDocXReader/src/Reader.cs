@@ -5,6 +5,8 @@ using Taldetix.Fcs.DocObjects.WordProcessor;
 using Taldetix.Fcs.DocXReader.Packaging;
 using Taldetix.Interop.Logging;
 
+[assembly: FcsImplementation]
+
 namespace Taldetix.Fcs.DocXReader
 {
     /// <summary>
@@ -100,8 +102,8 @@ namespace Taldetix.Fcs.DocXReader
         private void ParseDocumentSettings()
         {
             Stream partData = GetPartData("application/vnd.openxmlformats-officedocument.wordprocessingml.settings+xml");
-            // Unlike the other optional parts, a null settings stream is passed straight to the
-            // parser.
+            if (partData == null)
+                return;
             ParseStream(partData, new settings_Handler(new DocumentFormatting(), Context));
         }
 
@@ -155,7 +157,11 @@ namespace Taldetix.Fcs.DocXReader
         {
             try
             {
-                using (Parser parser = new Parser(GetPartData("application/vnd.openxmlformats-officedocument.wordprocessingml.styles+xml"), new styles_Handler(Context.StyleSheet, Context), Consumer))
+                Stream partData = GetPartData("application/vnd.openxmlformats-officedocument.wordprocessingml.styles+xml");
+                if (partData == null)
+                    return;
+
+                using (Parser parser = new Parser(partData, new styles_Handler(Context.StyleSheet, Context), Consumer))
                 {
                     parser.Parse();
                     // Runs after the whole part is parsed, because a style may be based on a style
@@ -176,7 +182,11 @@ namespace Taldetix.Fcs.DocXReader
                 if (Context.FontTable == null)
                     Context.FontTable = new FontTable();
 
-                using (Parser parser = new Parser(GetPartData("application/vnd.openxmlformats-officedocument.wordprocessingml.fontTable+xml"), new fonts_Handler(Context.FontTable, Context), Consumer))
+                Stream partData = GetPartData("application/vnd.openxmlformats-officedocument.wordprocessingml.fontTable+xml");
+                if (partData == null)
+                    return;
+
+                using (Parser parser = new Parser(partData, new fonts_Handler(Context.FontTable, Context), Consumer))
                     parser.Parse();
             }
             catch (Exception e)
@@ -231,14 +241,12 @@ namespace Taldetix.Fcs.DocXReader
         {
             try
             {
-                // The package and context are released here only when Source is null.
-                if (Source == null)
-                    if (disposing)
-                    {
-                        m_package.Dispose();
-                        m_Context.Dispose();
-                        m_package = null;
-                    }
+                if (disposing && m_package != null)
+                {
+                    m_package.Dispose();
+                    m_Context?.Dispose();
+                    m_package = null;
+                }
             }
             finally
             {

@@ -21,6 +21,10 @@ namespace Taldetix.Fcs.DocXReader
         public const string text = "t";
         public const string table = "tbl";
         public const string style = "style";
+        public const string styles = "styles";
+        public const string lsdException = "lsdException";
+        public const string docDefaults = "docDefaults";
+        public const string headerReference = "headerReference";
         public const string name = "name";
         public const string basedOn = "basedOn";
         public const string footnote = "footnote";

@@ -14,6 +14,12 @@ namespace Taldetix.Fcs.DocXReader
     /// </summary>
     internal abstract class XMLConsumer : IDisposable
     {
+        protected const string STR_VAL = "val";
+        protected const string STR_WORDPROCESSINGML_NAMESPACE = Tags.WordMLNamespace;
+        protected const string WORD_NAMESPACE = Tags.WordMLNamespace;
+        protected const string STR_SUPERSCRIPT = "superscript";
+        protected const string STR_SUBSCRIPT = "subscript";
+
         protected XMLConsumer(ParsingContext context)
         {
             m_context = context;

@@ -117,19 +117,19 @@ namespace Taldetix.Fcs.DocXReader
       {
         case "singleLevel" : 
         {
-          m_dataObject.MultiLevelType = FCSList.ListMultiLevelTypes.singleLevel;
+          m_dataObject.MultiLevelType = FCSList.ListMultiLevelTypes.Simple;
         }
         break;
  
         case "multilevel" : 
         {
-          m_dataObject.MultiLevelType = FCSList.ListMultiLevelTypes.multilevel;
+          m_dataObject.MultiLevelType = FCSList.ListMultiLevelTypes.MultiLevel;
         }
         break;
  
         case "hybridMultilevel" : 
         {
-          m_dataObject.MultiLevelType = FCSList.ListMultiLevelTypes.hybridMultilevel;
+          m_dataObject.MultiLevelType = FCSList.ListMultiLevelTypes.HybridMultiLevel;
         }
         break;
 

@@ -19,7 +19,7 @@ namespace Taldetix.Fcs.DocXReader
             : base(context)
         {
             this.m_dataObject = new SpecialCharacter();
-            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.annotationRef;
+            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.AnnotationRef;
 
         }
         /// <summary>
@@ -29,7 +29,7 @@ namespace Taldetix.Fcs.DocXReader
             : base(context)
         {
             this.m_dataObject = dataObject;
-            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.annotationRef;
+            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.AnnotationRef;
         }
 
         // overrides

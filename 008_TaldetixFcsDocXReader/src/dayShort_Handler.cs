@@ -21,7 +21,7 @@ namespace Taldetix.Fcs.DocXReader
           : base(context)
         {
             this.m_dataObject = new SpecialCharacter();
-            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.day;
+            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.DayShort;
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Taldetix.Fcs.DocXReader
             : base(context)
         {
             this.m_dataObject = dataObject;
-            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.day;
+            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.DayShort;
         }
 		
         // overrides

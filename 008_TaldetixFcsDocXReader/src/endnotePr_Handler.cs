@@ -18,9 +18,9 @@ namespace Taldetix.Fcs.DocXReader
             // Defaults put endnotes at the document end with default numbering and restart, so a
             // missing or unrecognised child leaves a usable object.
             m_dataObject = new NoteStyleInformation();
-            m_dataObject.Position = NoteStyleInformation.NotePosition.docEnd;
-            m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Default;
-            m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.Default;
+            m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfDocument;
+            m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
+            m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.Continuous;
         }
 
         public endnotePr_Handler(NoteStyleInformation dataObject, ParsingContext context)
@@ -31,9 +31,9 @@ namespace Taldetix.Fcs.DocXReader
             // StartAtNumber is not reset here.
             m_dataObject = dataObject;
 
-            m_dataObject.Position = NoteStyleInformation.NotePosition.docEnd;
-            m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Default;
-            m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.Default;
+            m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfDocument;
+            m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
+            m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.Continuous;
         }
 
         public override void HandleNode(XmlReader reader)
@@ -126,16 +126,16 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
                     break;
                 case "upperRoman":
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Roman;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.RomanUppercase;
                     break;
                 case "lowerRoman":
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.RomanLower;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.RomanLowercase;
                     break;
                 case "upperLetter":
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Alphabetic;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.AlphabeticUppercase;
                     break;
                 case "lowerLetter":
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.AlphabeticLower;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.AlphabeticLowercase;
                     break;
                 case "ordinal":
                     m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
@@ -150,7 +150,7 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
                     break;
                 case "chicago":
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.ChicagoManual;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.ChicagoManualOfStyle;
                     break;
                 case "ideographDigital":
                     m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
@@ -167,7 +167,7 @@ namespace Taldetix.Fcs.DocXReader
                 case "decimalFullWidth":
                     // Full-width decimal has its own style, but "decimalFullWidth2" further down
                     // maps to plain Arabic.
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.ArabicFullWidth;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.DoubleByte;
                     break;
                 case "decimalHalfWidth":
                     m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
@@ -175,15 +175,15 @@ namespace Taldetix.Fcs.DocXReader
                 case "japaneseLegal":
                     // "japaneseLegal" maps to Ideograph and "japaneseDigitalTenThousand" maps to
                     // Japanese. All other East Asian counting systems fall back to Arabic.
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Ideograph;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Kanji3;
                     break;
                 case "japaneseDigitalTenThousand":
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Japanese;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Kanji4;
                     break;
                 case "decimalEnclosedCircle":
                     // Only the circled decimal form keeps a distinct style. The full-stop,
                     // parenthesised and Chinese circled variants map to Arabic.
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.ArabicAlt;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Circle;
                     break;
                 case "decimalFullWidth2":
                     m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
@@ -201,10 +201,10 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
                     break;
                 case "ganada":
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Hangul;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Korean1;
                     break;
                 case "chosung":
-                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.HangulConstant;
+                    m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Korean2;
                     break;
                 case "decimalEnclosedFullstop":
                     m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
@@ -342,16 +342,16 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "sectEnd":
-                    m_dataObject.Position = NoteStyleInformation.NotePosition.sectEnd;
+                    m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfSection;
                     break;
                 case "docEnd":
-                    m_dataObject.Position = NoteStyleInformation.NotePosition.docEnd;
+                    m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfDocument;
                     break;
                 case "beneathText":
-                    m_dataObject.Position = NoteStyleInformation.NotePosition.beneathText;
+                    m_dataObject.Position = NoteStyleInformation.NotePosition.BeneathText;
                     break;
                 case "pageBottom":
-                    m_dataObject.Position = NoteStyleInformation.NotePosition.pageBottom;
+                    m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfPage;
                     break;
                 
                 

@@ -100,7 +100,7 @@ namespace Taldetix.Fcs.DocXReader
 			this.m_dataObject = new NoteReference() ;
 			// The note type is forced to EndNote in both constructors, even for a supplied data
 			// object.
-			m_dataObject.NoteType = NoteReference.NoteTypes.EndNote;
+			m_dataObject.NoteType = NoteReference.NoteTypes.Endnote;
 		}
 		/// <summary>
 		/// Initializes a new instance of the <see cref="endnoteReference_Handler">NoteReference</see> class.
@@ -111,7 +111,7 @@ namespace Taldetix.Fcs.DocXReader
 		public endnoteReference_Handler(NoteReference dataObject, ParsingContext context) : base(context)
 		{
 			this.m_dataObject = dataObject;
-			m_dataObject.NoteType = NoteReference.NoteTypes.EndNote;
+			m_dataObject.NoteType = NoteReference.NoteTypes.Endnote;
 		}
 
 		/// <summary>

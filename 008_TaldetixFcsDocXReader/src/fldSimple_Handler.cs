@@ -18,14 +18,14 @@ namespace Taldetix.Fcs.DocXReader
 		  : base(context)
 		{
 			m_dataObject = new Field(true);
-			m_dataObject.FieldCharacterType = Field.FieldCharType.Begin;
+			m_dataObject.FieldCharacterType = Field.FieldCharType.FldStart;
 		}
 
 		public fldSimple_Handler(Field dataObject, ParsingContext context)
 			: base(context)
 		{
 			this.m_dataObject = dataObject;
-			this.m_dataObject.FieldCharacterType = Field.FieldCharType.Begin;
+			this.m_dataObject.FieldCharacterType = Field.FieldCharType.FldStart;
 		}
 
 		/// <summary>

@@ -100,9 +100,9 @@ namespace Taldetix.Fcs.DocXReader
                 // HeaderFooterType unchanged.
                 switch (typeAttr)
                 {
-                    case "default": { m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.Primary; break; }
-                    case "even" : { m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.Even; break; }
-                    case "first": { m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.First; break; }
+                    case "default": { m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.RightFooter; break; }
+                    case "even" : { m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.LeftFooter; break; }
+                    case "first": { m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.FirstPageFooter; break; }
                 }
 		}
 

@@ -18,9 +18,9 @@ namespace Taldetix.Fcs.DocXReader
         public footnotePr_Handler(ParsingContext context) : base(context)
         {
             this.m_dataObject = new NoteStyleInformation();
-            this.m_dataObject.Position = NoteStyleInformation.NotePosition.NP_NOT_SPECIFIED;
-            this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_NOT_SPECIFIED;
-            this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.NNR_CONTINUOUS;
+            this.m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfPage;
+            this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.None;
+            this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.Continuous;
         }
 
         /// <summary>
@@ -30,9 +30,9 @@ namespace Taldetix.Fcs.DocXReader
         public footnotePr_Handler(NoteStyleInformation dataObject, ParsingContext context) : base(context)
         {
             this.m_dataObject = dataObject;
-            this.m_dataObject.Position = NoteStyleInformation.NotePosition.NP_NOT_SPECIFIED;
-            this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_NOT_SPECIFIED;
-            this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.NNR_CONTINUOUS;
+            this.m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfPage;
+            this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.None;
+            this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.Continuous;
         }
 
         public override void HandleNode(XmlReader reader)
@@ -109,40 +109,40 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "decimal":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_ARABIC;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
                     break;
                 case "lowerLetter":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_LETTER_LOWER;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.AlphabeticLowercase;
                     break;
                 case "upperLetter":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_LETTER_UPPER;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.AlphabeticUppercase;
                     break;
                 case "lowerRoman":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_LOWER_ROMAN;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.RomanLowercase;
                     break;
                 case "upperRoman":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_UPPER_ROMAN;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.RomanUppercase;
                     break;
                 case "chicago":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_CHICAGO;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.ChicagoManualOfStyle;
                     break;
                 case "chosung":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_CHOSUNG;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Korean2;
                     break;
                 case "decimalEnclosedCircle":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_DECIMAL_ENCLOSED_CIRCLE;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Circle;
                     break;
                 case "japaneseLegal":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_JAPANESE_LEGAL;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Kanji3;
                     break;
                 case "japaneseDigitalTenThousand":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_JAPANESE_DIGITAL_TEN_THOUSAND;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Kanji4;
                     break;
                 case "decimalFullWidth":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_ARABIC_FULL_WIDTH;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.DoubleByte;
                     break;
                 case "ganada":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_GANADA;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Korean1;
                     break;
                 // These formats have no matching note style, so notes using them are numbered as
                 // plain arabic digits.
@@ -194,7 +194,7 @@ namespace Taldetix.Fcs.DocXReader
                 case "thaiLetters":
                 case "thaiNumbers":
                 case "thaiCounting":
-                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.NNS_ARABIC;
+                    this.m_dataObject.NumberingStyle = NoteStyleInformation.NoteNumberingStyle.Arabic;
                     break;
             }
         }
@@ -213,17 +213,17 @@ namespace Taldetix.Fcs.DocXReader
                     {
                         return;
                     }
-                    this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.NNR_CONTINUOUS;
+                    this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.Continuous;
                     return;
                 }
             }
             else
             {
-                this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.NNR_PER_PAGE;
+                this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.EachPage;
                 return;
             }
             // Reached only for "eachSect", because every other branch returns earlier.
-            this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.NNR_PER_SECTION;
+            this.m_dataObject.Restart = NoteStyleInformation.NoteNumberingRestart.EachSection;
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Taldetix.Fcs.DocXReader
                 {
                     if (sValue == "beneathText")
                     {
-                        this.m_dataObject.Position = NoteStyleInformation.NotePosition.NP_BENEATH_TEXT;
+                        this.m_dataObject.Position = NoteStyleInformation.NotePosition.BeneathText;
                         return;
                     }
                     if (!(sValue == "pageBottom"))
@@ -247,17 +247,17 @@ namespace Taldetix.Fcs.DocXReader
                     }
                     // Page bottom is stored as "not specified", so it reads the same as an omitted
                     // position element.
-                    this.m_dataObject.Position = NoteStyleInformation.NotePosition.NP_NOT_SPECIFIED;
+                    this.m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfPage;
                     return;
                 }
             }
             else
             {
-                this.m_dataObject.Position = NoteStyleInformation.NotePosition.NP_SECTION_END;
+                this.m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfSection;
                 return;
             }
             // Reached only for "docEnd", because every other branch returns earlier.
-            this.m_dataObject.Position = NoteStyleInformation.NotePosition.NP_DOCUMENT_END;
+            this.m_dataObject.Position = NoteStyleInformation.NotePosition.EndOfDocument;
         }
 
         public override void OnSubConsumerComplete(object subConsumerOutput)

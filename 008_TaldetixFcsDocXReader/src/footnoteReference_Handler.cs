@@ -98,7 +98,7 @@ namespace Taldetix.Fcs.DocXReader
 			this.m_dataObject = new NoteReference() ;
 			// The note type is forced to FootNote in both constructors, overriding any value on a
 			// supplied object.
-			m_dataObject.NoteType = NoteReference.NoteTypes.FootNote;
+			m_dataObject.NoteType = NoteReference.NoteTypes.Footnote;
 		}
 		/// <summary>
 		/// Initializes a new instance of the <see cref="footnoteReference_Handler"/> class.
@@ -109,7 +109,7 @@ namespace Taldetix.Fcs.DocXReader
 		public footnoteReference_Handler(NoteReference dataObject, ParsingContext context) : base(context)
 		{
 			this.m_dataObject = dataObject;
-			m_dataObject.NoteType = NoteReference.NoteTypes.FootNote;
+			m_dataObject.NoteType = NoteReference.NoteTypes.Footnote;
 		}
 
 		/// <summary>

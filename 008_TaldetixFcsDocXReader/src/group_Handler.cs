@@ -90,7 +90,7 @@ namespace Taldetix.Fcs.DocXReader
             {
                 case "bullseye":
                     // Bullseye diagram.
-                    m_dataObject.EditAs = GroupingType.Bullseye;
+                    m_dataObject.EditAs = GroupingType.BullsEye;
                     break;
                 case "canvas":
                     // Document canvas group.
@@ -134,7 +134,7 @@ namespace Taldetix.Fcs.DocXReader
                     ShapeProperty property = new ShapeProperty(ShapeProperty.PropertyType.LockAspectRatio, true);
                     m_dataObject.Properties.Items.Add(property);
                     //lock the bounds of the shape
-                    property = new ShapeProperty(ShapeProperty.PropertyType.LockBounds, true);
+                    property = new ShapeProperty(ShapeProperty.PropertyType.LockPosition, true);
                     m_dataObject.Properties.Items.Add(property);
                     //lock the rotation
                     property = new ShapeProperty(ShapeProperty.PropertyType.LockRotation, true);
@@ -145,7 +145,7 @@ namespace Taldetix.Fcs.DocXReader
                     ShapeProperty property = new ShapeProperty(ShapeProperty.PropertyType.LockAspectRatio, false);
                     m_dataObject.Properties.Items.Add(property);
                     //unlock the bounds of the shape
-                    property = new ShapeProperty(ShapeProperty.PropertyType.LockBounds, false);
+                    property = new ShapeProperty(ShapeProperty.PropertyType.LockPosition, false);
                     m_dataObject.Properties.Items.Add(property);
                     //unlock the rotation
                     property = new ShapeProperty(ShapeProperty.PropertyType.LockRotation, false);
@@ -161,14 +161,14 @@ namespace Taldetix.Fcs.DocXReader
                 if (attrValue == "t") // "t" means "true".
                 {
                     //lock the position
-                    ShapeProperty property = new ShapeProperty(ShapeProperty.PropertyType.LockBounds, true);
+                    ShapeProperty property = new ShapeProperty(ShapeProperty.PropertyType.LockPosition, true);
     
                     m_dataObject.Properties.Items.Add(property);
                 }
                 else
                 {
                     //unlock the position
-                    ShapeProperty property = new ShapeProperty(ShapeProperty.PropertyType.LockBounds, false);
+                    ShapeProperty property = new ShapeProperty(ShapeProperty.PropertyType.LockPosition, false);
 
                     m_dataObject.Properties.Items.Add(property);
                 }
@@ -226,7 +226,7 @@ namespace Taldetix.Fcs.DocXReader
                 m_dataObject.Properties = new ShapeProperties();
             }
 
-            m_dataObject.FcsType = FcsShapeType.Group;
+            m_dataObject.FcsType = FcsShapeType.ShapeGroup;
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace Taldetix.Fcs.DocXReader
             {
                 m_dataObject.Properties = new ShapeProperties();
             }
-            m_dataObject.FcsType = FcsShapeType.Group;
+            m_dataObject.FcsType = FcsShapeType.ShapeGroup;
         }
 
         public override void HandleNode(XmlReader reader)

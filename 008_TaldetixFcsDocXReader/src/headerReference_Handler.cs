@@ -75,20 +75,20 @@ namespace Taldetix.Fcs.DocXReader
             switch (headerType)
             {
                 case "default":
-                    m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.wdHeaderFooterPrimary;
+                    m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.RightHeader;
                     break;
                 case "even":
-                    m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.wdHeaderFooterEvenPages;
+                    m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.LeftHeader;
                     break;
                 case "first":
-                    m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.wdHeaderFooterFirstPage;
+                    m_dataObject.HeaderFooterType = HeaderFooter.HeaderFooterTypes.FirstPageHeader;
                     break;
             }
         }
 
         public override void HandleNode(XmlReader reader)
         {
-            if (reader.LocalName == WORDPROCESSINGML_accessor.HEADERREFERENCE)
+            if (reader.LocalName == Tags.headerReference)
                 HandleEponymousNode(reader);
         }
 

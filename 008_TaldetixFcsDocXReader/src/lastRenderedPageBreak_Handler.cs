@@ -1,5 +1,5 @@
 namespace Taldetix.Fcs.DocXReader{using System;using System.Collections.Generic;using System.Linq;
-using System.Text;using System.Xml;using System.Diagnostics;using Taldetix.Fcs.Base.Log;using Taldetix.Fcs.DocObjects.WordProcessor;
+using System.Text;using System.Xml;using System.Diagnostics;using Taldetix.Fcs.DocObjects.WordProcessor;
 
 /// <summary>
 /// Class that provides services to parse OpenXml node
@@ -16,7 +16,7 @@ using System.Text;using System.Xml;using System.Diagnostics;using Taldetix.Fcs.B
             : base(context)
         {
             m_dataObject = new SpecialCharacter();
-            m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.page_break;
+            m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.LastRenderedPageBreak;
         }
         
         /// <summary>
@@ -26,7 +26,7 @@ using System.Text;using System.Xml;using System.Diagnostics;using Taldetix.Fcs.B
             : base(context)
         {
             m_dataObject = dataObject; 
-            m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.page_break;
+            m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.LastRenderedPageBreak;
         }
 
         /// <summary>

@@ -180,19 +180,19 @@ namespace Taldetix.Fcs.DocXReader
       {
         case "tab" : 
         {
-          m_dataObject.TrailingText = ListLevel.ListItemTrailingTextOptions.tab;
+          m_dataObject.TrailingText = ListLevel.ListItemTrailingTextOptions.Tab;
         }
         break;
  
         case "space" : 
         {
-          m_dataObject.TrailingText = ListLevel.ListItemTrailingTextOptions.space;
+          m_dataObject.TrailingText = ListLevel.ListItemTrailingTextOptions.Space;
         }
         break;
  
         case "nothing" : 
         {
-          m_dataObject.TrailingText = ListLevel.ListItemTrailingTextOptions.nothing;
+          m_dataObject.TrailingText = ListLevel.ListItemTrailingTextOptions.Nothing;
         }
         break;
  
@@ -208,19 +208,19 @@ namespace Taldetix.Fcs.DocXReader
       {
         case "left" : 
         {
-          m_dataObject.Justification = ListLevel.ListJustificationOptions.left;
+          m_dataObject.Justification = ListLevel.ListJustificationOptions.Left;
         }
         break;
  
         case "center" : 
         {
-          m_dataObject.Justification = ListLevel.ListJustificationOptions.center;
+          m_dataObject.Justification = ListLevel.ListJustificationOptions.Centre;
         }
         break;
  
         case "right" : 
         {
-          m_dataObject.Justification = ListLevel.ListJustificationOptions.right;
+          m_dataObject.Justification = ListLevel.ListJustificationOptions.Right;
         }
         break;
  
@@ -236,67 +236,67 @@ namespace Taldetix.Fcs.DocXReader
       {
         case "decimal" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.decimalStyle;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.Arabic;
         }
         break;
  
         case "upperRoman" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.upperRoman;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.UppercaseRomanNumeral;
         }
         break;
  
         case "decimalZero" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.decimalZero;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.ArabicWithLeadingZero;
         }
         break;
  
         case "lowerRoman" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.lowerRoman;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.LowercaseRomanNumeral;
         }
         break;
  
         case "upperLetter" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.upperLetter;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.UppercaseLetter;
         }
         break;
  
         case "lowerLetter" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.lowerLetter;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.LowercaseLetter;
         }
         break;
  
         case "ordinal" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.ordinal;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.OrdinalNumber;
         }
         break;
  
         case "cardinalText" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.cardinalText;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.CardinalTextNumber;
         }
         break;
  
         case "ordinalText" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.ordinalText;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.OrdinalTextNumber;
         }
         break;
  
         case "none" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.none;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.NoNumber;
         }
         break;
  
         case "bullet" : 
         {
-          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.bullet;
+          m_dataObject.NumberingStyle = ListLevel.NumberingStyles.Bullet;
         }
         break;
         

@@ -104,8 +104,8 @@ namespace Taldetix.Fcs.DocXReader
                     // The theme name, shade and tint are stored next to the RGB string. Both are
                     // kept so that a consumer can decide which one wins.
                     m_dataObject.Top.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, "themeColor", WordprocessingMLNamespace);
-                    m_dataObject.Top.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueAsInt32(reader, "themeShade", WordprocessingMLNamespace);
-                    m_dataObject.Top.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueAsInt32(reader, "themeTint", WordprocessingMLNamespace);
+                    m_dataObject.Top.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeShade", WordprocessingMLNamespace);
+                    m_dataObject.Top.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeTint", WordprocessingMLNamespace);
                     // Under WordprocessingML, space is the gap between the border and the text, in
                     // points, so space="1" means one point. It is stored unconverted.
                     m_dataObject.Top.Space = (short)XMLConsumer.GetAttrValueAsInt16(reader, "space", WordprocessingMLNamespace);
@@ -116,8 +116,8 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Left.PenWidth = (short)XMLConsumer.GetAttrValueAsInt16(reader, "sz", WordprocessingMLNamespace);
                     m_dataObject.Left.ColorInfo.RGBColor = XMLConsumer.GetAttributeValue(reader, "color", WordprocessingMLNamespace);
                     m_dataObject.Left.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, "themeColor", WordprocessingMLNamespace);
-                    m_dataObject.Left.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueAsInt32(reader, "themeShade", WordprocessingMLNamespace);
-                    m_dataObject.Left.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueAsInt32(reader, "themeTint", WordprocessingMLNamespace);
+                    m_dataObject.Left.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeShade", WordprocessingMLNamespace);
+                    m_dataObject.Left.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeTint", WordprocessingMLNamespace);
                     m_dataObject.Left.Space = (short)XMLConsumer.GetAttrValueAsInt16(reader, "space", WordprocessingMLNamespace);
                     break;
                 // Same pattern as top, applied to the bottom side.
@@ -126,8 +126,8 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Bottom.PenWidth = (short)XMLConsumer.GetAttrValueAsInt16(reader, "sz", WordprocessingMLNamespace);
                     m_dataObject.Bottom.ColorInfo.RGBColor = XMLConsumer.GetAttributeValue(reader, "color", WordprocessingMLNamespace);
                     m_dataObject.Bottom.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, "themeColor", WordprocessingMLNamespace);
-                    m_dataObject.Bottom.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueAsInt32(reader, "themeShade", WordprocessingMLNamespace);
-                    m_dataObject.Bottom.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueAsInt32(reader, "themeTint", WordprocessingMLNamespace);
+                    m_dataObject.Bottom.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeShade", WordprocessingMLNamespace);
+                    m_dataObject.Bottom.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeTint", WordprocessingMLNamespace);
                     m_dataObject.Bottom.Space = (short)XMLConsumer.GetAttrValueAsInt16(reader, "space", WordprocessingMLNamespace);
                     break;
                 // Same pattern as top, applied to the right side.
@@ -136,8 +136,8 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Right.PenWidth = (short)XMLConsumer.GetAttrValueAsInt16(reader, "sz", WordprocessingMLNamespace);
                     m_dataObject.Right.ColorInfo.RGBColor = XMLConsumer.GetAttributeValue(reader, "color", WordprocessingMLNamespace);
                     m_dataObject.Right.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, "themeColor", WordprocessingMLNamespace);
-                    m_dataObject.Right.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueAsInt32(reader, "themeShade", WordprocessingMLNamespace);
-                    m_dataObject.Right.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueAsInt32(reader, "themeTint", WordprocessingMLNamespace);
+                    m_dataObject.Right.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeShade", WordprocessingMLNamespace);
+                    m_dataObject.Right.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeTint", WordprocessingMLNamespace);
                     m_dataObject.Right.Space = (short)XMLConsumer.GetAttrValueAsInt16(reader, "space", WordprocessingMLNamespace);
                     break;
                 // between is the border drawn between consecutive paragraphs that share the same
@@ -147,8 +147,8 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Between.PenWidth = (short)XMLConsumer.GetAttrValueAsInt16(reader, "sz", WordprocessingMLNamespace);
                     m_dataObject.Between.ColorInfo.RGBColor = XMLConsumer.GetAttributeValue(reader, "color", WordprocessingMLNamespace);
                     m_dataObject.Between.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, "themeColor", WordprocessingMLNamespace);
-                    m_dataObject.Between.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueAsInt32(reader, "themeShade", WordprocessingMLNamespace);
-                    m_dataObject.Between.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueAsInt32(reader, "themeTint", WordprocessingMLNamespace);
+                    m_dataObject.Between.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeShade", WordprocessingMLNamespace);
+                    m_dataObject.Between.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeTint", WordprocessingMLNamespace);
                     m_dataObject.Between.Space = (short)XMLConsumer.GetAttrValueAsInt16(reader, "space", WordprocessingMLNamespace);
                     break;
                 // The XML name is bar, but the value is stored in BorderBar.
@@ -157,8 +157,8 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.BorderBar.PenWidth = (short)XMLConsumer.GetAttrValueAsInt16(reader, "sz", WordprocessingMLNamespace);
                     m_dataObject.BorderBar.ColorInfo.RGBColor = XMLConsumer.GetAttributeValue(reader, "color", WordprocessingMLNamespace);
                     m_dataObject.BorderBar.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, "themeColor", WordprocessingMLNamespace);
-                    m_dataObject.BorderBar.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueAsInt32(reader, "themeShade", WordprocessingMLNamespace);
-                    m_dataObject.BorderBar.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueAsInt32(reader, "themeTint", WordprocessingMLNamespace);
+                    m_dataObject.BorderBar.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeShade", WordprocessingMLNamespace);
+                    m_dataObject.BorderBar.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeTint", WordprocessingMLNamespace);
                     m_dataObject.BorderBar.Space = (short)XMLConsumer.GetAttrValueAsInt16(reader, "space", WordprocessingMLNamespace);
                     break;
                 // box is written to Box, which the constructors here do not create. Box and its
@@ -168,8 +168,8 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Box.PenWidth = (short)XMLConsumer.GetAttrValueAsInt16(reader, "sz", WordprocessingMLNamespace);
                     m_dataObject.Box.ColorInfo.RGBColor = XMLConsumer.GetAttributeValue(reader, "color", WordprocessingMLNamespace);
                     m_dataObject.Box.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, "themeColor", WordprocessingMLNamespace);
-                    m_dataObject.Box.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueAsInt32(reader, "themeShade", WordprocessingMLNamespace);
-                    m_dataObject.Box.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueAsInt32(reader, "themeTint", WordprocessingMLNamespace);
+                    m_dataObject.Box.ColorInfo.ThemeShade = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeShade", WordprocessingMLNamespace);
+                    m_dataObject.Box.ColorInfo.ThemeTint = XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, "themeTint", WordprocessingMLNamespace);
                     m_dataObject.Box.Space = (short)XMLConsumer.GetAttrValueAsInt16(reader, "space", WordprocessingMLNamespace);
                     break;
             }
@@ -210,10 +210,10 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Top.BorderLineStyle = Border.BorderStyle.None;
                     break;
                 case "single":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Single;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SingleThickness;
                     break;
                 case "thick":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Thick;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DoubleThickness;
                     break;
                 case "double":
                     m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Double;
@@ -225,59 +225,59 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Dashed;
                     break;
                 case "dotDash": // dot (period) followed by dash
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DotDash;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DotDashed;
                     break;
                 case "dotDotDash": // dot (period), dot, dash
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DotDotDash;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DotDotDashed;
                     break;
                 case "triple":
                     m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Triple;
                     break;
                 case "thinThickSmallGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.thinThickSmallGap;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SmallThinThick;
                     break;
                 case "thickThinSmallGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.thickThinSmallGap;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SmallThickThin;
                     break;
                 case "thinThickThinSmallGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.thinThickThinSmallGap;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
                     break;
                 case "thinThickMediumGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.thinThickMediumGap;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.MediumThinThick;
                     break;
                 case "thickThinMediumGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.thickThinMediumGap;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.MediumThickThin;
                     break;
                 case "thinThickThinMediumGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.thinThickThinMediumGap;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
                     break;
                 case "thinThickLargeGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.thinThickLargeGap;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.LargeThinThick;
                     break;
                 case "thickThinLargeGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.thickThinLargeGap;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.LargeThickThin;
                     break;
                 case "thinThickThinLargeGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.thinThickThinLargeGap;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
                     break;
                 case "wave":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Wave;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Wavy;
                     break;
                 case "doubleWave":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DoubleWave;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DoubleWavy;
                     break;
                 // The XML name dashSmallGap maps to DashedSmall; the names differ.
                 case "dashSmallGap":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DashedSmall;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SmallDashed;
                     break;
                 case "dashDotStroked":
                     m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DashDotStroked;
                     break;
                 case "threeDEmboss":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Embossed;
                     break;
                 case "threeDEngrave":
-                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+                    m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Engraved;
                     break;
                 case "outset":
                     m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Outset;
@@ -305,10 +305,10 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Left.BorderLineStyle = Border.BorderStyle.None;
                     break;
                 case "single":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Single;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SingleThickness;
                     break;
                 case "thick":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Thick;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DoubleThickness;
                     break;
                 case "double":
                     m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Double;
@@ -320,58 +320,58 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Dashed;
                     break;
                 case "dotDash": // dot (period) followed by dash
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DotDash;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DotDashed;
                     break;
                 case "dotDotDash": // dot (period), dot, dash
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DotDotDash;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DotDotDashed;
                     break;
                 case "triple":
                     m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Triple;
                     break;
                 case "thinThickSmallGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.thinThickSmallGap;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SmallThinThick;
                     break;
                 case "thickThinSmallGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.thickThinSmallGap;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SmallThickThin;
                     break;
                 case "thinThickThinSmallGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.thinThickThinSmallGap;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
                     break;
                 case "thinThickMediumGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.thinThickMediumGap;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.MediumThinThick;
                     break;
                 case "thickThinMediumGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.thickThinMediumGap;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.MediumThickThin;
                     break;
                 case "thinThickThinMediumGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.thinThickThinMediumGap;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
                     break;
                 case "thinThickLargeGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.thinThickLargeGap;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.LargeThinThick;
                     break;
                 case "thickThinLargeGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.thickThinLargeGap;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.LargeThickThin;
                     break;
                 case "thinThickThinLargeGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.thinThickThinLargeGap;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
                     break;
                 case "wave":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Wave;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Wavy;
                     break;
                 case "doubleWave":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DoubleWave;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DoubleWavy;
                     break;
                 case "dashSmallGap":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DashedSmall;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SmallDashed;
                     break;
                 case "dashDotStroked":
                     m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DashDotStroked;
                     break;
                 case "threeDEmboss":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Embossed;
                     break;
                 case "threeDEngrave":
-                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+                    m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Engraved;
                     break;
                 case "outset":
                     m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Outset;
@@ -399,10 +399,10 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.None;
                     break;
                 case "single":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Single;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SingleThickness;
                     break;
                 case "thick":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Thick;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DoubleThickness;
                     break;
                 case "double":
                     m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Double;
@@ -414,58 +414,58 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Dashed;
                     break;
                 case "dotDash": // dot (period) followed by dash
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DotDash;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DotDashed;
                     break;
                 case "dotDotDash": // dot (period), dot, dash
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DotDotDash;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DotDotDashed;
                     break;
                 case "triple":
                     m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Triple;
                     break;
                 case "thinThickSmallGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.thinThickSmallGap;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SmallThinThick;
                     break;
                 case "thickThinSmallGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.thickThinSmallGap;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SmallThickThin;
                     break;
                 case "thinThickThinSmallGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.thinThickThinSmallGap;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
                     break;
                 case "thinThickMediumGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.thinThickMediumGap;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.MediumThinThick;
                     break;
                 case "thickThinMediumGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.thickThinMediumGap;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.MediumThickThin;
                     break;
                 case "thinThickThinMediumGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.thinThickThinMediumGap;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
                     break;
                 case "thinThickLargeGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.thinThickLargeGap;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.LargeThinThick;
                     break;
                 case "thickThinLargeGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.thickThinLargeGap;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.LargeThickThin;
                     break;
                 case "thinThickThinLargeGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.thinThickThinLargeGap;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
                     break;
                 case "wave":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Wave;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Wavy;
                     break;
                 case "doubleWave":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DoubleWave;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DoubleWavy;
                     break;
                 case "dashSmallGap":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DashedSmall;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SmallDashed;
                     break;
                 case "dashDotStroked":
                     m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DashDotStroked;
                     break;
                 case "threeDEmboss":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Embossed;
                     break;
                 case "threeDEngrave":
-                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+                    m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Engraved;
                     break;
                 case "outset":
                     m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Outset;
@@ -493,10 +493,10 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Right.BorderLineStyle = Border.BorderStyle.None;
                     break;
                 case "single":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Single;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SingleThickness;
                     break;
                 case "thick":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Thick;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DoubleThickness;
                     break;
                 case "double":
                     m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Double;
@@ -508,58 +508,58 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Dashed;
                     break;
                 case "dotDash": // dot (period) followed by dash
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DotDash;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DotDashed;
                     break;
                 case "dotDotDash": // dot (period), dot, dash
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DotDotDash;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DotDotDashed;
                     break;
                 case "triple":
                     m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Triple;
                     break;
                 case "thinThickSmallGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.thinThickSmallGap;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SmallThinThick;
                     break;
                 case "thickThinSmallGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.thickThinSmallGap;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SmallThickThin;
                     break;
                 case "thinThickThinSmallGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.thinThickThinSmallGap;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
                     break;
                 case "thinThickMediumGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.thinThickMediumGap;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.MediumThinThick;
                     break;
                 case "thickThinMediumGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.thickThinMediumGap;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.MediumThickThin;
                     break;
                 case "thinThickThinMediumGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.thinThickThinMediumGap;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
                     break;
                 case "thinThickLargeGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.thinThickLargeGap;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.LargeThinThick;
                     break;
                 case "thickThinLargeGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.thickThinLargeGap;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.LargeThickThin;
                     break;
                 case "thinThickThinLargeGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.thinThickThinLargeGap;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
                     break;
                 case "wave":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Wave;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Wavy;
                     break;
                 case "doubleWave":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DoubleWave;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DoubleWavy;
                     break;
                 case "dashSmallGap":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DashedSmall;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SmallDashed;
                     break;
                 case "dashDotStroked":
                     m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DashDotStroked;
                     break;
                 case "threeDEmboss":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Embossed;
                     break;
                 case "threeDEngrave":
-                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+                    m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Engraved;
                     break;
                 case "outset":
                     m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Outset;
@@ -587,10 +587,10 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Between.BorderLineStyle = Border.BorderStyle.None;
                     break;
                 case "single":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Single;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.SingleThickness;
                     break;
                 case "thick":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Thick;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.DoubleThickness;
                     break;
                 case "double":
                     m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Double;
@@ -602,58 +602,58 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Dashed;
                     break;
                 case "dotDash": // dot (period) followed by dash
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.DotDash;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.DotDashed;
                     break;
                 case "dotDotDash": // dot (period), dot, dash
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.DotDotDash;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.DotDotDashed;
                     break;
                 case "triple":
                     m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Triple;
                     break;
                 case "thinThickSmallGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.thinThickSmallGap;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.SmallThinThick;
                     break;
                 case "thickThinSmallGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.thickThinSmallGap;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.SmallThickThin;
                     break;
                 case "thinThickThinSmallGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.thinThickThinSmallGap;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
                     break;
                 case "thinThickMediumGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.thinThickMediumGap;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.MediumThinThick;
                     break;
                 case "thickThinMediumGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.thickThinMediumGap;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.MediumThickThin;
                     break;
                 case "thinThickThinMediumGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.thinThickThinMediumGap;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
                     break;
                 case "thinThickLargeGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.thinThickLargeGap;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.LargeThinThick;
                     break;
                 case "thickThinLargeGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.thickThinLargeGap;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.LargeThickThin;
                     break;
                 case "thinThickThinLargeGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.thinThickThinLargeGap;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
                     break;
                 case "wave":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Wave;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Wavy;
                     break;
                 case "doubleWave":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.DoubleWave;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.DoubleWavy;
                     break;
                 case "dashSmallGap":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.DashedSmall;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.SmallDashed;
                     break;
                 case "dashDotStroked":
                     m_dataObject.Between.BorderLineStyle = Border.BorderStyle.DashDotStroked;
                     break;
                 case "threeDEmboss":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Embossed;
                     break;
                 case "threeDEngrave":
-                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+                    m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Engraved;
                     break;
                 case "outset":
                     m_dataObject.Between.BorderLineStyle = Border.BorderStyle.Outset;
@@ -681,10 +681,10 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.None;
                     break;
                 case "single":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Single;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.SingleThickness;
                     break;
                 case "thick":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Thick;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.DoubleThickness;
                     break;
                 case "double":
                     m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Double;
@@ -696,58 +696,58 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Dashed;
                     break;
                 case "dotDash": // dot (period) followed by dash
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.DotDash;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.DotDashed;
                     break;
                 case "dotDotDash": // dot (period), dot, dash
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.DotDotDash;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.DotDotDashed;
                     break;
                 case "triple":
                     m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Triple;
                     break;
                 case "thinThickSmallGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.thinThickSmallGap;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.SmallThinThick;
                     break;
                 case "thickThinSmallGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.thickThinSmallGap;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.SmallThickThin;
                     break;
                 case "thinThickThinSmallGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.thinThickThinSmallGap;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
                     break;
                 case "thinThickMediumGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.thinThickMediumGap;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.MediumThinThick;
                     break;
                 case "thickThinMediumGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.thickThinMediumGap;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.MediumThickThin;
                     break;
                 case "thinThickThinMediumGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.thinThickThinMediumGap;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
                     break;
                 case "thinThickLargeGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.thinThickLargeGap;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.LargeThinThick;
                     break;
                 case "thickThinLargeGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.thickThinLargeGap;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.LargeThickThin;
                     break;
                 case "thinThickThinLargeGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.thinThickThinLargeGap;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
                     break;
                 case "wave":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Wave;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Wavy;
                     break;
                 case "doubleWave":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.DoubleWave;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.DoubleWavy;
                     break;
                 case "dashSmallGap":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.DashedSmall;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.SmallDashed;
                     break;
                 case "dashDotStroked":
                     m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.DashDotStroked;
                     break;
                 case "threeDEmboss":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Embossed;
                     break;
                 case "threeDEngrave":
-                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+                    m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Engraved;
                     break;
                 case "outset":
                     m_dataObject.BorderBar.BorderLineStyle = Border.BorderStyle.Outset;
@@ -775,10 +775,10 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Box.BorderLineStyle = Border.BorderStyle.None;
                     break;
                 case "single":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Single;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.SingleThickness;
                     break;
                 case "thick":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Thick;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.DoubleThickness;
                     break;
                 case "double":
                     m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Double;
@@ -790,58 +790,58 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Dashed;
                     break;
                 case "dotDash": // dot (period) followed by dash
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.DotDash;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.DotDashed;
                     break;
                 case "dotDotDash": // dot (period), dot, dash
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.DotDotDash;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.DotDotDashed;
                     break;
                 case "triple":
                     m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Triple;
                     break;
                 case "thinThickSmallGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.thinThickSmallGap;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.SmallThinThick;
                     break;
                 case "thickThinSmallGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.thickThinSmallGap;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.SmallThickThin;
                     break;
                 case "thinThickThinSmallGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.thinThickThinSmallGap;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
                     break;
                 case "thinThickMediumGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.thinThickMediumGap;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.MediumThinThick;
                     break;
                 case "thickThinMediumGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.thickThinMediumGap;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.MediumThickThin;
                     break;
                 case "thinThickThinMediumGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.thinThickThinMediumGap;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
                     break;
                 case "thinThickLargeGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.thinThickLargeGap;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.LargeThinThick;
                     break;
                 case "thickThinLargeGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.thickThinLargeGap;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.LargeThickThin;
                     break;
                 case "thinThickThinLargeGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.thinThickThinLargeGap;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
                     break;
                 case "wave":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Wave;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Wavy;
                     break;
                 case "doubleWave":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.DoubleWave;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.DoubleWavy;
                     break;
                 case "dashSmallGap":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.DashedSmall;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.SmallDashed;
                     break;
                 case "dashDotStroked":
                     m_dataObject.Box.BorderLineStyle = Border.BorderStyle.DashDotStroked;
                     break;
                 case "threeDEmboss":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Embossed;
                     break;
                 case "threeDEngrave":
-                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+                    m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Engraved;
                     break;
                 case "outset":
                     m_dataObject.Box.BorderLineStyle = Border.BorderStyle.Outset;

@@ -104,7 +104,7 @@ namespace Taldetix.Fcs.DocXReader
         private void ResolveParagraphShading()
         {
             // Defaulting to 'solid' shading
-            m_dataObject.Shading.Type = ShadingDefinition.ShadingType.Shading;
+            m_dataObject.Shading.Type = ShadingDefinition.ShadingType.Paragraph;
             HandlerSupportUtilities.ResolveShading(Context, m_dataObject.Shading);
         }
 
@@ -136,10 +136,10 @@ namespace Taldetix.Fcs.DocXReader
                 m_dataObject.Borders.Left == null ||
                 m_dataObject.Borders.Bottom == null ||
                 m_dataObject.Borders.Right == null ||
-                (m_dataObject.Borders.Top.BorderLineStyle == Border.BorderStyle.none) ||
-                (m_dataObject.Borders.Left.BorderLineStyle == Border.BorderStyle.none) ||
-                (m_dataObject.Borders.Bottom.BorderLineStyle == Border.BorderStyle.none) ||
-                (m_dataObject.Borders.Right.BorderLineStyle == Border.BorderStyle.none))
+                (m_dataObject.Borders.Top.BorderLineStyle <= Border.BorderStyle.None) ||
+                (m_dataObject.Borders.Left.BorderLineStyle <= Border.BorderStyle.None) ||
+                (m_dataObject.Borders.Bottom.BorderLineStyle <= Border.BorderStyle.None) ||
+                (m_dataObject.Borders.Right.BorderLineStyle <= Border.BorderStyle.None))
             {
                 return true;
             }
@@ -154,49 +154,49 @@ namespace Taldetix.Fcs.DocXReader
             {
                 m_dataObject.Borders = new BorderDefinition();
             }
-            if (borders.Top != null && borders.Top.BorderLineStyle != Border.BorderStyle.none)
+            if (borders.Top != null && borders.Top.BorderLineStyle > Border.BorderStyle.None)
             {
                 if (m_dataObject.Borders.Top == null)
                 {
                     m_dataObject.Borders.Top = new Border();
                 }
             }
-            if (borders.Left != null && borders.Left.BorderLineStyle != Border.BorderStyle.none)
+            if (borders.Left != null && borders.Left.BorderLineStyle > Border.BorderStyle.None)
             {
                 if (m_dataObject.Borders.Left == null)
                 {
                     m_dataObject.Borders.Left = new Border();
                 }
             }
-            if (borders.Bottom != null && borders.Bottom.BorderLineStyle != Border.BorderStyle.none)
+            if (borders.Bottom != null && borders.Bottom.BorderLineStyle > Border.BorderStyle.None)
             {
                 if (m_dataObject.Borders.Bottom == null)
                 {
                     m_dataObject.Borders.Bottom = new Border();
                 }
             }
-            if (borders.Right != null && borders.Right.BorderLineStyle != Border.BorderStyle.none)
+            if (borders.Right != null && borders.Right.BorderLineStyle > Border.BorderStyle.None)
             {
                 if (m_dataObject.Borders.Right == null)
                 {
                     m_dataObject.Borders.Right = new Border();
                 }
             }
-            if (borders.Between != null && borders.Between.BorderLineStyle != Border.BorderStyle.none)
+            if (borders.Between != null && borders.Between.BorderLineStyle > Border.BorderStyle.None)
             {
                 if (m_dataObject.Borders.Between == null)
                 {
                     m_dataObject.Borders.Between = new Border();
                 }
             }
-            if (borders.BorderBar != null && borders.BorderBar.BorderLineStyle != Border.BorderStyle.none)
+            if (borders.BorderBar != null && borders.BorderBar.BorderLineStyle > Border.BorderStyle.None)
             {
                 if (m_dataObject.Borders.BorderBar == null)
                 {
                     m_dataObject.Borders.BorderBar = new Border();
                 }
             }
-            if (borders.Box != null && borders.Box.BorderLineStyle != Border.BorderStyle.none)
+            if (borders.Box != null && borders.Box.BorderLineStyle > Border.BorderStyle.None)
             {
                 if (m_dataObject.Borders.Box == null)
                 {
@@ -211,31 +211,31 @@ namespace Taldetix.Fcs.DocXReader
             {
                 return;
             }
-            if (m_dataObject.Borders.Top != null && m_dataObject.Borders.Top.BorderLineStyle == Border.BorderStyle.none)
+            if (m_dataObject.Borders.Top != null && m_dataObject.Borders.Top.BorderLineStyle <= Border.BorderStyle.None)
             {
                 m_dataObject.Borders.Top = null;
             }
-            if (m_dataObject.Borders.Left != null && m_dataObject.Borders.Left.BorderLineStyle == Border.BorderStyle.none)
+            if (m_dataObject.Borders.Left != null && m_dataObject.Borders.Left.BorderLineStyle <= Border.BorderStyle.None)
             {
                 m_dataObject.Borders.Left = null;
             }
-            if (m_dataObject.Borders.Bottom != null && m_dataObject.Borders.Bottom.BorderLineStyle == Border.BorderStyle.none)
+            if (m_dataObject.Borders.Bottom != null && m_dataObject.Borders.Bottom.BorderLineStyle <= Border.BorderStyle.None)
             {
                 m_dataObject.Borders.Bottom = null;
             }
-            if (m_dataObject.Borders.Right != null && m_dataObject.Borders.Right.BorderLineStyle == Border.BorderStyle.none)
+            if (m_dataObject.Borders.Right != null && m_dataObject.Borders.Right.BorderLineStyle <= Border.BorderStyle.None)
             {
                 m_dataObject.Borders.Right = null;
             }
-            if (m_dataObject.Borders.Between != null && m_dataObject.Borders.Between.BorderLineStyle == Border.BorderStyle.none)
+            if (m_dataObject.Borders.Between != null && m_dataObject.Borders.Between.BorderLineStyle <= Border.BorderStyle.None)
             {
                 m_dataObject.Borders.Between = null;
             }
-            if (m_dataObject.Borders.BorderBar != null && m_dataObject.Borders.BorderBar.BorderLineStyle == Border.BorderStyle.none)
+            if (m_dataObject.Borders.BorderBar != null && m_dataObject.Borders.BorderBar.BorderLineStyle <= Border.BorderStyle.None)
             {
                 m_dataObject.Borders.BorderBar = null;
             }
-            if (m_dataObject.Borders.Box != null && m_dataObject.Borders.Box.BorderLineStyle == Border.BorderStyle.none)
+            if (m_dataObject.Borders.Box != null && m_dataObject.Borders.Box.BorderLineStyle <= Border.BorderStyle.None)
             {
                 m_dataObject.Borders.Box = null;
             }
@@ -474,13 +474,13 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Shading.PatternColor.ThemeName = (GetAttributeValue(reader, "themeColor", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"));
                     // The theme shade and tint values are stored as read. They are applied later,
                     // in ResolveShading.
-                    m_dataObject.Shading.PatternColor.ThemeShade = GetAttrValueAsInt32(reader, "themeShade", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-                    m_dataObject.Shading.PatternColor.ThemeTint = GetAttrValueAsInt32(reader, "themeTint", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");      
+                    m_dataObject.Shading.PatternColor.ThemeShade = GetAttrValueSpecifiedInHexAsInt32(reader, "themeShade", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                    m_dataObject.Shading.PatternColor.ThemeTint = GetAttrValueSpecifiedInHexAsInt32(reader, "themeTint", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");      
 
                     m_dataObject.Shading.FillColor.RGBColor = (GetAttributeValue(reader, "fill", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"));
                     m_dataObject.Shading.FillColor.ThemeName = GetAttributeValue(reader, "themeFill", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-                    m_dataObject.Shading.FillColor.ThemeShade = GetAttrValueAsInt32(reader, "themeFillShade", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-                    m_dataObject.Shading.FillColor.ThemeTint = GetAttrValueAsInt32(reader, "themeFillTint", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                    m_dataObject.Shading.FillColor.ThemeShade = GetAttrValueSpecifiedInHexAsInt32(reader, "themeFillShade", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                    m_dataObject.Shading.FillColor.ThemeTint = GetAttrValueSpecifiedInHexAsInt32(reader, "themeFillTint", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                     break;
 
                 case "rPr":
@@ -605,10 +605,10 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.ParagraphProperties.ParaAlignment = ParagraphProperties.AlignmentStyles.Justify;
                     break;
                 case "distribute":
-                    m_dataObject.ParagraphProperties.ParaAlignment = ParagraphProperties.AlignmentStyles.Distribute;
+                    m_dataObject.ParagraphProperties.ParaAlignment = ParagraphProperties.AlignmentStyles.Distributed;
                     break;
                 case "thaiDistribute":
-                    m_dataObject.ParagraphProperties.ParaAlignment = ParagraphProperties.AlignmentStyles.ThaiDistribute;
+                    m_dataObject.ParagraphProperties.ParaAlignment = ParagraphProperties.AlignmentStyles.ThaiDistributed;
                     break;
                 default:
                     break;
@@ -624,13 +624,13 @@ namespace Taldetix.Fcs.DocXReader
             switch(sValue)
             {
                 case "highKashida":
-                    m_dataObject.ParagraphProperties.KashidaJustificationAmount = ParagraphProperties.KashidaJustificationPercentages.pct100;
+                    m_dataObject.ParagraphProperties.KashidaJustificationAmount = ParagraphProperties.KashidaJustificationPercentages.High;
                     break;
                 case "mediumKashida":
-                    m_dataObject.ParagraphProperties.KashidaJustificationAmount = ParagraphProperties.KashidaJustificationPercentages.pct75;
+                    m_dataObject.ParagraphProperties.KashidaJustificationAmount = ParagraphProperties.KashidaJustificationPercentages.Medium;
                     break;
                 case "lowKashida":
-                    m_dataObject.ParagraphProperties.KashidaJustificationAmount = ParagraphProperties.KashidaJustificationPercentages.pct50;
+                    m_dataObject.ParagraphProperties.KashidaJustificationAmount = ParagraphProperties.KashidaJustificationPercentages.Low;
                     break;
                 default:
                     break;
@@ -653,40 +653,40 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.Solid;
                     break;
                 case "diagCross":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.DiagonalCross;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.DkDiagCross;
                     break;
                 case "diagStripe":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.DiagonalStripe;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.DkDiagStripe;
                     break;
                 case "horzCross":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.HorizontalCross;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.DkHorzCross;
                     break;
                 case "horzStripe":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.HorizontalStripe;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.DkHorzStripe;
                     break;
                 case "reverseDiagStripe":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.ReverseDiagonalStripe;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.DkReverseDiagStripe;
                     break;
                 case "thinDiagCross":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.ThinDiagonalCross;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.LtDiagCross;
                     break;
                 case "thinDiagStripe":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.ThinDiagonalStripe;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.LtDiagStripe;
                     break;
                 case "thinHorzCross":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.ThinHorizontalCross;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.LtHorzCross;
                     break;
                 case "thinHorzStripe":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.ThinHorizontalStripe;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.LtHorzStripe;
                     break;
                 case "thinReverseDiagStripe":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.ThinReverseDiagonalStripe;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.LtReverseDiagStripe;
                     break;
                 case "thinVertStripe":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.ThinVerticalStripe;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.LtVertStripe;
                     break;
                 case "vertStripe":
-                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.VerticalStripe;
+                    m_dataObject.Shading.ShadingStyle = ShadingDefinition.ShadingStyles.DkVertStripe;
                     break;
                 default:
                     break;

@@ -26,7 +26,7 @@ namespace Taldetix.Fcs.DocXReader
 				m_dataObject.Properties = new ShapeProperties();
 			}
 
-			m_dataObject.FcsType = Shape.FcsShapeType.Picture;
+			m_dataObject.FcsType = Shape.FcsShapeType.Pict;
 		}
 
 		public pict_Handler(Shape dataObject, ParsingContext context)
@@ -40,7 +40,7 @@ namespace Taldetix.Fcs.DocXReader
 				m_dataObject.Properties = new ShapeProperties();
 			}
 
-			m_dataObject.FcsType = Shape.FcsShapeType.Picture;
+			m_dataObject.FcsType = Shape.FcsShapeType.Pict;
 		}
 
 		public override void HandleNode(XmlReader reader)

@@ -26,13 +26,13 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "left":
-                    m_dataObject.Alignment = AbsolutePositionTabChar.TabAlignment.eLeft;
+                    m_dataObject.Alignment = AbsolutePositionTabChar.TabAlignment.Left;
                     break;
                 case "center":
-                    m_dataObject.Alignment = AbsolutePositionTabChar.TabAlignment.eCenter;
+                    m_dataObject.Alignment = AbsolutePositionTabChar.TabAlignment.Centre;
                     break;
                 case "right":
-                    m_dataObject.Alignment = AbsolutePositionTabChar.TabAlignment.eRight;
+                    m_dataObject.Alignment = AbsolutePositionTabChar.TabAlignment.Right;
                     break;
                 default:
                     break;
@@ -48,19 +48,19 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "dot":
-                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.eDXADisplayLeaderCharDot;
+                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.Dot;
                     break;
                 case "hyphen":
-                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.eDXADisplayLeaderCharHyphen;
+                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.Hyphen;
                     break;
                 case "middleDot":
-                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.eDXADisplayLeaderCharMiddleDot;
+                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.MiddleDot;
                     break;
                 case "underscore":
-                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.eDXADisplayLeaderCharUnderscore;
+                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.UnderScore;
                     break;
                 default:
-                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.eDXADisplayLeaderCharNone;
+                    m_dataObject.Leader = AbsolutePositionTabChar.LeaderChar.None;
                     break;
             }
         }
@@ -73,10 +73,10 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "indent":
-                    m_dataObject.RelativeTo = AbsolutePositionTabChar.RelativePos.eDXARelativeToIndent;
+                    m_dataObject.RelativeTo = AbsolutePositionTabChar.RelativePos.Indent;
                     break;
                 case "margin":
-                    m_dataObject.RelativeTo = AbsolutePositionTabChar.RelativePos.eDXARelativeToMargin;
+                    m_dataObject.RelativeTo = AbsolutePositionTabChar.RelativePos.Margin;
                     break;
                 default:
                     break;

@@ -229,37 +229,37 @@ namespace Taldetix.Fcs.DocXReader
             if (sValue == "none")
                 m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.None;
             if (sValue == "single")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Single;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Continuous;
             if (sValue == "dotted")
                 m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Dotted;
             if (sValue == "dash")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Dash;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Dashed;
             if (sValue == "dotDash")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DotDash;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DashDotted;
             if (sValue == "dotDotDash")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DotDotDash;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DashDotDotted;
             if (sValue == "double")
                 m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Double;
             if (sValue == "wavyHeavy")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.WavyHeavy;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.HeavyWave;
             if (sValue == "dashLong")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DashLong;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.LongDashed;
             if (sValue == "thick")
                 m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Thick;
             if (sValue == "dottedHeavy")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DottedHeavy;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.ThickDotted;
             if (sValue == "dashedHeavy")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DashedHeavy;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.ThickDashed;
             if (sValue == "dashDotHeavy")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DashDotHeavy;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.ThickDashDotted;
             if (sValue == "dashDotDotHeavy")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DashDotDotHeavy;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.ThickDashDotDotted;
             if (sValue == "dashLongHeavy")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DashLongHeavy;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.ThickLongDashed;
             if (sValue == "wavyDouble")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.WavyDouble;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.DoubleWave;
             if (sValue == "words")
-                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Words;
+                m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Word;
             if (sValue == "wave")
                 m_dataObject.UnderlineStyle = CharacterProperties.UnderlineStyles.Wave;
         }

@@ -220,11 +220,12 @@ namespace Taldetix.Fcs.DocXReader
                     
                     break;
 
-                // Text is read inline with ReadString rather than through a sub consumer, and the
-                // field is not cleared here, so a run with several t elements emits the same
-                // formatting object again before each text.
+                // Text (and deleted text) is read inline with ReadString rather than through a
+                // sub consumer.
                 case "t":
+                case "delText":
                     AddCompletedObject(m_dataObject);
+                    m_dataObject = null;
                     // ReadString moves the reader past the text, so no sub consumer is needed for
                     // this element.
                     AddCompletedObject(new TextContent(reader.ReadString()));
@@ -299,8 +300,9 @@ namespace Taldetix.Fcs.DocXReader
             else
             {
                 if (Context != null) { Context.NotifyEndOfNodeNamed("r"); }
-                // For a self-closing r only the closing object is emitted, because no child
-                // flushed the opening one.
+                // An opening object no child flushed (a self-closing r, or a run of unread
+                // content) goes out here, so every closing object has its opening one.
+                AddCompletedObject(m_dataObject);
                 AddCompletedObject(new CharacterFormatting(false));
                 IsFinished = true;
                 // Cleared so nothing further flushes the opening object after the run ends.

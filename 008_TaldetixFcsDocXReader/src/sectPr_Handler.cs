@@ -140,13 +140,13 @@ namespace Taldetix.Fcs.DocXReader
 			switch (sValue)
 			{
 				case "continuous":
-					m_dataObject.BreakType = SectionFormatting.SectionBreakTypes.Continuous;
+					m_dataObject.BreakType = SectionFormatting.SectionBreakTypes.None;
 					break;
 				case "nextColumn":
-					m_dataObject.BreakType = SectionFormatting.SectionBreakTypes.NextColumn;
+					m_dataObject.BreakType = SectionFormatting.SectionBreakTypes.Column;
 					break;
 				case "nextPage":
-					m_dataObject.BreakType = SectionFormatting.SectionBreakTypes.NextPage;
+					m_dataObject.BreakType = SectionFormatting.SectionBreakTypes.Page;
 					break;
 				case "evenPage":
 					m_dataObject.BreakType = SectionFormatting.SectionBreakTypes.EvenPage;
@@ -162,15 +162,15 @@ namespace Taldetix.Fcs.DocXReader
 			switch (sValue)
 			{
 				case "continuous":
-					m_dataObject.LineNumberingRestartType = SectionFormatting.LineNumberingRestartTypes.Continues;
+					m_dataObject.LineNumberingRestartType = SectionFormatting.LineNumberingRestartTypes.ContinueFromPreviousSection;
 					break;
 				case "newSection":
 					// newSection is stored as OnsectPr, meaning numbering restarts at each
 					// section.
-					m_dataObject.LineNumberingRestartType = SectionFormatting.LineNumberingRestartTypes.OnsectPr;
+					m_dataObject.LineNumberingRestartType = SectionFormatting.LineNumberingRestartTypes.RestartThisSection;
 					break;
 				case "newPage":
-					m_dataObject.LineNumberingRestartType = SectionFormatting.LineNumberingRestartTypes.OnPage;
+					m_dataObject.LineNumberingRestartType = SectionFormatting.LineNumberingRestartTypes.RestartEachPage;
 					break;
 			}
 		}

@@ -33,7 +33,7 @@ namespace Taldetix.Fcs.DocXReader
             if (m_dataObject == null)
             {
                 m_dataObject = new Shape(false);
-                m_dataObject.FcsType = Shape.FcsShapeType.Element;
+                m_dataObject.FcsType = Shape.FcsShapeType.Shape;
             }
 
             string sAttribute = reader.GetAttribute("type");
@@ -49,13 +49,13 @@ namespace Taldetix.Fcs.DocXReader
         /// </summary>
         private void ResolveWrappingType()
         {
-            if (m_dataObject.Properties.WrappingType == ShapeProperties.WrappingTypes.Square && !string.IsNullOrEmpty(m_dataObject.Properties.WrapCoords))
+            if (m_dataObject.Properties.WrappingType == ShapeProperties.WrappingTypes.Around && !string.IsNullOrEmpty(m_dataObject.Properties.WrapCoords))
             {
-                m_dataObject.Properties.WrappingType = ShapeProperties.WrappingTypes.Tight;
+                m_dataObject.Properties.WrappingType = ShapeProperties.WrappingTypes.TightlyAround;
             }
             else if (m_dataObject.Properties.WrappingType == ShapeProperties.WrappingTypes.Inline && string.IsNullOrEmpty(m_dataObject.Properties.WrapCoords))
             {
-                m_dataObject.Properties.WrappingType = ShapeProperties.WrappingTypes.TopBottom;
+                m_dataObject.Properties.WrappingType = ShapeProperties.WrappingTypes.TopAndBottom;
             }
         }
 
@@ -94,7 +94,7 @@ namespace Taldetix.Fcs.DocXReader
             {
                 m_dataObject.Properties = new ShapeProperties();
             }
-            m_dataObject.FcsType = Shape.FcsShapeType.Element;
+            m_dataObject.FcsType = Shape.FcsShapeType.Shape;
         }
 
         // Setup to handle an already created dataObject
@@ -106,7 +106,7 @@ namespace Taldetix.Fcs.DocXReader
             {
                 m_dataObject.Properties = new ShapeProperties();
             }
-            m_dataObject.FcsType = Shape.FcsShapeType.Element;
+            m_dataObject.FcsType = Shape.FcsShapeType.Shape;
         }
 
         public override void HandleNode(XmlReader reader)
@@ -172,7 +172,7 @@ namespace Taldetix.Fcs.DocXReader
                 {
                     AddCompletedObject(new Shape(false)
                     {
-                        FcsType = Shape.FcsShapeType.Element
+                        FcsType = Shape.FcsShapeType.Shape
                     });
                 }
                 IsFinished = true;

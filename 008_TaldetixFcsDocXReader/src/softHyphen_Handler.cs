@@ -20,7 +20,7 @@ namespace Taldetix.Fcs.DocXReader
             : base(context)
         {
             this.m_dataObject = new SpecialCharacter();
-            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.softHyphen;
+            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.SoftHyphen;
 
         }
         /// <summary>
@@ -30,7 +30,7 @@ namespace Taldetix.Fcs.DocXReader
             : base(context)
         {
             this.m_dataObject = dataObject;
-            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.softHyphen;
+            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.SoftHyphen;
         }
 
         // overrides

@@ -146,7 +146,7 @@ namespace Taldetix.Fcs.DocXReader
 
         public override void HandleNode(XmlReader reader)
         {
-            if (reader.LocalName == WORDPROCESSINGML_accessor.STYLES)
+            if (reader.LocalName == Tags.styles)
                 HandleEponymousNode(reader);
             else if (string.IsNullOrEmpty(reader.LocalName))
                 return;
@@ -158,13 +158,13 @@ namespace Taldetix.Fcs.DocXReader
         {
             switch (reader.LocalName)
             {
-                case WORDPROCESSINGML_accessor.STYLE:
+                case Tags.style:
                     SubConsumer = new style_Handler(this.Context);
                     break;
-                case WORDPROCESSINGML_accessor.LSDEXCEPTION:
+                case Tags.lsdException:
                     SubConsumer = new lsdException_Handler(this.Context);
                     break;
-                case WORDPROCESSINGML_accessor.DOCDEFAULTS:
+                case Tags.docDefaults:
                     // The existing defaults object is reused, so the sub-handler fills it rather
                     // than replacing it.
                     if (m_dataObject.DocumentDefaults == null)

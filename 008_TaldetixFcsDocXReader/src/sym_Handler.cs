@@ -19,7 +19,7 @@ namespace Taldetix.Fcs.DocXReader
 		/// </summary>
 		protected override void HandleStartNode(XmlReader reader)
 		{
-			m_dataObject.FieldCharacterType = Field.FieldCharType.fcsControlFieldCode;
+			m_dataObject.FieldCharacterType = Field.FieldCharType.FldSymbol;
 			string font = GetAttributeValue(reader, "font", WORD_NAMESPACE);
 			// Throws if char is absent or shorter than four characters, or if those digits are not
 			// hex.

@@ -74,12 +74,12 @@ namespace Taldetix.Fcs.DocXReader
             // unchanged.
             switch (sValue)
             {
-                case "dot": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.Dot; break;
-                case "heavy": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.Heavy; break;
-                case "hyphen": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.Hyphen; break;
-                case "middleDot": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.MiddleDot; break;
+                case "dot": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.Dots; break;
+                case "heavy": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.Thickline; break;
+                case "hyphen": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.Hyphens; break;
+                case "middleDot": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.MiddleDots; break;
                 case "none": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.None; break;
-                case "underscore": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.Underscore; break;
+                case "underscore": m_dataObject.LeadingSymbol = Tab.LeadingSymbols.Underline; break;
             }
         }
 

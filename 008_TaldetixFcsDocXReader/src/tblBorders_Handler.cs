@@ -135,12 +135,12 @@ namespace Taldetix.Fcs.DocXReader
 		this.m_dataObject.Top.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, 
 		  "themeColor",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		// themeShade and themeTint are read as 32-bit integers straight from the attribute, and
-		// the value is not scaled or range-checked here.
-		this.m_dataObject.Top.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		// themeShade and themeTint are hex bytes ("BF" gives 191), and the value is not scaled
+		// or range-checked here.
+		this.m_dataObject.Top.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeShade",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.Top.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.Top.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeTint",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 
@@ -173,10 +173,10 @@ namespace Taldetix.Fcs.DocXReader
 		this.m_dataObject.Left.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, 
 		  "themeColor",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.Left.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.Left.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeShade",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.Left.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.Left.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeTint",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 
@@ -207,10 +207,10 @@ namespace Taldetix.Fcs.DocXReader
 		this.m_dataObject.Bottom.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, 
 		  "themeColor",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.Bottom.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.Bottom.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeShade",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.Bottom.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.Bottom.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeTint",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 
@@ -241,10 +241,10 @@ namespace Taldetix.Fcs.DocXReader
 		this.m_dataObject.Right.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, 
 		  "themeColor",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.Right.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.Right.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeShade",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.Right.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.Right.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeTint",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 
@@ -276,10 +276,10 @@ namespace Taldetix.Fcs.DocXReader
 		this.m_dataObject.HorizontalInside.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, 
 		  "themeColor",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.HorizontalInside.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.HorizontalInside.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeShade",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.HorizontalInside.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.HorizontalInside.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeTint",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 
@@ -311,10 +311,10 @@ namespace Taldetix.Fcs.DocXReader
 		this.m_dataObject.VerticalInside.ColorInfo.ThemeName = XMLConsumer.GetAttributeValue(reader, 
 		  "themeColor",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.VerticalInside.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.VerticalInside.ColorInfo.ThemeShade = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeShade",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-		this.m_dataObject.VerticalInside.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueAsInt32(reader, 
+		this.m_dataObject.VerticalInside.ColorInfo.ThemeTint = (int)XMLConsumer.GetAttrValueSpecifiedInHexAsInt32(reader, 
 		  "themeTint",
 		  "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 
@@ -369,7 +369,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thickThinLargeGap": // enum name = thickThinLargeGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThickThinLargeGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.LargeThickThin;
 				break;
 			 
 			case "inset": // enum name = inset 
@@ -377,19 +377,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thinThickThinMediumGap": // enum name = thinThickThinMediumGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThinThickThinMediumGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
 				break;
 			 
 			case "thickThinMediumGap": // enum name = thickThinMediumGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThickThinMediumGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.MediumThickThin;
 				break;
 			 
 			case "dotDash": // enum name = dotDash 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DotDash;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DotDashed;
 				break;
 			 
 			case "thinThickLargeGap": // enum name = thinThickLargeGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThinThickLargeGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.LargeThinThick;
 				break;
 			 
 			case "dashed": // enum name = dashed 
@@ -397,7 +397,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "doubleWave": // enum name = doubleWave 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DoubleWave;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DoubleWavy;
 				break;
 			 
 			// "nil" and "none" both map to None, so the two spellings cannot be told apart after
@@ -411,23 +411,23 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "wave": // enum name = wave 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Wave;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Wavy;
 				break;
 			 
 			case "threeDEngrave": // enum name = threeDEngrave 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Engraved;
 				break;
 			 
 			case "thinThickThinSmallGap": // enum name = thinThickThinSmallGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThinThickThinSmallGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
 				break;
 			 
 			case "thickThinSmallGap": // enum name = thickThinSmallGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThickThinSmallGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SmallThickThin;
 				break;
 			 
 			case "thick": // enum name = thick 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Thick;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DoubleThickness;
 				break;
 			 
 			case "dashDotStroked": // enum name = dashDotStroked 
@@ -443,15 +443,15 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "single": // enum name = single 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Single;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SingleThickness;
 				break;
 			 
 			case "dotDotDash": // enum name = dotDotDash 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DotDotDash;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DotDotDashed;
 				break;
 			 
 			case "threeDEmboss": // enum name = threeDEmboss 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.Embossed;
 				break;
 			 
 			case "triple": // enum name = triple 
@@ -459,19 +459,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "dashSmallGap": // enum name = dashSmallGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.DashSmallGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SmallDashed;
 				break;
 			 
 			case "thinThickSmallGap": // enum name = thinThickSmallGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThinThickSmallGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.SmallThinThick;
 				break;
 			 
 			case "thinThickThinLargeGap": // enum name = thinThickThinLargeGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThinThickThinLargeGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
 				break;
 			 
 			case "thinThickMediumGap": // enum name = thinThickMediumGap 
-				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.ThinThickMediumGap;
+				this.m_dataObject.Top.BorderLineStyle = Border.BorderStyle.MediumThinThick;
 				break;
 			 
 			}
@@ -490,7 +490,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thickThinLargeGap": // enum name = thickThinLargeGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThickThinLargeGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.LargeThickThin;
 				break;
 			 
 			case "inset": // enum name = inset 
@@ -498,19 +498,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thinThickThinMediumGap": // enum name = thinThickThinMediumGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThinThickThinMediumGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
 				break;
 			 
 			case "thickThinMediumGap": // enum name = thickThinMediumGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThickThinMediumGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.MediumThickThin;
 				break;
 			 
 			case "dotDash": // enum name = dotDash 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DotDash;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DotDashed;
 				break;
 			 
 			case "thinThickLargeGap": // enum name = thinThickLargeGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThinThickLargeGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.LargeThinThick;
 				break;
 			 
 			case "dashed": // enum name = dashed 
@@ -518,7 +518,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "doubleWave": // enum name = doubleWave 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DoubleWave;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DoubleWavy;
 				break;
 			 
 			case "nil": // enum name = nil 
@@ -530,23 +530,23 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "wave": // enum name = wave 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Wave;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Wavy;
 				break;
 			 
 			case "threeDEngrave": // enum name = threeDEngrave 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Engraved;
 				break;
 			 
 			case "thinThickThinSmallGap": // enum name = thinThickThinSmallGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThinThickThinSmallGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
 				break;
 			 
 			case "thickThinSmallGap": // enum name = thickThinSmallGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThickThinSmallGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SmallThickThin;
 				break;
 			 
 			case "thick": // enum name = thick 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Thick;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DoubleThickness;
 				break;
 			 
 			case "dashDotStroked": // enum name = dashDotStroked 
@@ -562,15 +562,15 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "single": // enum name = single 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Single;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SingleThickness;
 				break;
 			 
 			case "dotDotDash": // enum name = dotDotDash 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DotDotDash;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DotDotDashed;
 				break;
 			 
 			case "threeDEmboss": // enum name = threeDEmboss 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.Embossed;
 				break;
 			 
 			case "triple": // enum name = triple 
@@ -578,19 +578,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "dashSmallGap": // enum name = dashSmallGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.DashSmallGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SmallDashed;
 				break;
 			 
 			case "thinThickSmallGap": // enum name = thinThickSmallGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThinThickSmallGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.SmallThinThick;
 				break;
 			 
 			case "thinThickThinLargeGap": // enum name = thinThickThinLargeGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThinThickThinLargeGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
 				break;
 			 
 			case "thinThickMediumGap": // enum name = thinThickMediumGap 
-				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.ThinThickMediumGap;
+				this.m_dataObject.Left.BorderLineStyle = Border.BorderStyle.MediumThinThick;
 				break;
 			 
 			}
@@ -608,7 +608,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thickThinLargeGap": // enum name = thickThinLargeGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThickThinLargeGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.LargeThickThin;
 				break;
 			 
 			case "inset": // enum name = inset 
@@ -616,19 +616,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thinThickThinMediumGap": // enum name = thinThickThinMediumGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThinThickThinMediumGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
 				break;
 			 
 			case "thickThinMediumGap": // enum name = thickThinMediumGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThickThinMediumGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.MediumThickThin;
 				break;
 			 
 			case "dotDash": // enum name = dotDash 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DotDash;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DotDashed;
 				break;
 			 
 			case "thinThickLargeGap": // enum name = thinThickLargeGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThinThickLargeGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.LargeThinThick;
 				break;
 			 
 			case "dashed": // enum name = dashed 
@@ -636,7 +636,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "doubleWave": // enum name = doubleWave 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DoubleWave;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DoubleWavy;
 				break;
 			 
 			case "nil": // enum name = nil 
@@ -648,23 +648,23 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "wave": // enum name = wave 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Wave;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Wavy;
 				break;
 			 
 			case "threeDEngrave": // enum name = threeDEngrave 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Engraved;
 				break;
 			 
 			case "thinThickThinSmallGap": // enum name = thinThickThinSmallGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThinThickThinSmallGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
 				break;
 			 
 			case "thickThinSmallGap": // enum name = thickThinSmallGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThickThinSmallGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SmallThickThin;
 				break;
 			 
 			case "thick": // enum name = thick 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Thick;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DoubleThickness;
 				break;
 			 
 			case "dashDotStroked": // enum name = dashDotStroked 
@@ -680,15 +680,15 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "single": // enum name = single 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Single;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SingleThickness;
 				break;
 			 
 			case "dotDotDash": // enum name = dotDotDash 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DotDotDash;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DotDotDashed;
 				break;
 			 
 			case "threeDEmboss": // enum name = threeDEmboss 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.Embossed;
 				break;
 			 
 			case "triple": // enum name = triple 
@@ -696,19 +696,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "dashSmallGap": // enum name = dashSmallGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.DashSmallGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SmallDashed;
 				break;
 			 
 			case "thinThickSmallGap": // enum name = thinThickSmallGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThinThickSmallGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.SmallThinThick;
 				break;
 			 
 			case "thinThickThinLargeGap": // enum name = thinThickThinLargeGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThinThickThinLargeGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
 				break;
 			 
 			case "thinThickMediumGap": // enum name = thinThickMediumGap 
-				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.ThinThickMediumGap;
+				this.m_dataObject.Bottom.BorderLineStyle = Border.BorderStyle.MediumThinThick;
 				break;
 			 
 			}
@@ -726,7 +726,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thickThinLargeGap": // enum name = thickThinLargeGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThickThinLargeGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.LargeThickThin;
 				break;
 			 
 			case "inset": // enum name = inset 
@@ -734,19 +734,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thinThickThinMediumGap": // enum name = thinThickThinMediumGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThinThickThinMediumGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
 				break;
 			 
 			case "thickThinMediumGap": // enum name = thickThinMediumGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThickThinMediumGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.MediumThickThin;
 				break;
 			 
 			case "dotDash": // enum name = dotDash 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DotDash;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DotDashed;
 				break;
 			 
 			case "thinThickLargeGap": // enum name = thinThickLargeGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThinThickLargeGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.LargeThinThick;
 				break;
 			 
 			case "dashed": // enum name = dashed 
@@ -754,7 +754,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "doubleWave": // enum name = doubleWave 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DoubleWave;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DoubleWavy;
 				break;
 			 
 			case "nil": // enum name = nil 
@@ -766,23 +766,23 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "wave": // enum name = wave 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Wave;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Wavy;
 				break;
 			 
 			case "threeDEngrave": // enum name = threeDEngrave 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Engraved;
 				break;
 			 
 			case "thinThickThinSmallGap": // enum name = thinThickThinSmallGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThinThickThinSmallGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
 				break;
 			 
 			case "thickThinSmallGap": // enum name = thickThinSmallGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThickThinSmallGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SmallThickThin;
 				break;
 			 
 			case "thick": // enum name = thick 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Thick;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DoubleThickness;
 				break;
 			 
 			case "dashDotStroked": // enum name = dashDotStroked 
@@ -798,15 +798,15 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "single": // enum name = single 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Single;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SingleThickness;
 				break;
 			 
 			case "dotDotDash": // enum name = dotDotDash 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DotDotDash;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DotDotDashed;
 				break;
 			 
 			case "threeDEmboss": // enum name = threeDEmboss 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.Embossed;
 				break;
 			 
 			case "triple": // enum name = triple 
@@ -814,19 +814,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "dashSmallGap": // enum name = dashSmallGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.DashSmallGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SmallDashed;
 				break;
 			 
 			case "thinThickSmallGap": // enum name = thinThickSmallGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThinThickSmallGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.SmallThinThick;
 				break;
 			 
 			case "thinThickThinLargeGap": // enum name = thinThickThinLargeGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThinThickThinLargeGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
 				break;
 			 
 			case "thinThickMediumGap": // enum name = thinThickMediumGap 
-				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.ThinThickMediumGap;
+				this.m_dataObject.Right.BorderLineStyle = Border.BorderStyle.MediumThinThick;
 				break;
 			 
 			}
@@ -844,7 +844,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thickThinLargeGap": // enum name = thickThinLargeGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThickThinLargeGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.LargeThickThin;
 				break;
 			 
 			case "inset": // enum name = inset 
@@ -852,19 +852,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thinThickThinMediumGap": // enum name = thinThickThinMediumGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThinThickThinMediumGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
 				break;
 			 
 			case "thickThinMediumGap": // enum name = thickThinMediumGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThickThinMediumGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.MediumThickThin;
 				break;
 			 
 			case "dotDash": // enum name = dotDash 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.DotDash;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.DotDashed;
 				break;
 			 
 			case "thinThickLargeGap": // enum name = thinThickLargeGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThinThickLargeGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.LargeThinThick;
 				break;
 			 
 			case "dashed": // enum name = dashed 
@@ -872,7 +872,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "doubleWave": // enum name = doubleWave 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.DoubleWave;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.DoubleWavy;
 				break;
 			 
 			case "nil": // enum name = nil 
@@ -884,23 +884,23 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "wave": // enum name = wave 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.Wave;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.Wavy;
 				break;
 			 
 			case "threeDEngrave": // enum name = threeDEngrave 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.Engraved;
 				break;
 			 
 			case "thinThickThinSmallGap": // enum name = thinThickThinSmallGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThinThickThinSmallGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
 				break;
 			 
 			case "thickThinSmallGap": // enum name = thickThinSmallGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThickThinSmallGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.SmallThickThin;
 				break;
 			 
 			case "thick": // enum name = thick 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.Thick;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.DoubleThickness;
 				break;
 			 
 			case "dashDotStroked": // enum name = dashDotStroked 
@@ -916,15 +916,15 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "single": // enum name = single 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.Single;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.SingleThickness;
 				break;
 			 
 			case "dotDotDash": // enum name = dotDotDash 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.DotDotDash;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.DotDotDashed;
 				break;
 			 
 			case "threeDEmboss": // enum name = threeDEmboss 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.Embossed;
 				break;
 			 
 			case "triple": // enum name = triple 
@@ -932,19 +932,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "dashSmallGap": // enum name = dashSmallGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.DashSmallGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.SmallDashed;
 				break;
 			 
 			case "thinThickSmallGap": // enum name = thinThickSmallGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThinThickSmallGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.SmallThinThick;
 				break;
 			 
 			case "thinThickThinLargeGap": // enum name = thinThickThinLargeGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThinThickThinLargeGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
 				break;
 			 
 			case "thinThickMediumGap": // enum name = thinThickMediumGap 
-				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.ThinThickMediumGap;
+				this.m_dataObject.HorizontalInside.BorderLineStyle = Border.BorderStyle.MediumThinThick;
 				break;
 			 
 			}
@@ -962,7 +962,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thickThinLargeGap": // enum name = thickThinLargeGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThickThinLargeGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.LargeThickThin;
 				break;
 			 
 			case "inset": // enum name = inset 
@@ -970,19 +970,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "thinThickThinMediumGap": // enum name = thinThickThinMediumGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThinThickThinMediumGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.MediumThinThickThin;
 				break;
 			 
 			case "thickThinMediumGap": // enum name = thickThinMediumGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThickThinMediumGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.MediumThickThin;
 				break;
 			 
 			case "dotDash": // enum name = dotDash 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.DotDash;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.DotDashed;
 				break;
 			 
 			case "thinThickLargeGap": // enum name = thinThickLargeGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThinThickLargeGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.LargeThinThick;
 				break;
 			 
 			case "dashed": // enum name = dashed 
@@ -990,7 +990,7 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "doubleWave": // enum name = doubleWave 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.DoubleWave;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.DoubleWavy;
 				break;
 			 
 			case "nil": // enum name = nil 
@@ -1002,23 +1002,23 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "wave": // enum name = wave 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.Wave;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.Wavy;
 				break;
 			 
 			case "threeDEngrave": // enum name = threeDEngrave 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThreeDEngrave;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.Engraved;
 				break;
 			 
 			case "thinThickThinSmallGap": // enum name = thinThickThinSmallGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThinThickThinSmallGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.SmallThinThickThin;
 				break;
 			 
 			case "thickThinSmallGap": // enum name = thickThinSmallGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThickThinSmallGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.SmallThickThin;
 				break;
 			 
 			case "thick": // enum name = thick 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.Thick;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.DoubleThickness;
 				break;
 			 
 			case "dashDotStroked": // enum name = dashDotStroked 
@@ -1034,15 +1034,15 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "single": // enum name = single 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.Single;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.SingleThickness;
 				break;
 			 
 			case "dotDotDash": // enum name = dotDotDash 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.DotDotDash;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.DotDotDashed;
 				break;
 			 
 			case "threeDEmboss": // enum name = threeDEmboss 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThreeDEmboss;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.Embossed;
 				break;
 			 
 			case "triple": // enum name = triple 
@@ -1050,19 +1050,19 @@ namespace Taldetix.Fcs.DocXReader
 				break;
 			 
 			case "dashSmallGap": // enum name = dashSmallGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.DashSmallGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.SmallDashed;
 				break;
 			 
 			case "thinThickSmallGap": // enum name = thinThickSmallGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThinThickSmallGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.SmallThinThick;
 				break;
 			 
 			case "thinThickThinLargeGap": // enum name = thinThickThinLargeGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThinThickThinLargeGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.LargeThinThickThin;
 				break;
 			 
 			case "thinThickMediumGap": // enum name = thinThickMediumGap 
-				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.ThinThickMediumGap;
+				this.m_dataObject.VerticalInside.BorderLineStyle = Border.BorderStyle.MediumThinThick;
 				break;
 			 
 			}

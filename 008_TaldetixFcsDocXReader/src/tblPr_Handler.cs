@@ -112,12 +112,12 @@ namespace Taldetix.Fcs.DocXReader
                 || m_dataObject.TableBorders.Right == null
                 || m_dataObject.TableBorders.VerticalInside == null
                 || m_dataObject.TableBorders.HorizontalInside == null
-                || m_dataObject.TableBorders.Top.BorderLineStyle == Border.BorderStyle.None
-                || m_dataObject.TableBorders.Left.BorderLineStyle == Border.BorderStyle.None
-                || m_dataObject.TableBorders.Bottom.BorderLineStyle == Border.BorderStyle.None
-                || m_dataObject.TableBorders.Right.BorderLineStyle == Border.BorderStyle.None
-                || m_dataObject.TableBorders.VerticalInside.BorderLineStyle == Border.BorderStyle.None
-                || m_dataObject.TableBorders.HorizontalInside.BorderLineStyle == Border.BorderStyle.None)
+                || m_dataObject.TableBorders.Top.BorderLineStyle <= Border.BorderStyle.None
+                || m_dataObject.TableBorders.Left.BorderLineStyle <= Border.BorderStyle.None
+                || m_dataObject.TableBorders.Bottom.BorderLineStyle <= Border.BorderStyle.None
+                || m_dataObject.TableBorders.Right.BorderLineStyle <= Border.BorderStyle.None
+                || m_dataObject.TableBorders.VerticalInside.BorderLineStyle <= Border.BorderStyle.None
+                || m_dataObject.TableBorders.HorizontalInside.BorderLineStyle <= Border.BorderStyle.None)
                 return true;
 
             return false;

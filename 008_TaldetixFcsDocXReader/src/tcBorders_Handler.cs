@@ -173,36 +173,36 @@ namespace Taldetix.Fcs.DocXReader
 			switch (sValue)
 			{
 				// Both nil and none give no line, so the two cannot be told apart after parsing.
-				case "nil":  m_dataObject.Top.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "none": m_dataObject.Top.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
+				case "nil":  m_dataObject.Top.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "none": m_dataObject.Top.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
 				// Each listed name sets exactly one style. Names of the same family keep their gap
 				// size, for example thinThickSmallGap and thinThickLargeGap map to different
 				// styles.
-				case "single": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_SINGLE;		break;
-				case "thick": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_BOLD_LINE;		break;
-				case "double": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE;			break;
-				case "dotted": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DOT;	break;
-				case "dashed": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH;		break;
-				case "dotDash": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT;			break;
-				case "dotDotDash": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_DOT;	break;
-				case "triple": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_TRIPLE;			break;
-				case "thinThickSmallGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_SMALL_GAP;	break;
-				case "thickThinSmallGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickThinSmallGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickMediumGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_MEDIUM_GAP;	break;
-				case "thickThinMediumGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickThinMediumGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickLargeGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_LARGE_GAP;	break;
-				case "thickThinLargeGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_LARGE_GAP;		break;
-				case "thinThickThinLargeGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_LARGE_GAP;	break;
-				case "wave": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_WAVE;							break;
-				case "doubleWave": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE_WAVE;				break;
-				case "dashSmallGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH_SMALL;	break;
-				case "dashDotStroked": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_STROKED;		break;
-				case "threeDEmboss": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_EMBOSS_3D;				break;
-				case "threeDEngrave": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_ENGRAVE_3D;				break;
-				case "outset": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_INSET;					break;
-				case "inset": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_OUTSET;					break;
+				case "single": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SingleThickness;		break;
+				case "thick": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleThickness;		break;
+				case "double": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Double;			break;
+				case "dotted": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dotted;	break;
+				case "dashed": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dashed;		break;
+				case "dotDash": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDashed;			break;
+				case "dotDotDash": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDotDashed;	break;
+				case "triple": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Triple;			break;
+				case "thinThickSmallGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThick;	break;
+				case "thickThinSmallGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThickThin;	break;
+				case "thinThickThinSmallGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThickThin;	break;
+				case "thinThickMediumGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThick;	break;
+				case "thickThinMediumGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThickThin;	break;
+				case "thinThickThinMediumGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThickThin;	break;
+				case "thinThickLargeGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThick;	break;
+				case "thickThinLargeGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThickThin;		break;
+				case "thinThickThinLargeGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThickThin;	break;
+				case "wave": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Wavy;							break;
+				case "doubleWave": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleWavy;				break;
+				case "dashSmallGap": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallDashed;	break;
+				case "dashDotStroked": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DashDotStroked;		break;
+				case "threeDEmboss": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Embossed;				break;
+				case "threeDEngrave": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Engraved;				break;
+				case "outset": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Outset;					break;
+				case "inset": m_dataObject.Top.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Inset;					break;
 			}
 		}
 		/// <summary>
@@ -214,33 +214,33 @@ namespace Taldetix.Fcs.DocXReader
 			switch (sValue)
 			{
 				// Both nil and none give no line.
-				case "nil":  m_dataObject.Left.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "none": m_dataObject.Left.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "single": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_SINGLE;		break;
-				case "thick": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_BOLD_LINE;		break;
-				case "double": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE;			break;
-				case "dotted": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DOT;	break;
-				case "dashed": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH;		break;
-				case "dotDash": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT;			break;
-				case "dotDotDash": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_DOT;	break;
-				case "triple": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_TRIPLE;			break;
-				case "thinThickSmallGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_SMALL_GAP;	break;
-				case "thickThinSmallGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickThinSmallGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickMediumGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_MEDIUM_GAP;	break;
-				case "thickThinMediumGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickThinMediumGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickLargeGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_LARGE_GAP;	break;
-				case "thickThinLargeGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_LARGE_GAP;		break;
-				case "thinThickThinLargeGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_LARGE_GAP;	break;
-				case "wave": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_WAVE;							break;
-				case "doubleWave": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE_WAVE;				break;
-				case "dashSmallGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH_SMALL;	break;
-				case "dashDotStroked": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_STROKED;		break;
-				case "threeDEmboss": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_EMBOSS_3D;				break;
-				case "threeDEngrave": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_ENGRAVE_3D;				break;
-				case "outset": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_INSET;					break;
-				case "inset": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_OUTSET;					break;
+				case "nil":  m_dataObject.Left.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "none": m_dataObject.Left.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "single": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SingleThickness;		break;
+				case "thick": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleThickness;		break;
+				case "double": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Double;			break;
+				case "dotted": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dotted;	break;
+				case "dashed": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dashed;		break;
+				case "dotDash": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDashed;			break;
+				case "dotDotDash": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDotDashed;	break;
+				case "triple": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Triple;			break;
+				case "thinThickSmallGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThick;	break;
+				case "thickThinSmallGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThickThin;	break;
+				case "thinThickThinSmallGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThickThin;	break;
+				case "thinThickMediumGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThick;	break;
+				case "thickThinMediumGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThickThin;	break;
+				case "thinThickThinMediumGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThickThin;	break;
+				case "thinThickLargeGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThick;	break;
+				case "thickThinLargeGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThickThin;		break;
+				case "thinThickThinLargeGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThickThin;	break;
+				case "wave": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Wavy;							break;
+				case "doubleWave": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleWavy;				break;
+				case "dashSmallGap": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallDashed;	break;
+				case "dashDotStroked": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DashDotStroked;		break;
+				case "threeDEmboss": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Embossed;				break;
+				case "threeDEngrave": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Engraved;				break;
+				case "outset": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Outset;					break;
+				case "inset": m_dataObject.Left.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Inset;					break;
 			}
 		}
 		/// <summary>
@@ -251,33 +251,33 @@ namespace Taldetix.Fcs.DocXReader
 			switch (sValue)
 			{
 				// Both nil and none give no line.
-				case "nil":  m_dataObject.Bottom.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "none": m_dataObject.Bottom.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "single": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_SINGLE;		break;
-				case "thick": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_BOLD_LINE;		break;
-				case "double": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE;			break;
-				case "dotted": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DOT;	break;
-				case "dashed": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH;		break;
-				case "dotDash": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT;			break;
-				case "dotDotDash": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_DOT;	break;
-				case "triple": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_TRIPLE;			break;
-				case "thinThickSmallGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_SMALL_GAP;	break;
-				case "thickThinSmallGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickThinSmallGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickMediumGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_MEDIUM_GAP;	break;
-				case "thickThinMediumGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickThinMediumGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickLargeGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_LARGE_GAP;	break;
-				case "thickThinLargeGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_LARGE_GAP;		break;
-				case "thinThickThinLargeGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_LARGE_GAP;	break;
-				case "wave": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_WAVE;							break;
-				case "doubleWave": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE_WAVE;				break;
-				case "dashSmallGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH_SMALL;	break;
-				case "dashDotStroked": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_STROKED;		break;
-				case "threeDEmboss": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_EMBOSS_3D;				break;
-				case "threeDEngrave": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_ENGRAVE_3D;				break;
-				case "outset": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_INSET;					break;
-				case "inset": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_OUTSET;					break;
+				case "nil":  m_dataObject.Bottom.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "none": m_dataObject.Bottom.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "single": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SingleThickness;		break;
+				case "thick": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleThickness;		break;
+				case "double": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Double;			break;
+				case "dotted": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dotted;	break;
+				case "dashed": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dashed;		break;
+				case "dotDash": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDashed;			break;
+				case "dotDotDash": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDotDashed;	break;
+				case "triple": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Triple;			break;
+				case "thinThickSmallGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThick;	break;
+				case "thickThinSmallGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThickThin;	break;
+				case "thinThickThinSmallGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThickThin;	break;
+				case "thinThickMediumGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThick;	break;
+				case "thickThinMediumGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThickThin;	break;
+				case "thinThickThinMediumGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThickThin;	break;
+				case "thinThickLargeGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThick;	break;
+				case "thickThinLargeGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThickThin;		break;
+				case "thinThickThinLargeGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThickThin;	break;
+				case "wave": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Wavy;							break;
+				case "doubleWave": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleWavy;				break;
+				case "dashSmallGap": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallDashed;	break;
+				case "dashDotStroked": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DashDotStroked;		break;
+				case "threeDEmboss": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Embossed;				break;
+				case "threeDEngrave": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Engraved;				break;
+				case "outset": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Outset;					break;
+				case "inset": m_dataObject.Bottom.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Inset;					break;
 			}
 		}
 		/// <summary>
@@ -288,33 +288,33 @@ namespace Taldetix.Fcs.DocXReader
 			switch (sValue)
 			{
 				// Both nil and none give no line.
-				case "nil":  m_dataObject.Right.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "none": m_dataObject.Right.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "single": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_SINGLE;		break;
-				case "thick": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_BOLD_LINE;		break;
-				case "double": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE;			break;
-				case "dotted": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DOT;	break;
-				case "dashed": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH;		break;
-				case "dotDash": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT;			break;
-				case "dotDotDash": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_DOT;	break;
-				case "triple": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_TRIPLE;			break;
-				case "thinThickSmallGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_SMALL_GAP;	break;
-				case "thickThinSmallGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickThinSmallGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickMediumGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_MEDIUM_GAP;	break;
-				case "thickThinMediumGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickThinMediumGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickLargeGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_LARGE_GAP;	break;
-				case "thickThinLargeGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_LARGE_GAP;		break;
-				case "thinThickThinLargeGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_LARGE_GAP;	break;
-				case "wave": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_WAVE;							break;
-				case "doubleWave": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE_WAVE;				break;
-				case "dashSmallGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH_SMALL;	break;
-				case "dashDotStroked": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_STROKED;		break;
-				case "threeDEmboss": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_EMBOSS_3D;				break;
-				case "threeDEngrave": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_ENGRAVE_3D;				break;
-				case "outset": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_INSET;					break;
-				case "inset": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_OUTSET;					break;
+				case "nil":  m_dataObject.Right.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "none": m_dataObject.Right.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "single": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SingleThickness;		break;
+				case "thick": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleThickness;		break;
+				case "double": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Double;			break;
+				case "dotted": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dotted;	break;
+				case "dashed": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dashed;		break;
+				case "dotDash": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDashed;			break;
+				case "dotDotDash": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDotDashed;	break;
+				case "triple": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Triple;			break;
+				case "thinThickSmallGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThick;	break;
+				case "thickThinSmallGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThickThin;	break;
+				case "thinThickThinSmallGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThickThin;	break;
+				case "thinThickMediumGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThick;	break;
+				case "thickThinMediumGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThickThin;	break;
+				case "thinThickThinMediumGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThickThin;	break;
+				case "thinThickLargeGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThick;	break;
+				case "thickThinLargeGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThickThin;		break;
+				case "thinThickThinLargeGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThickThin;	break;
+				case "wave": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Wavy;							break;
+				case "doubleWave": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleWavy;				break;
+				case "dashSmallGap": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallDashed;	break;
+				case "dashDotStroked": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DashDotStroked;		break;
+				case "threeDEmboss": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Embossed;				break;
+				case "threeDEngrave": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Engraved;				break;
+				case "outset": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Outset;					break;
+				case "inset": m_dataObject.Right.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Inset;					break;
 			}
 		}
 		/// <summary>
@@ -325,33 +325,33 @@ namespace Taldetix.Fcs.DocXReader
 			switch (sValue)
 			{
 				// Both nil and none give no line.
-				case "nil":  m_dataObject.TopLeftToBottomRight.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "none": m_dataObject.TopLeftToBottomRight.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "single": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_SINGLE;		break;
-				case "thick": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_BOLD_LINE;		break;
-				case "double": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE;			break;
-				case "dotted": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DOT;	break;
-				case "dashed": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH;		break;
-				case "dotDash": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT;			break;
-				case "dotDotDash": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_DOT;	break;
-				case "triple": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_TRIPLE;			break;
-				case "thinThickSmallGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_SMALL_GAP;	break;
-				case "thickThinSmallGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickThinSmallGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickMediumGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_MEDIUM_GAP;	break;
-				case "thickThinMediumGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickThinMediumGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickLargeGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_LARGE_GAP;	break;
-				case "thickThinLargeGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_LARGE_GAP;		break;
-				case "thinThickThinLargeGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_LARGE_GAP;	break;
-				case "wave": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_WAVE;							break;
-				case "doubleWave": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE_WAVE;				break;
-				case "dashSmallGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH_SMALL;	break;
-				case "dashDotStroked": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_STROKED;		break;
-				case "threeDEmboss": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_EMBOSS_3D;				break;
-				case "threeDEngrave": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_ENGRAVE_3D;				break;
-				case "outset": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_INSET;					break;
-				case "inset": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_OUTSET;					break;
+				case "nil":  m_dataObject.TopLeftToBottomRight.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "none": m_dataObject.TopLeftToBottomRight.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "single": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SingleThickness;		break;
+				case "thick": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleThickness;		break;
+				case "double": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Double;			break;
+				case "dotted": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dotted;	break;
+				case "dashed": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dashed;		break;
+				case "dotDash": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDashed;			break;
+				case "dotDotDash": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDotDashed;	break;
+				case "triple": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Triple;			break;
+				case "thinThickSmallGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThick;	break;
+				case "thickThinSmallGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThickThin;	break;
+				case "thinThickThinSmallGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThickThin;	break;
+				case "thinThickMediumGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThick;	break;
+				case "thickThinMediumGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThickThin;	break;
+				case "thinThickThinMediumGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThickThin;	break;
+				case "thinThickLargeGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThick;	break;
+				case "thickThinLargeGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThickThin;		break;
+				case "thinThickThinLargeGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThickThin;	break;
+				case "wave": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Wavy;							break;
+				case "doubleWave": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleWavy;				break;
+				case "dashSmallGap": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallDashed;	break;
+				case "dashDotStroked": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DashDotStroked;		break;
+				case "threeDEmboss": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Embossed;				break;
+				case "threeDEngrave": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Engraved;				break;
+				case "outset": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Outset;					break;
+				case "inset": m_dataObject.TopLeftToBottomRight.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Inset;					break;
 			}
 		}
 		/// <summary>
@@ -362,33 +362,33 @@ namespace Taldetix.Fcs.DocXReader
 			switch (sValue)
 			{
 				// Both nil and none give no line.
-				case "nil":  m_dataObject.TopRightToBottomLeft.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "none": m_dataObject.TopRightToBottomLeft.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_NONE;			break;
-				case "single": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_SINGLE;		break;
-				case "thick": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_BOLD_LINE;		break;
-				case "double": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE;			break;
-				case "dotted": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DOT;	break;
-				case "dashed": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH;		break;
-				case "dotDash": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT;			break;
-				case "dotDotDash": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_DOT;	break;
-				case "triple": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_TRIPLE;			break;
-				case "thinThickSmallGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_SMALL_GAP;	break;
-				case "thickThinSmallGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickThinSmallGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_SMALL_GAP;	break;
-				case "thinThickMediumGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_MEDIUM_GAP;	break;
-				case "thickThinMediumGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickThinMediumGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_MEDIUM_GAP;	break;
-				case "thinThickLargeGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_LARGE_GAP;	break;
-				case "thickThinLargeGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THICK_THIN_LARGE_GAP;		break;
-				case "thinThickThinLargeGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_THIN_THICK_THIN_LARGE_GAP;	break;
-				case "wave": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_WAVE;							break;
-				case "doubleWave": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DOUBLE_WAVE;				break;
-				case "dashSmallGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_PS_DASH_SMALL;	break;
-				case "dashDotStroked": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_DASH_DOT_STROKED;		break;
-				case "threeDEmboss": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_EMBOSS_3D;				break;
-				case "threeDEngrave": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.BTL_ENGRAVE_3D;				break;
-				case "outset": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_INSET;					break;
-				case "inset": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LINE_STYLE_OUTSET;					break;
+				case "nil":  m_dataObject.TopRightToBottomLeft.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "none": m_dataObject.TopRightToBottomLeft.BorderLineStyle    = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.None;			break;
+				case "single": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SingleThickness;		break;
+				case "thick": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleThickness;		break;
+				case "double": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Double;			break;
+				case "dotted": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dotted;	break;
+				case "dashed": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Dashed;		break;
+				case "dotDash": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDashed;			break;
+				case "dotDotDash": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DotDotDashed;	break;
+				case "triple": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Triple;			break;
+				case "thinThickSmallGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThick;	break;
+				case "thickThinSmallGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThickThin;	break;
+				case "thinThickThinSmallGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallThinThickThin;	break;
+				case "thinThickMediumGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThick;	break;
+				case "thickThinMediumGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThickThin;	break;
+				case "thinThickThinMediumGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.MediumThinThickThin;	break;
+				case "thinThickLargeGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThick;	break;
+				case "thickThinLargeGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThickThin;		break;
+				case "thinThickThinLargeGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.LargeThinThickThin;	break;
+				case "wave": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Wavy;							break;
+				case "doubleWave": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DoubleWavy;				break;
+				case "dashSmallGap": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.SmallDashed;	break;
+				case "dashDotStroked": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.DashDotStroked;		break;
+				case "threeDEmboss": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Embossed;				break;
+				case "threeDEngrave": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Engraved;				break;
+				case "outset": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Outset;					break;
+				case "inset": m_dataObject.TopRightToBottomLeft.BorderLineStyle = Taldetix.Fcs.DocObjects.WordProcessor.Border.BorderStyle.Inset;					break;
 			}
 		}
 		/// <summary>

@@ -88,7 +88,7 @@ namespace Taldetix.Fcs.DocXReader
         {
             // Marks the shading as belonging to a table before the shared resolver runs, so the
             // resolver sees it as table shading.
-            m_dataObject.Shading.Type = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingType.Table;
+            m_dataObject.Shading.Type = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingType.Cell;
             HandlerSupportUtilities.ResolveShading(this.Context, m_dataObject.Shading);
         }
 
@@ -192,17 +192,17 @@ namespace Taldetix.Fcs.DocXReader
                         // Pattern Color
                         m_dataObject.Shading.PatternColor.RGBColor = GetAttributeValue(reader, "color", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                         m_dataObject.Shading.PatternColor.ThemeName = GetAttributeValue(reader, "themeColor", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-                        // The tint and shade attributes are cast from what GetAttrValueAsInt32
+                        // The tint and shade attributes are cast from what GetAttrValueSpecifiedInHexAsInt32
                         // returns, so their value when an attribute is absent depends on that
                         // helper.
-                        m_dataObject.Shading.PatternColor.ThemeTint = (int)GetAttrValueAsInt32(reader, "themeTint", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-                        m_dataObject.Shading.PatternColor.ThemeShade = (int)GetAttrValueAsInt32(reader, "themeShade", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                        m_dataObject.Shading.PatternColor.ThemeTint = (int)GetAttrValueSpecifiedInHexAsInt32(reader, "themeTint", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                        m_dataObject.Shading.PatternColor.ThemeShade = (int)GetAttrValueSpecifiedInHexAsInt32(reader, "themeShade", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                         
                         // Fill Color
                         m_dataObject.Shading.FillColor.RGBColor = GetAttributeValue(reader, "fill", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                         m_dataObject.Shading.FillColor.ThemeName = GetAttributeValue(reader, "themeFill", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-                        m_dataObject.Shading.FillColor.ThemeTint = (int)GetAttrValueAsInt32(reader, "themeFillTint", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-                        m_dataObject.Shading.FillColor.ThemeShade = (int)GetAttrValueAsInt32(reader, "themeFillShade", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                        m_dataObject.Shading.FillColor.ThemeTint = (int)GetAttrValueSpecifiedInHexAsInt32(reader, "themeFillTint", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                        m_dataObject.Shading.FillColor.ThemeShade = (int)GetAttrValueSpecifiedInHexAsInt32(reader, "themeFillShade", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                     }
                     break;
             }
@@ -236,7 +236,7 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.VAlignment = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellVerticalTextAlignments.Top;
                     break;
                 case "center":
-                    m_dataObject.VAlignment = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellVerticalTextAlignments.Center;
+                    m_dataObject.VAlignment = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellVerticalTextAlignments.Centre;
                     break;
                 case "bottom":
                     m_dataObject.VAlignment = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellVerticalTextAlignments.Bottom;
@@ -251,13 +251,13 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "btLr":
-                    m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.BottomToTop;
+                    m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.BottomToTopLeftToRight;
                     break;
                 case "lrTb":
-                    m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.LeftToRight;
+                    m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.LeftToRightTopToBottom;
                     break;
                 case "lrTbV":
-                    m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.LeftToRightVertical;
+                    m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.LeftToRightTopToBottomVertical;
                     break;
                 case "tbLrV":
                     m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.TopToBottomLeftToRightVertical;
@@ -266,7 +266,7 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.TopToBottomRightToLeft;
                     break;
                 case "tbRlV":
-                    m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.TopToBottomRightInLeftVertical;
+                    m_dataObject.TextDirection = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.TextDirectionOptions.TopToBottomRightToLeftVertical;
                     break;
             }
             return;
@@ -278,13 +278,13 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "restart":
-                    m_dataObject.HorizontalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.StartMerge;
+                    m_dataObject.HorizontalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.Restart;
                     break;
                 case "continue":
-                    m_dataObject.HorizontalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.ContinueMerge;
+                    m_dataObject.HorizontalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.Continue;
                     break;
                 default:
-                    m_dataObject.HorizontalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.ContinueMerge;
+                    m_dataObject.HorizontalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.Continue;
                     break;
             }
             return;
@@ -296,13 +296,13 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "restart":
-                    m_dataObject.VerticalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.StartMerge;
+                    m_dataObject.VerticalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.Restart;
                     break;
                 case "continue":
-                    m_dataObject.VerticalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.ContinueMerge;
+                    m_dataObject.VerticalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.Continue;
                     break;
                 default:
-                    m_dataObject.VerticalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.ContinueMerge;
+                    m_dataObject.VerticalMerge = Taldetix.Fcs.DocObjects.WordProcessor.CellFormatting.CellMergeTypes.Continue;
                     break;
             }
             return;
@@ -324,43 +324,43 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.Clear;
                     break;
                 case "diagCross":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.DiagCross;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.DkDiagCross;
                     break;
                 case "diagStripe":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.DiagStripe;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.DkDiagStripe;
                     break;
                 case "horzCross":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.HorzCross;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.DkHorzCross;
                     break;
                 case "horzStripe":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.HorzStripe;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.DkHorzStripe;
                     break;
                 case "reverseDiagStripe":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.ReverseDiagStripe;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.DkReverseDiagStripe;
                     break;
                 case "solid":
                     m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.Solid;
                     break;
                 case "thinDiagCross":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.ThinDiagCross;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.LtDiagCross;
                     break;
                 case "thinDiagStripe":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.ThinDiagStripe;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.LtDiagStripe;
                     break;
                 case "thinHorzCross":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.ThinHorzCross;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.LtHorzCross;
                     break;
                 case "thinHorzStripe":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.ThinHorzStripe;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.LtHorzStripe;
                     break;
                 case "thinReverseDiagStripe":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.ThinReverseDiagStripe;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.LtReverseDiagStripe;
                     break;
                 case "thinVertStripe":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.ThinVertStripe;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.LtVertStripe;
                     break;
                 case "vertStripe":
-                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.VertStripe;
+                    m_dataObject.Shading.ShadingStyle = Taldetix.Fcs.DocObjects.WordProcessor.ShadingDefinition.ShadingStyles.DkVertStripe;
                     break;
             }
             return;

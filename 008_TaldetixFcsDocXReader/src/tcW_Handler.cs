@@ -28,16 +28,16 @@ namespace Taldetix.Fcs.DocXReader
             switch (sValue)
             {
                 case "nil":
-                    m_dataObject.PreferredWidthUnits = Taldetix.Fcs.DocObjects.WordProcessor.CellWidth.WidthUnits.Auto;
+                    m_dataObject.PreferredWidthUnits = Taldetix.Fcs.DocObjects.WordProcessor.CellWidth.WidthUnits.None;
                     break;
                 case "dxa":
                     m_dataObject.PreferredWidthUnits = Taldetix.Fcs.DocObjects.WordProcessor.CellWidth.WidthUnits.Twips;
                     break;
                 case "auto":
-                    m_dataObject.PreferredWidthUnits = Taldetix.Fcs.DocObjects.WordProcessor.CellWidth.WidthUnits.Dynamic;
+                    m_dataObject.PreferredWidthUnits = Taldetix.Fcs.DocObjects.WordProcessor.CellWidth.WidthUnits.Auto;
                     break;
                 case "pct":
-                    m_dataObject.PreferredWidthUnits = Taldetix.Fcs.DocObjects.WordProcessor.CellWidth.WidthUnits.Percent;
+                    m_dataObject.PreferredWidthUnits = Taldetix.Fcs.DocObjects.WordProcessor.CellWidth.WidthUnits.PercentageTimesFifty;
                     break;
             }
             return;

@@ -38,7 +38,7 @@ namespace Taldetix.Fcs.DocXReader
             }
             // Both constructors force the type to TextBox, including on a Shape passed in by the
             // caller.
-            m_dataObject.FcsType = Taldetix.Fcs.DocObjects.WordProcessor.Shape.FcsShapeType.TextBox;
+            m_dataObject.FcsType = Taldetix.Fcs.DocObjects.WordProcessor.Shape.FcsShapeType.Textbox;
         }
 
         public textbox_Handler(Taldetix.Fcs.DocObjects.WordProcessor.Shape dataObject, ParsingContext context)
@@ -49,7 +49,7 @@ namespace Taldetix.Fcs.DocXReader
             {
                 m_dataObject.Properties = new Taldetix.Fcs.DocObjects.WordProcessor.ShapeProperties();
             }
-            m_dataObject.FcsType = Taldetix.Fcs.DocObjects.WordProcessor.Shape.FcsShapeType.TextBox;
+            m_dataObject.FcsType = Taldetix.Fcs.DocObjects.WordProcessor.Shape.FcsShapeType.Textbox;
         }
 
         public override void HandleNode(XmlReader reader)

@@ -20,7 +20,7 @@ namespace Taldetix.Fcs.DocXReader
             : base(context)
         {
             this.m_dataObject = new SpecialCharacter();
-            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.yearShort;
+            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.YearShort;
         }
         /// <summary>
         /// The passed object is reused and its type is always overwritten with yearShort.
@@ -29,7 +29,7 @@ namespace Taldetix.Fcs.DocXReader
             : base(context)
         {
             this.m_dataObject = dataObject;
-            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.yearShort;
+            this.m_dataObject.SpecialCharacterType = SpecialCharacter.SpecialCharacterTypes.YearShort;
         }
 
         // overrides

@@ -29,6 +29,8 @@ namespace Interop.WSCompose
         void Print([In, MarshalAs(UnmanagedType.BStr)] string documentName, [In, MarshalAs(UnmanagedType.IUnknown)] object printServer);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(8)]
         void ComposeAsync([In, MarshalAs(UnmanagedType.BStr)] string Source, [In, MarshalAs(UnmanagedType.BStr)] string destination, [In] bool generateJob);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(9)]
+        void SetHighlightStyle([In] int styleType, [In] int format, [In, MarshalAs(UnmanagedType.BStr)] string openBrace, [In, MarshalAs(UnmanagedType.BStr)] string closeBrace, [In] int textColor, [In] int backColor, [In] int highColor);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(10)]
         IWSAsyncCompositorStatus status();
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(11)]

@@ -67,6 +67,8 @@ namespace Taldetix.Fcs.Base
         WPmoveToRangeEnd = 1049,
         WPbookmark = 1050,
         WPtextBox = 1051,
+        WPpicture = 1052,
+        WPthemeTable = 1053,
 
         /// <summary>
         /// Only the root value of the spreadsheet block is defined.

@@ -34,7 +34,7 @@ namespace Taldetix.Fcs.Base
         /// </summary>
         private void TryToBuildStream()
         {
-            if (m_sFilename.Length > 0)
+            if (!string.IsNullOrEmpty(m_sFilename))
             {
                 m_stream = new FileStream(m_sFilename,
                     FileMode.Create, FileAccess.Write);

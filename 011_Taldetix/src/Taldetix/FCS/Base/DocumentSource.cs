@@ -36,7 +36,7 @@ namespace Taldetix.Fcs.Base
         }
 
         /// <summary>
-        /// Leaves the stream null when there are no bytes and the file name is empty.
+        /// Leaves the stream null when there are no bytes and no file of that name exists.
         /// </summary>
         private void TryToBuildStream()
         {
@@ -45,7 +45,7 @@ namespace Taldetix.Fcs.Base
                 m_stream = new MemoryStream(m_data);
                 return;
             }
-            else if (m_sFilename.Length > 0)
+            else if (File.Exists(m_sFilename))
             {
                 m_stream = new FileStream(m_sFilename, FileMode.Open, FileAccess.Read);
                 return;
