@@ -440,12 +440,12 @@ namespace Taldetix.Document.Services.Compare
 
         private static void ValidateInput(IInputBuffer OriginalData, IInputBuffer ModifiedData)
         {
-            if (OriginalData == null || OriginalData.Length <= 0)
+            if (OriginalData?.ToByteArray() == null || OriginalData.Length <= 0)
             {
                 throw new ArgumentNullException("OriginalData", @"Original buffer cannot be null or empty");
             }
 
-            if (ModifiedData == null || ModifiedData.Length <= 0)
+            if (ModifiedData?.ToByteArray() == null || ModifiedData.Length <= 0)
             {
                 throw new ArgumentNullException("ModifiedData", @"Modified buffer cannot be null or empty");
             }
@@ -835,7 +835,8 @@ namespace Taldetix.Document.Services.Compare
                 Dictionary<string, object> failureParams = GetEventParameters(resultsOptions);
 
                 failureParams["ComparisonStatus"] = "failed";
-                failureParams["FailureStage"] = "exception";
+                if (!failureParams.ContainsKey("FailureStage"))
+                    failureParams["FailureStage"] = "exception";
 
                 return failureParams;
             }

@@ -15,7 +15,7 @@ namespace Taldetix.Document.Services.Compare
         /// message size limits apply to both documents together.
         /// </summary>
         [OperationContract(Action = "http://taldetix.com/compareservices/5.0/comparewebservice/Execute", ReplyAction = "http://taldetix.com/compareservices/5.0/comparewebservice/ExecuteResponse")]
-        CompareResults Execute(byte[] OriginalData, byte[] ModifiedData, ResponseOptions ResponseOption, string CompareOptions);
+        CompareResults Execute(byte[] OriginalData, byte[] ModifiedData, ResponseOptions ResponseOption, string CompareOptions = "");
         
         /// <summary>
         /// ExecuteEx takes the same kind of comparison request, wrapped in one parameter object.

@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using System.Xml.Linq;
+using NUnit.Framework;
+using Taldetix.Document.Services.Compare;
+using Taldetix.Document.Services.Utilities;
+
+namespace TestCompareProxy
+{
+    /// <summary>
+    /// The comparison pipeline of 012. No licence is installed, so EngineWorker.exe refuses at start (its Main
+    /// constructs CompositorHelper, the licence check, before serving the pipe) and ComparisonJob.Run checks again.
+    /// The comparison tests therefore start behind that check: they call CompositorHelper.Compose, the engine driving
+    /// that the worker runs once the check has passed, in this process.
+    /// </summary>
+    [TestFixture]
+    public class ComparisonPipelineTests
+    {
+        private static byte[] Rtf(params string[] paragraphs) => RtfConversion.ToRtf(paragraphs);
+
+        private static byte[] Docx(params string[] paragraphs)
+        {
+            var ms = new MemoryStream();
+            using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
+            {
+                void Add(string name, string xml)
+                {
+                    using (var w = new StreamWriter(zip.CreateEntry(name).Open())) w.Write(xml);
+                }
+                Add("[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/word/document.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"/></Types>");
+                Add("_rels/.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"word/document.xml\"/></Relationships>");
+                Add("word/document.xml", "<w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><w:body>"
+                    + string.Concat(paragraphs.Select(p => $"<w:p><w:r><w:t xml:space=\"preserve\">{p}</w:t></w:r></w:p>")) + "</w:body></w:document>");
+            }
+            return ms.ToArray();
+        }
+
+        private static ComparisonJobResult Compare(byte[] original, byte[] modified, ResponseOptions options)
+        {
+            return CompositorHelper.Compose(new ComparisonJob
+            {
+                Original = original,
+                Modified = modified,
+                ResultsOptions = options,
+                OptionsSetPath = CompositorHelper.ResolveFilename("RenderingSets/Standard.set"),
+                CompareOptions = ""
+            });
+        }
+
+        private static List<ConversionData> Convert(byte[] original, byte[] modified)
+        {
+            var data = new List<ConversionData>
+            {
+                new ConversionData { Data = original, DataType = FileRole.Original },
+                new ConversionData { Data = modified, DataType = FileRole.Modified }
+            };
+            RtfConversion.ConvertToCompareCompatibleFormat(data, false, 0);
+            return data;
+        }
+
+        private static void AssertCounts(string summary, int insertions, int deletions, int moves)
+        {
+            var changes = XDocument.Parse(summary).Root.Element("Changes");
+            Assert.AreEqual(insertions, (int)changes.Attribute("insertions"), summary);
+            Assert.AreEqual(deletions, (int)changes.Attribute("deletions"), summary);
+            Assert.AreEqual(moves, (int)changes.Attribute("moves"), summary);
+        }
+
+        [Test]
+        public void RtfComparisonGivesRedlineRedlineMlAndSummary()
+        {
+            var original = Rtf("The quick brown fox jumps over the lazy dog.", "Alpha beta gamma delta.", "Keep this line.");
+            var modified = Rtf("The quick red fox jumps over the lazy dog.", "Keep this line.", "Alpha beta gamma delta.");
+
+            var result = Compare(original, modified, ResponseOptions.RedlinMlAndRtfAndSummary);
+
+            AssertCounts(result.Summary, 1, 1, 2);
+            var redlineMl = XDocument.Parse(result.RedlineMl).Root;
+            Assert.AreEqual("brown ", redlineMl.Descendants("del").Single().Value);
+            Assert.AreEqual("red ", redlineMl.Descendants("ins").Single().Value);
+            Assert.AreEqual("Alpha beta gamma delta.", redlineMl.Descendants("moveTo").Single().Value);
+            var rtf = Encoding.ASCII.GetString(result.Redline);
+            StringAssert.StartsWith(@"{\rtf", rtf);
+            StringAssert.Contains(@"\strike brown", rtf);
+        }
+
+        [Test]
+        public void DocxComparisonGivesDocxAndPdfRedlines()
+        {
+            var data = Convert(Docx("One two three.", "Four five six."), Docx("One two new three.", "Four six."));
+            Assert.AreEqual("docx", data[0].OriginalFileType);
+            Assert.IsTrue(data[1].IsConverted);
+
+            var docx = Compare(data[0].Data, data[1].Data, ResponseOptions.DocXWithSummary);
+            AssertCounts(docx.Summary, 1, 1, 0);
+            using (var zip = new ZipArchive(new MemoryStream(docx.Redline)))
+            using (var reader = new StreamReader(zip.GetEntry("word/document.xml").Open()))
+                StringAssert.Contains("five", reader.ReadToEnd());
+
+            var pdf = Compare(data[0].Data, data[1].Data, ResponseOptions.Pdf);
+            StringAssert.StartsWith("%PDF", Encoding.ASCII.GetString(pdf.Redline, 0, 8));
+        }
+
+        [Test]
+        public void PdfInputIsConvertedByPdfToWord()
+        {
+            var pdf = new MemoryStream();
+            new Aspose.Words.Document(new MemoryStream(Rtf("Hippogriffs fly over the castle."))).Save(pdf, Aspose.Words.SaveFormat.Pdf);
+
+            var data = Convert(pdf.ToArray(), Rtf("Hippogriffs fly."));
+
+            Assert.AreEqual("pdf", data[0].OriginalFileType);
+            Assert.IsTrue(data[0].IsConverted);
+            StringAssert.Contains("Hippogriffs fly over the castle.", Encoding.ASCII.GetString(data[0].Data));
+            Assert.IsFalse(data[1].RequireConversion);
+        }
+
+        [Test]
+        public void InputThatIsNoDocumentIsRefused()
+        {
+            Assert.Throws<InvalidDataException>(() => Convert(new byte[] { 1, 2, 3 }, Rtf("text")));
+        }
+
+        [Test]
+        public void UnlicensedComparerExecuteIsRefused()
+        {
+            // Comparer's static constructor applies the Aspose licence, which is refused, before the product's own check.
+            var ex = Assert.Throws<TypeInitializationException>(() => new Comparer().Execute(Rtf("a b"), Rtf("a c"), ResponseOptions.Rtf, ""));
+            StringAssert.Contains("Aspose.Total.lic", ex.InnerException.Message);
+            // The product's check (what LicenseCheck reports) refuses too: no licence file is recorded.
+            var licence = Assert.Throws<InvalidOperationException>(() => CompositorHelper.GetLicenseInfo(ConfigurationManager.AppSettings));
+            StringAssert.Contains("No Compare Server licence is installed", licence.Message);
+        }
+
+        [Test]
+        public void EngineWorkerRefusesWithoutLicence()
+        {
+            var helper = new OutOfProcessCompositorHelper { OptionsSetPath = CompositorHelper.ResolveFilename("RenderingSets/Standard.set") };
+            var ex = Assert.Throws<InvalidOperationException>(() => helper.Execute(new ByteArrayInputBuffer(Rtf("a b")), new ByteArrayInputBuffer(Rtf("a c")), ResponseOptions.Rtf, "",
+                out _, out _, out _, out _, out _, null, null));
+            StringAssert.Contains("No Compare Server licence is installed", ex.Message);
+        }
+    }
+}

@@ -1,0 +1,105 @@
+// Stand-in for the Interop.WSCompose interop assembly: canonical copy of the compositor's COM interface/enum (same GUID as the embedded copy in Taldetix.Fcs.Base).
+namespace Interop.WSCompose
+{
+    /// <summary>
+    /// Enum of numbered options for the WSCompose comparison engine; the numbers are what the
+    /// engine receives, so existing values must not change.
+    /// </summary>
+    
+    public enum OptIds
+    {
+        /// <summary>
+        /// Values 0 to 73 form a contiguous run; append new numeric options after 73.
+        /// </summary>
+        OPTID_IGNORE_DV_SUMMARY_READ = 0,
+        OPTID_IGNORE_IMAGES_READ = 1,
+        OPTID_IGNORE_OLE_READ = 2,
+        OPTID_FADE_OLD_CHANGES_WRITE = 3,
+        OPTID_ACCEPT_CHANGES_READ = 4,
+        OPTID_ACCEPT_OLD_CHANGES_WRITE = 5,
+        OPTID_IGNORE_FORMAT_CHANGES = 6,
+        OPTID_SHOW_INFO_TABLES = 7,
+        OPTID_SHOW_STATISTICS = 8,
+        OPTID_SHOW_LEGEND = 9,
+        OPTID_SHOW_SUMMARY = 10,
+        OPTID_TABLES_AT_START = 11,
+        OPTID_NUMBER_CHANGES = 12,
+        OPTID_NARROW_TABLES_TO_TEXT = 13,
+        OPTID_MOVES_AS_INSERT_DELETE = 14,
+        OPTID_USE_DELCHAR_FOR_MOVES = 15,
+        OPTID_CHANGENUM_BEFORE_CHANGE = 16,
+        OPTID_COMPRESS_DELETIONS = 17,
+        OPTID_MARKERS_IN_CELLS = 18,
+        OPTID_FORMATCHANGES_AS_INSDEL = 19,
+        OPTID_COMPARE_TABLE_CONTENTS = 20,
+        OPTID_TABLE_SHOWMODIFIEDONLY = 21,
+        OPTID_TABLE_SUPPRESSHIGHLIGHT = 22,
+        OPTID_DUPLICATED_TEXT_MATCHING = 23,
+        OPTID_SHOW_LISTNUM_CHANGES = 24,
+        OPTID_ALT_LISTNUM_CHANGES = 25,
+        OPTID_ENABLE_COMPARE_REDLINE = 26,
+        OPTID_USE_DV_FOOTER = 27,
+        OPTID_COMPARE_HEADERFOOTERS = 28,
+        OPTID_COMPARE_CHARACTERLEVEL = 29,
+        OPTID_DELETION_CHARACTER = 30,
+        OPTID_CELL_INSERT_COLOUR = 31,
+        OPTID_CELL_DELETE_COLOUR = 32,
+        OPTID_CELL_MOVE_COLOUR = 33,
+        OPTID_CELL_MERGE_COLOUR = 34,
+        OPTID_CELL_PAD_COLOUR = 35,
+        OPTID_SUMMARY_CONCISE = 36,
+        OPTID_SUMMARY_FULL = 37,
+        OPTID_HIGHLIGHT_WHITESPACE_CHANGES = 38,
+        OPTID_HIGHLIGHT_PARAGRAPH_CHANGES = 39,
+        OPTID_SHOW_MOVED_DELETIONS = 40,
+        OPTID_TALDETIX_COMPARISON = 41,
+        OPTID_HWND_FOR_PROGRESS = 42,
+        OPTID_MESSAGE_FOR_PROGRESS = 43,
+        OPTID_DELETIONSUMMARY = 44,
+        OPTID_REDUCED_REDLINE_ENABLE = 45,
+        OPTID_REDUCED_REDLINE_MIN_CONTEXT = 46,
+        OPTID_REDUCED_REDLINE_MAX_CONTEXT = 47,
+        OPTID_REDUCED_REDLINE_ALWAYS_INCLUDE_PREPARA = 48,
+        OPTID_REDUCED_TABLE_CONTEXT_ROW_COUNT = 49,
+        OPTID_COMPARE_CASEINSENSITIVE = 50,
+        OPTID_COMPARE_NUMERICCHARACTERLEVEL = 51,
+        OPTID_SHOW_REDLINE_OPTIONS = 52,
+        OPTID_COMPARE_FOOTNOTES = 53,
+        OPTID_RENDER_PAR_STYLECHANGES = 54,
+        OPTID_RENDER_CHAR_STYLECHANGES = 55,
+        OPTID_PARA_MATCH_THRESHOLD = 56,
+        OPTID_ALLOW_FAULT_TOLERANT_COMPARISON = 57,
+        OPTID_IGNORE_TEXTBOXES = 58,
+        OPTID_IGNORE_FIELDCODES = 59,
+        OPTID_IGNORE_TABLES = 60,
+        OPTID_IGNORE_DELETED_COMMENTS = 61,
+        OPTID_SHOW_CHANGES_TO_COMMENTS = 62,
+        OPTID_IGNORE_NUMBERED_LIST_STYLE = 63,
+        OPTID_SHOW_CHANGES_TO_IMAGES = 64,
+        OPTID_BLACK_AND_WHITE_FOOTERS = 65,
+        OPTID_BLACK_AND_WHITE_HEADERS = 66,
+        OPTID_COMPARE_FIELD_CONTENTS = 67,
+        OPTID_SHOW_FILENAMES_IN_STATISTICS = 68,
+        OPTID_SHOW_FOOTNOTEENDNOTENUM_CHANGES = 69,
+        OPTID_DISABLE_DV_BOOKMARKS = 70,
+        OPTID_DISABLE_FIELD_FLATTENING = 71,
+        OPTID_FLATTEN_IF_FIELDS = 72,
+        OPTID_COMPARE_TABLES_AS_ROWS = 73,
+        /// <summary>
+        /// From here on the values start at 1073741824, which is 0x40000000 (bit 30 set), and
+        /// increase by one: 1073741824 + 5 gives 1073741829.
+        /// </summary>
+        OPTID_TEMPLATE_FILENAME = 1073741824, 
+        OPTID_PROGRAM_NAME = 1073741824 + 1, 
+        OPTID_DOCUMENT_SOURCE = 1073741824 + 2, 
+        OPTID_CREATOR_COMMENT = 1073741824 + 3, 
+        OPTID_RENDERING_SET_NAME = 1073741824 + 4, 
+        OPTID_RENDERING_SET_TEXT = 1073741824 + 5, 
+        /// <summary>
+        /// 0x80000000, bit 31 alone, which is int.MinValue; unchecked keeps the cast to int from
+        /// failing at compile time.
+        /// </summary>
+        OPTID_SHOW_INPUT_SUMMARY = unchecked((int)(-2147483648))
+    }
+
+}
