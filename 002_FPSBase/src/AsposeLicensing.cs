@@ -27,7 +27,7 @@ namespace FPSBase
             catch (Exception e)
             {
                 ExceptionReporting.Report(e);
-                if (ExceptionReporting.ShouldThrowOnLicenseFailure(AsposeComponent.Words))
+                if (ExceptionReporting.ThrowOnLicenseFailure(AsposeComponent.Words))
                 {
                     // Rethrowing from the static constructor turns into a
                     // TypeInitializationException, and every later use of the type fails with it.
@@ -42,7 +42,7 @@ namespace FPSBase
             catch (Exception e)
             {
                 ExceptionReporting.Report(e);
-                if (ExceptionReporting.ShouldThrowOnLicenseFailure(AsposeComponent.Slides))
+                if (ExceptionReporting.ThrowOnLicenseFailure(AsposeComponent.Slides))
                 {
                     throw;
                 }
@@ -54,7 +54,7 @@ namespace FPSBase
             catch (Exception e)
             {
                 ExceptionReporting.Report(e);
-                if (ExceptionReporting.ShouldThrowOnLicenseFailure(AsposeComponent.Cells))
+                if (ExceptionReporting.ThrowOnLicenseFailure(AsposeComponent.Cells))
                 {
                     throw;
                 }
@@ -66,7 +66,7 @@ namespace FPSBase
             catch (Exception e)
             {
                 ExceptionReporting.Report(e);
-                if (ExceptionReporting.ShouldThrowOnLicenseFailure(AsposeComponent.Pdf))
+                if (ExceptionReporting.ThrowOnLicenseFailure(AsposeComponent.Pdf))
                 {
                     throw;
                 }

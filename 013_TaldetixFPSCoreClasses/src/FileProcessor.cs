@@ -3,7 +3,7 @@ using FPSBase;
 using FPSBase.Classes;
 using FPSBase.Classes.Conversion;
 using FPSBase.Classes.RenderCaching;
-using FPSBase.CommonObjects;
+using static FPSBase.CommonObjects;
 using FPSBase.Interfaces;
 using Taldetix.FPSCore.Classes.Conversion;
 using Taldetix.FPSCore.Classes.RenderCaching;
@@ -33,7 +33,7 @@ namespace Taldetix.FPSCore.Classes
         public string OutputExtension { get; set; }
 
         public FileProcessor(RenderSourceRequest request, string outputExtension, IStreamContentCache cache, IExceptionReporting exceptionReporting,
-            IEnvironment environment, ISettings settings, IS3SecretKeyProvider secretKeyProvider,
+            IEnvironment environment, ISettings settings, IS3SecretKeyProvider secretKeyProvider = null,
             IStorageFileProviderFactory storageFileProviderFactory = null)
         {
             OutputExtension = outputExtension;
@@ -45,6 +45,7 @@ namespace Taldetix.FPSCore.Classes
             _secretKeyProvider = secretKeyProvider;
             _storageFileProviderFactory = storageFileProviderFactory;
             Extension = _request.FileProvider.Extension.ToLower();
+            if (ImageMagickProcessor.IsHandledType(Extension)) ImageMagickProcessor.SetCacheVersion(_request);
         }
 
         public FileProcessor(string filename, IEnumerable<KeyValuePair<string, string>> properties, IStreamContentCache cache,
@@ -66,6 +67,7 @@ namespace Taldetix.FPSCore.Classes
             }
             _request = new RenderSourceRequest(CreateStorageFileProvider(filename, properties));
             Extension = _request.FileProvider.Extension.ToLower();
+            if (ImageMagickProcessor.IsHandledType(Extension)) ImageMagickProcessor.SetCacheVersion(_request);
             PerformanceContext.Current.Initialize(filename, Extension);
         }
 
@@ -266,7 +268,7 @@ namespace Taldetix.FPSCore.Classes
                 try
                 {
                     mutex.WaitOne();
-                    var cachedRender = _cache.GetItem(purpose, key, renderFunc, cacheCheckOnly: pageParams.CacheOnly, saveToCache: true);
+                    var cachedRender = _cache.GetItem(purpose, key, renderFunc, pageParams.CacheOnly, true);
 
                     if (ShouldQueueBackgroundFollowOnWork(cachedRender))
                     {

@@ -115,9 +115,11 @@ namespace FPSBase.Classes
             }
         }
 
+        private static readonly char[] Units = "ptxmcinem%".ToCharArray();
+
         /// <summary>
         /// Copies the SVG node by node and rewrites only the svg start element. Any fixed width and
-        /// height become 100%, and the original size moves into a viewbox, so the image scales
+        /// height become 100%, and the original size moves into a viewBox, so the image scales
         /// while keeping its proportions.
         /// </summary>
         private static MemoryStream PostProcessSvg(MemoryStream src)
@@ -168,15 +170,14 @@ namespace FPSBase.Classes
 
                         attributes["width"] = "100%";
                         attributes["height"] = "100%";
-                        if (attributes.ContainsKey("viewbox"))
+                        if (attributes.ContainsKey("viewBox"))
                         {
-                            attributes.Remove("viewbox");
+                            attributes.Remove("viewBox");
                         }
 
-                        // The viewbox is built only when both width and height exist. For example,
-                        // width 595 and height 842 give "0 0 595 842". Units such as "pt" are
-                        // copied into it unchanged.
-                        attributes.Add("viewbox", "0 0 " + originalWidth + " " + originalHeight);
+                        // The viewBox is built only when both width and height exist. For example,
+                        // width 595pt and height 842pt give "0 0 595 842": units are dropped.
+                        attributes.Add("viewBox", "0 0 " + originalWidth.TrimEnd(Units) + " " + originalHeight.TrimEnd(Units));
                     }
 
                     //Write all other attributes

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using CommonObjects;
+using static FPSBase.CommonObjects;
 using FPSBase.Classes.RenderCaching;
 
 namespace FPSBase.Interfaces

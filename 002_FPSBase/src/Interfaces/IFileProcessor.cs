@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
-using CommonObjects;
+using static FPSBase.CommonObjects;
 
 namespace FPSBase.Interfaces
 {

@@ -12,7 +12,7 @@ using FPSBase;
 using FPSBase.Classes;
 using FPSBase.Classes.Conversion;
 using FPSBase.Classes.RenderCaching;
-using FPSBase.CommonObjects;
+using static FPSBase.CommonObjects;
 using FPSBase.Interfaces;
 using Taldetix.FPSCore.Classes.RenderCaching;
 using Taldetix.FPSCore.Classes.Conversion.ChangeFinding;

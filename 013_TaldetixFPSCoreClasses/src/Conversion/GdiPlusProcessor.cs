@@ -8,7 +8,7 @@ using System.Security;
 using FPSBase;
 using FPSBase.Classes.Conversion;
 using FPSBase.Classes.RenderCaching;
-using FPSBase.CommonObjects;
+using static FPSBase.CommonObjects;
 using FPSBase.Interfaces;
 using Taldetix.FPSCore.Classes.Thumbnailing;
 

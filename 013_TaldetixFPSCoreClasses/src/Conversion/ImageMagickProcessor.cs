@@ -10,7 +10,7 @@ using FPSBase;
 using FPSBase.Classes;
 using FPSBase.Classes.Conversion;
 using FPSBase.Classes.RenderCaching;
-using FPSBase.CommonObjects;
+using static FPSBase.CommonObjects;
 using FPSBase.Interfaces;
 using Taldetix.FPSCore.Classes.RenderCaching;
 using File = System.IO.File;
@@ -31,9 +31,15 @@ namespace Taldetix.FPSCore.Classes.Conversion
             ISettings settings)
             : base(provider, cache, exceptionReporting, settings)
         {
-            // Setting the cache version keeps cached results from this processor separate from
-            // entries with other versions.
-            provider.SetCacheVersion(".2");
+        }
+
+        /// <summary>
+        /// Keeps cached results from this processor separate from entries with other versions; set
+        /// once per request, before its cache key is first used.
+        /// </summary>
+        public static void SetCacheVersion(RenderSourceRequest request)
+        {
+            request.SetCacheVersion(".2");
         }
 
         public override IEnumerable<string> GetSupportedExtensions()

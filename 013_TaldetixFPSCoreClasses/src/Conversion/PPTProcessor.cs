@@ -7,14 +7,14 @@ namespace Taldetix.FPSCore.Classes.Conversion
 	using System.IO;
 	using System.Linq;
 	using System.Text;
-	using Taldetix.FPSBase;
-	using Taldetix.FPSBase.Classes.Conversion;
-	using Taldetix.FPSBase.Classes.RenderCaching;
-	using Taldetix.FPSBase.CommonObjects;
-	using Taldetix.FPSBase.Interfaces;
+	using FPSBase;
+	using FPSBase.Classes.Conversion;
+	using FPSBase.Classes.RenderCaching;
+	using static FPSBase.CommonObjects;
+	using FPSBase.Interfaces;
 	using Aspose.Slides;
 	using Aspose.Slides.Export;
-	using Taldetix.FPSBase.Classes;
+	using FPSBase.Classes;
 
 	public class PPTProcessor : DocProcessorBase
 	{

@@ -11,13 +11,14 @@ using FPSBase;
 using FPSBase.Classes;
 using FPSBase.Classes.Conversion;
 using FPSBase.Classes.RenderCaching;
-using FPSBase.CommonObjects;
+using static FPSBase.CommonObjects;
 using FPSBase.Interfaces;
-using Presentation = Aspose.Slides.Presentation;
 using SlideSize = DocumentFormat.OpenXml.Presentation.SlideSize;
 
 namespace Taldetix.FPSCore.Classes.Conversion
 {
+    using Presentation = Aspose.Slides.Presentation;
+
     /// <summary>
     /// Presentation processor for the extensions listed in handledExtensions, rendering through
     /// Aspose.Slides and reading slide sizes with the Open XML SDK.
@@ -56,7 +57,7 @@ namespace Taldetix.FPSCore.Classes.Conversion
                 ExceptionReporting.Report(e);
                 // A license failure is always reported; it only stops type initialisation when the
                 // reporting policy says so, otherwise rendering goes on unlicensed.
-                if (ExceptionReporting.ShouldThrowOnLicenseFailure(AsposeComponent.slides))
+                if (ExceptionReporting.ThrowOnLicenseFailure(AsposeComponent.Slides))
                     throw;
             }
         }
@@ -300,7 +301,7 @@ namespace Taldetix.FPSCore.Classes.Conversion
                     {
                         foreach (IComment comment in sld.GetSlideComments(null))
                         {
-                            tw.WriteLine(comment.Author + " : " + comment.Text);
+                            tw.WriteLine(comment.Author.Name + " : " + comment.Text);
                         }
                     }
                 }

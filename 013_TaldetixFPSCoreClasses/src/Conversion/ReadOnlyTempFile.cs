@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using Alphaleonis.Win32.Filesystem;
-using File = Alphaleonis.Win32.Filesystem.File;
 
 namespace Taldetix.FPSCore.Classes.Conversion
 {
@@ -19,9 +17,11 @@ namespace Taldetix.FPSCore.Classes.Conversion
             {
                 if (!string.IsNullOrEmpty(fileStream.Name) && File.Exists(fileStream.Name))
                 {
-                    // The path now points at the caller's own file, so Dispose will try to delete
-                    // that file; the generated temp path stays tracked.
+                    // The path now points at the caller's own file, which Dispose leaves in place;
+                    // the generated temp path is no longer tracked.
+                    RememberActiveItems.RemoveActiveItem(_path);
                     _path = fileStream.Name;
+                    _keepFile = true;
                     return;
                 }
             }

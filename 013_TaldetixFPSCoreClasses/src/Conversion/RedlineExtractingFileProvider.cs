@@ -33,21 +33,20 @@ namespace Taldetix.FPSCore.Classes.Conversion
         {
             if (_buffer == null)
             {
-                CFSConfiguration configuration = CFSConfiguration.Default;
-                CompoundFile wdfFile = new CompoundFile(_wdfProvider.GetContent(), CFSUpdateMode.ReadOnly, configuration);
-                var rootStorage = wdfFile.RootStorage;
+                RootStorage wdfFile = RootStorage.Open(_wdfProvider.GetContent(), StorageModeFlags.None);
+                var rootStorage = wdfFile;
                 var compositeDocStorageId = GetStorageId(ReadStorageIndex(rootStorage), "CompositeDoc");
-                var compDocStorage = rootStorage.GetStorage(compositeDocStorageId);
+                var compDocStorage = rootStorage.OpenStorage(compositeDocStorageId);
                 // The storage names are looked up through each level's StorageIndex: the root
                 // gives CompositeDoc, and CompositeDoc gives BookmarkedFile.
                 var bookmarkedFileStorageId = GetStorageId(ReadStorageIndex(compDocStorage), "BookmarkedFile");
-                var bookmarkStream = compDocStorage.GetStream(bookmarkedFileStorageId);
+                var bookmarkStream = compDocStorage.OpenStream(bookmarkedFileStorageId);
                 // The first 6 bytes of the stream are skipped before raw deflate data begins.
-                var docStream = new DeflateStream(new MemoryStream(bookmarkStream.GetData()) { Position = 6 }, CompressionMode.Decompress);
+                var docStream = new DeflateStream(new MemoryStream(GetData(bookmarkStream)) { Position = 6 }, CompressionMode.Decompress);
                 var outStream = new MemoryStream();
                 docStream.CopyTo(outStream);
                 _buffer = outStream.ToArray();
-                wdfFile.Close();
+                wdfFile.Dispose();
             }
 
             return new MemoryStream(_buffer);
@@ -64,10 +63,20 @@ namespace Taldetix.FPSCore.Classes.Conversion
             return bits[index + 1];
         }
 
-        private static List<string> ReadStorageIndex(CFStorage rootStorage)
+        private static byte[] GetData(Stream stream)
         {
-            var stream = rootStorage.GetStream("StorageIndex");
-            var bytes = stream.GetData();
+            using (stream)
+            using (var ms = new MemoryStream())
+            {
+                stream.CopyTo(ms);
+                return ms.ToArray();
+            }
+        }
+
+        private static List<string> ReadStorageIndex(Storage rootStorage)
+        {
+            var stream = rootStorage.OpenStream("StorageIndex");
+            var bytes = GetData(stream);
             var sb = new StringBuilder();
             foreach (var b in bytes)
             {

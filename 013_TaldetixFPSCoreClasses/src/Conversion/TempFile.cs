@@ -1,5 +1,5 @@
 using System;
-using Alphaleonis.Win32.Filesystem;
+using System.IO;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace Taldetix.FPSCore.Classes.Conversion
@@ -23,8 +23,12 @@ namespace Taldetix.FPSCore.Classes.Conversion
             try
             {
                 // Delete and untrack are attempted together; if deletion fails the path stays
-                // tracked, so it can be found later as an old item.
-                File.Delete(_path);
+                // tracked, so it can be found later as an old item. A file that belongs to the
+                // caller is left in place.
+                if (!_keepFile)
+                {
+                    File.Delete(_path);
+                }
                 RememberActiveItems.RemoveActiveItem(_path);
             }
             catch (Exception)
@@ -33,5 +37,6 @@ namespace Taldetix.FPSCore.Classes.Conversion
         }
 
         protected string _path;
+        protected bool _keepFile;
     }
 }

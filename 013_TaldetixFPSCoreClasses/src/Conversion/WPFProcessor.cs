@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using Taldetix.FPSBase;
-using Taldetix.FPSBase.Classes;
-using Taldetix.FPSBase.Classes.Conversion;
-using Taldetix.FPSBase.Classes.RenderCaching;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase;
+using FPSBase.Classes;
+using FPSBase.Classes.Conversion;
+using FPSBase.Classes.RenderCaching;
+using FPSBase.Interfaces;
 
 namespace Taldetix.FPSCore.Classes.Conversion
 {

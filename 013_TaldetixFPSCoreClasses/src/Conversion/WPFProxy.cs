@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
-using Taldetix.FPSBase;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase;
+using FPSBase.Interfaces;
 using Taldetix.Presentation.UI.Controls;
 
 namespace Taldetix.FPSCore.Classes.Conversion

@@ -4,13 +4,11 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
-using Taldetix.FPSBase;
-using Taldetix.FPSBase.Classes.Conversion;
-using Taldetix.FPSBase.Classes.RenderCaching;
-using Taldetix.FPSBase.CommonObjects;
-using Taldetix.FPSBase.Interfaces;
-using Taldetix.FPSBase.Logging;
-using Taldetix.FPSBase.Utilities;
+using FPSBase;
+using FPSBase.Classes.Conversion;
+using FPSBase.Classes.RenderCaching;
+using static FPSBase.CommonObjects;
+using FPSBase.Interfaces;
 
 namespace Taldetix.FPSCore.Classes.Conversion
 {

@@ -7,12 +7,12 @@ using System.IO;
 using System.Linq;
 using Aspose.Cells;
 using Aspose.Cells.Rendering;
-using Taldetix.FPSBase;
-using Taldetix.FPSBase.Classes;
-using Taldetix.FPSBase.Classes.Conversion;
-using Taldetix.FPSBase.Classes.RenderCaching;
-using Taldetix.FPSBase.CommonObjects;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase;
+using FPSBase.Classes;
+using FPSBase.Classes.Conversion;
+using FPSBase.Classes.RenderCaching;
+using static FPSBase.CommonObjects;
+using FPSBase.Interfaces;
 
 namespace Taldetix.FPSCore.Classes.Conversion
 {

@@ -7,7 +7,7 @@ using FPSBase;
 using FPSBase.Classes;
 using FPSBase.Classes.Conversion;
 using FPSBase.Classes.RenderCaching;
-using FPSBase.CommonObjects;
+using static FPSBase.CommonObjects;
 using FPSBase.Interfaces;
 using Aspose.Pdf;
 using Aspose.Pdf.Devices;
@@ -55,7 +55,13 @@ namespace Taldetix.FPSCore.Classes.Conversion
         {
             if (fileType == "pdf")
             {
-                return _request.FileProvider.GetContent();
+                using (var docLease = CacheLayer.GetRenderingObject<Document>(_request, _exceptionReporting, _settings, new XpsLoadOptions()))
+                {
+                    var pdfStream = new MemoryStream();
+                    docLease.Target.Save(pdfStream);
+                    pdfStream.Position = 0;
+                    return pdfStream;
+                }
             }
             else
             {
@@ -75,7 +81,9 @@ namespace Taldetix.FPSCore.Classes.Conversion
 
         public override Stream AppendContent(Dictionary<string, object> content)
         {
-            using (var docLease = CacheLayer.GetRenderingObject<Document>(_request, _exceptionReporting, _settings, new XpsLoadOptions()))
+            // XPdfProcessor hands its PDFs on to here; they load without the XPS options.
+            var loadOptions = XPdfProcessor.IsHandledType(_request.FileProvider.Extension) ? new object[0] : new object[] { new XpsLoadOptions() };
+            using (var docLease = CacheLayer.GetRenderingObject<Document>(_request, _exceptionReporting, _settings, loadOptions))
             {
                 return TimeLimitJob.ExecuteWithTimeLimit(_settings.AsposeAppendTimeLimit, docLease, () =>
                 {
@@ -110,7 +118,7 @@ namespace Taldetix.FPSCore.Classes.Conversion
                     outputStream.Position = 0;
 
                     return outputStream;
-                }, lease:false);
+                }, needSTA:false);
             }
         }
 
@@ -127,6 +135,7 @@ namespace Taldetix.FPSCore.Classes.Conversion
                 var imageStream = new MemoryStream();
                 // Convert a particular page and save the image to stream
                 imageDevice.Process(pdfPage, imageStream);
+                imageStream.Position = 0;
                 // The image stream stays open, since a GDI+ Image reads from its stream for its
                 // whole lifetime.
                 return Image.FromStream(imageStream);

@@ -13,10 +13,10 @@ using FPSBase;
 using FPSBase.Classes;
 using FPSBase.Classes.Conversion;
 using FPSBase.Classes.RenderCaching;
-using FPSBase.CommonObjects;
+using static FPSBase.CommonObjects;
 using FPSBase.Interfaces;
 using Taldetix.FPSCore.Classes.RenderCaching;
-using File = Alphaleonis.Win32.Filesystem.File;
+using File = System.IO.File;
 using Image = System.Drawing.Image;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 
@@ -67,10 +67,10 @@ namespace Taldetix.FPSCore.Classes.Conversion
                         {
                             if (line.Contains("size:") && line.StartsWith("Page"))
                             {
-                                // For "Page    1 size: 595 x 841 pts", the captured value splits
-                                // on single spaces into "1","size:","595","x","841", so indexes 0,
-                                // 2 and 4 hold page, width and height.
-                                var dimensions = MatchRegex(@"^Page\s+(?<value>.*?)$", line).Split(' ');
+                                // For "Page    1 size: 595 x 841 pts" (poppler pads with more
+                                // spaces), the captured value splits into "1","size:","595","x","841",
+                                // so indexes 0, 2 and 4 hold page, width and height.
+                                var dimensions = MatchRegex(@"^Page\s+(?<value>.*?)$", line).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                                 var pageNumber = int.Parse(dimensions[0]);
                                 var width = double.Parse(dimensions[2]);
                                 var height = double.Parse(dimensions[4]);
@@ -144,10 +144,10 @@ namespace Taldetix.FPSCore.Classes.Conversion
                     try
                     {
                         proc.Execute(_settings.XpdfConvertTimeOut);
-                        // pdftoppm names its output with the page number zero-padded to six
-                        // digits, e.g. page 12 becomes pageimage-000012.ppm.
-                        var pageDonorFile = $"pageimage-{pageParams.PageNumber:D6}.ppm";
-                        var pageFilePath = Path.Combine(outputFolder.FolderPath, pageDonorFile);
+                        // xpdf's pdftoppm pads the page number to six digits (pageimage-000012.ppm),
+                        // poppler's to the digits of the page count (pageimage-12.ppm); the folder
+                        // holds only the one page.
+                        var pageFilePath = System.IO.Directory.GetFiles(outputFolder.FolderPath, "pageimage-*.ppm").Single();
                         // The PPM file is turned into JPEG on standard output, and the bitmap is
                         // read from those bytes without a second temp file.
                         using (var proc2 = new ProcessRunner { Arguments = $"--quality 97 \"{pageFilePath}\"", Command = Path.Combine(GetAppPath(), "pnmtojpeg.exe") })

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Concurrent;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase.Interfaces;
 
 namespace Taldetix.FPSCore.Classes.RenderCaching
 {

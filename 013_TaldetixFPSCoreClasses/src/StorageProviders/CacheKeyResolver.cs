@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase.Interfaces;
 
 namespace Taldetix.FPSCore.Classes.StorageProviders
 {

@@ -5,9 +5,9 @@ using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
-using Taldetix.FPSBase.Classes;
-using Taldetix.FPSBase.Classes.RenderCaching;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase.Classes;
+using FPSBase.Classes.RenderCaching;
+using FPSBase.Interfaces;
 using Taldetix.FPSCore.Classes.RenderCaching;
 
 namespace Taldetix.FPSCore.Classes.StorageProviders

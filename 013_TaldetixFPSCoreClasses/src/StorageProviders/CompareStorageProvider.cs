@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using Taldetix.FPSBase.Interfaces;
-using Directory = Alphaleonis.Win32.Filesystem.Directory;
+using FPSBase.Interfaces;
+using Directory = System.IO.Directory;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace Taldetix.FPSCore.Classes.StorageProviders

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase.Interfaces;
 using Taldetix.FPSCore.Classes.Conversion;
 
 namespace Taldetix.FPSCore.Classes.StorageProviders

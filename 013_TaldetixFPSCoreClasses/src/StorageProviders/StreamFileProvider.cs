@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase.Interfaces;
 
 namespace Taldetix.FPSCore.Classes.StorageProviders
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase.Interfaces;
 
 namespace Taldetix.FPSCore.Classes.StorageProviders
 {

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
-using Taldetix.FPSBase.Interfaces;
+using FPSBase.Interfaces;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace Taldetix.FPSCore.Classes.StorageProviders

@@ -7,8 +7,8 @@ using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
-using Taldetix.FPSBase.Interfaces;
-using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
+using FPSBase.Interfaces;
+using FileInfo = System.IO.FileInfo;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace Taldetix.FPSCore.Classes.StorageProviders

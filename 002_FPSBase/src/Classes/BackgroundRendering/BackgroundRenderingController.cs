@@ -62,7 +62,7 @@ namespace FPSBase.Classes.BackgroundRendering
             }
         }
 
-        public void QueueBackgroundRendering(IFileProcessor fp, IImagePageRenderParams pageParams, int additionalPages)
+        public void QueueBackgroundRendering(IFileProcessor fp, IImagePageRenderParams pageParams, int additionalPages = 3)
         {
             // Caps the backlog at about 100 items. TimeSpan.MinValue lets any item leave
             // regardless of age.

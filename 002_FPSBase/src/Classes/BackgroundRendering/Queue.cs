@@ -6,13 +6,6 @@ using System.Linq;
 
 namespace FPSBase.Classes.BackgroundRendering
 {
-    interface IQueue<T> : IEnumerable<T> where T : class
-    {
-        void Enqueue(T item);
-        T Dequeue(TimeSpan minimumAge);
-        int Count { get; }
-    }
-
     /// <summary>
     /// Records the time an item was enqueued so dequeuing can wait until the item reaches a minimum
     /// age.

@@ -75,32 +75,31 @@ namespace FPSBase.Classes.Conversion
         {
             Interlocked.Increment(ref _removedItems);
 
-            using (var lease = await GetLease(arguments))
+            // The lease is taken and released on the same pool thread, as its monitor needs.
+            await Task.Run(() =>
             {
-                try
+                using (var lease = GetLease(arguments))
                 {
-                    IDisposable value = lease.Target as IDisposable;
-                    if (value == null)
+                    try
                     {
-                        return;
+                        IDisposable value = lease.Target as IDisposable;
+                        if (value == null)
+                        {
+                            return;
+                        }
+                        value.Dispose();
                     }
-                    value.Dispose();
+                    catch (Exception)
+                    {
+                        // we're in a background thread, just give up
+                    }
                 }
-                catch (Exception)
-                {
-                    // we're in a background thread, just give up
-                }
-            }
+            });
         }
 
-        private static Task<Lease<object>> GetLease(CacheEntryRemovedArguments arguments)
+        private static Lease<object> GetLease(CacheEntryRemovedArguments arguments)
         {
-            // The task is created but never started, so awaiting it does not complete; the code
-            // after the await does not run.
-            return new Task<Lease<object>>(() =>
-            {
-                return new Lease<object>(arguments.CacheItem.Key, arguments.CacheItem.Value);
-            });
+            return new Lease<object>(arguments.CacheItem.Key, arguments.CacheItem.Value);
         }
 
         public static void Add(object objectToCache, string key)

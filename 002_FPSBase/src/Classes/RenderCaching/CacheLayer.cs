@@ -10,7 +10,6 @@ using System.Runtime.Serialization;
 using System.Threading;
 using Aspose.Cells;
 using Aspose.Words;
-using Aspose.Words.Settings;
 using FPSBase.Classes.BackgroundRendering;
 using FPSBase.Classes.Conversion;
 using FPSBase.Interfaces;

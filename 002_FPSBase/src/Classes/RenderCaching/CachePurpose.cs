@@ -10,6 +10,18 @@ namespace FPSBase.Classes.RenderCaching
         PageInfo,
         ChangeLocation,
         DocumentInMemory,
-        ConvertedDocument
+        ConvertedDocument,
+        FileSystemAtWebFarmSharedLocation,
+
+        // Names the callers use for the purposes above.
+        Source = SourceDocument,
+        InputCache = SourceDocument,
+        Page = RenderedImage,
+        Render = RenderedImage,
+        View = RenderedImage,
+        Preparation = PageInfo,
+        Converion = PageInfo,
+        ChangeMapping = ChangeLocation,
+        InputConversion = ConvertedDocument
     }
 }

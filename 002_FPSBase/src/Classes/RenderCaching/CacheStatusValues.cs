@@ -7,6 +7,12 @@ namespace FPSBase.Classes.RenderCaching
     {
         NotCached,
         Cached,
-        NegativeCached
+        NegativeCached,
+
+        // Names the callers use for the values above.
+        Invalid = NotCached,
+        CacheEntryFound = Cached,
+        CacheNegativeEntryFound = NegativeCached,
+        Failed = NegativeCached
     }
 }

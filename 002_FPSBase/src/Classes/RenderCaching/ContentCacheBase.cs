@@ -380,8 +380,7 @@ namespace FPSBase.Classes.RenderCaching
         }
 
         /// <summary>
-        /// Lazy reader that disposes the stream, through the reader, once enumeration ends,
-        /// including when Take stops early.
+        /// Lazy reader that disposes the stream, through the reader, once enumeration ends.
         /// </summary>
         private static IEnumerable<string> ReadLines(Stream fileStream)
         {
@@ -397,9 +396,9 @@ namespace FPSBase.Classes.RenderCaching
             var failStream = GetNegativeCacheStream(cacheKey);
             try
             {
-                // At most 10 lines are kept, joined with CRLF, so a long stored stack trace is cut
-                // short.
-                var reason = string.Join("\r\n", ReadLines(failStream).Take(10));
+                // Every line is kept, joined with CRLF, so the failure strategy reads the whole
+                // stored text back.
+                var reason = string.Join("\r\n", ReadLines(failStream));
                 // Text starting with "HTTP:" is returned unchanged so the stored HTTP failure
                 // stays readable for the failure strategy.
                 if (reason.StartsWith(HttpErrorPrefix))

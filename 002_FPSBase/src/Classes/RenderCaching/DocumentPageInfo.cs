@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CommonObjects;
+using static FPSBase.CommonObjects;
 
 namespace FPSBase.Classes.RenderCaching
 {
