@@ -17,10 +17,8 @@ namespace Document.Services.EngineWorker {
 
       log.Info($"EngineWorker {Process.GetCurrentProcess().Id} starting.");
 
-      // Runs outside the try, so a failure here escapes Main unlogged.
-      new CompositorHelper(ConfigurationManager.AppSettings);
-
       try {
+        new CompositorHelper(ConfigurationManager.AppSettings);
         // A missing argument throws here, inside the try, so it is logged and returns -1.
         log.Info($"EngineWorker {Process.GetCurrentProcess().Id} starting remoting server with arguments {args[0]}, {args[1]}.");
         new PipeRemotingServer(args[0], args[1]).ProcessMessages();

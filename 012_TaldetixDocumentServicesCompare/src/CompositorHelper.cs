@@ -4,11 +4,6 @@ using System.Configuration;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Security.Cryptography;
 using System.Text;
 using Interop.WSCompose;
@@ -110,7 +105,7 @@ namespace Taldetix.Document.Services.Compare
                 options.LoadRenderingOptions(job.CompareOptions.Replace('\r', ' '));
 
             IWSCompositor3 compositor = new WSCompositor();
-            Configure(options, compositor);
+            options.Configure(compositor);
             var infos = new StringBuilder();
             foreach (var info in new[] { Tuple.Create("Original", job.OriginalInfo), Tuple.Create("Modified", job.ModifiedInfo) })
             {
@@ -159,49 +154,6 @@ namespace Taldetix.Document.Services.Compare
                 Directory.Delete(workPath, true);
             }
             return result;
-        }
-
-        /// <summary>
-        /// CompareOptions.Configure takes Taldetix.Fcs.Base's embedded (type-identified) copy of IWSCompositor2. The
-        /// .NET Framework joins that copy to the interop assembly's interface by type equivalence; Mono has none, so
-        /// there the engine is handed over through a proxy of the embedded interface that forwards each call to it.
-        /// </summary>
-        private static void Configure(Taldetix.FCS.Base.CompareOptions options, IWSCompositor3 compositor)
-        {
-            var configure = typeof(Taldetix.FCS.Base.CompareOptions).GetMethod("Configure");
-            var embeddedType = configure.GetParameters()[0].ParameterType;
-            var engine = embeddedType.IsInstanceOfType(compositor) ? compositor : new EmbeddedInterfaceProxy(embeddedType, compositor).GetTransparentProxy();
-            try
-            {
-                configure.Invoke(options, new[] { engine });
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        private class EmbeddedInterfaceProxy : RealProxy, IRemotingTypeInfo
-        {
-            private readonly object _target;
-
-            public EmbeddedInterfaceProxy(Type embeddedType, object target) : base(embeddedType)
-            {
-                _target = target;
-                TypeName = embeddedType.FullName;
-            }
-
-            public string TypeName { get; set; }
-
-            public bool CanCastTo(Type fromType, object o) => fromType.IsInterface;
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var parameterTypes = call.MethodBase.GetParameters().Select(p => p.ParameterType).ToArray();
-                var method = _target.GetType().GetMethod(call.MethodName, parameterTypes);
-                return new ReturnMessage(method.Invoke(_target, call.Args), null, 0, call.LogicalCallContext, call);
-            }
         }
 
         private static byte[] SaveAs(byte[] rtf, Aspose.Words.SaveFormat format)

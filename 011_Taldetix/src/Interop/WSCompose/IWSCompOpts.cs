@@ -10,7 +10,7 @@ namespace Interop.WSCompose
     /// A type-equivalent COM interface, matched to the COM type by its GUID. Member order sets the
     /// vtable slots, so the order must not change.
     /// </summary>
-    [ComImport, Guid("45C501FB-B63B-4EE7-8B5F-7254BC1E1B12"), CompilerGenerated, TypeIdentifier]
+    [ComImport, Guid("45C501FB-B63B-4EE7-8B5F-7254BC1E1B12")]
     public interface IWSCompOpts
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]

@@ -10,7 +10,7 @@ namespace Interop.WSCompose
     /// Base members are declared again so that the vtable layout matches the COM interface. Keep
     /// both the order and the DispIds as they are.
     /// </summary>
-    [ComImport, Guid("607C6A64-E592-4B11-AC5A-FBB807821B50"), CompilerGenerated, TypeIdentifier, ComVisible(false)]
+    [ComImport, Guid("607C6A64-E592-4B11-AC5A-FBB807821B50"), ComVisible(false)]
     public interface IWSCompositor2 : IWSCompOpts
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]

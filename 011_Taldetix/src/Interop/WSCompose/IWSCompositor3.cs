@@ -10,7 +10,7 @@ namespace Interop.WSCompose
     /// Members are declared in the COM vtable order, which differs from the DispId order. Do not
     /// reorder them or remove the repeated ones.
     /// </summary>
-    [ComImport, Guid("DF2CFBA9-232F-421D-A535-237F0E3BCB04"), CompilerGenerated, TypeIdentifier]
+    [ComImport, Guid("DF2CFBA9-232F-421D-A535-237F0E3BCB04")]
     public interface IWSCompositor3 : IWSCompositor2
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]

@@ -8,7 +8,7 @@ namespace Interop.WSCompose
     /// The compositor's input file: the document is handed over either as a buffer or as a file
     /// name. Only the two setters the input buffers use are declared.
     /// </summary>
-    [ComImport, Guid("8E0F2B6C-4D1A-4F63-9C1E-3B7A5D2E9F41"), CompilerGenerated, TypeIdentifier]
+    [ComImport, Guid("8E0F2B6C-4D1A-4F63-9C1E-3B7A5D2E9F41")]
     public interface IWSRTFFile4
     {
         [DispId(1)]

@@ -4,7 +4,6 @@ namespace Interop.WSCompose
     /// Enum of numbered options for the WSCompose comparison engine; the numbers are what the
     /// engine receives, so existing values must not change.
     /// </summary>
-    [System.Runtime.InteropServices.TypeIdentifier("801656BE-984B-43FB-98C5-D8FF81737581", "Interop.WSCompose.OptIds")]
     public enum OptIds
     {
         /// <summary>
