@@ -33,6 +33,12 @@ namespace Taldetix.WebServices.Support
 			return _impl.Read(buffer, offset, count);
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing) _impl.Dispose();
+			base.Dispose(disposing);
+		}
+
 		public override void Write(byte[] buffer, int offset, int count)
 		{
 			throw new NotImplementedException();

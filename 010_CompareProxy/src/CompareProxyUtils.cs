@@ -4,10 +4,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Web.Configuration;
-using FPSCore;
-using Helper;
 using Taldetix.Document.Services.Compare;
-using Taldetix.Document.Services.Compare.Comparer;
+using static Taldetix.Document.Services.Compare.Comparer;
 using CompareResults = Taldetix.Document.Services.Compare.CompareResults;
 
 namespace CompareProxy

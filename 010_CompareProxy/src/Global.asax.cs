@@ -8,6 +8,7 @@ using System.Web.Http;
 using System.Web.Mvc;
 using System.Web.Routing;
 using CompareProxy.FPSSupport;
+using CompareProxy.HealthChecks;
 using FPSBase;
 using FPSBase.Classes;
 using Hangfire;
@@ -18,12 +19,13 @@ using log4net;
 using log4net.Config;
 using SimpleInjector;
 using SimpleInjector.Integration.WebApi;
+using Taldetix.WebServices.Support;
 
 namespace CompareProxy
 {
     public class MvcApplication : HttpApplication
     {
-        private BackgroundJobServer _backgroundJobServer;
+        private static BackgroundJobServer _backgroundJobServer;
         private static Container _container;
         public static ILog Logger => LogManager.GetLogger(typeof(MvcApplication));
 
@@ -45,6 +47,9 @@ namespace CompareProxy
             container.RegisterWebApiControllers(System.Web.Http.GlobalConfiguration.Configuration);
             System.Web.Http.GlobalConfiguration.Configuration.DependencyResolver = new SimpleInjectorWebApiDependencyResolver(container);
 
+            // The configuration's collection is read-only; it is opened so blank values can be set.
+            typeof(System.Collections.Specialized.NameObjectCollectionBase).GetProperty("IsReadOnly", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(WebConfigurationManager.AppSettings, false);
             foreach (var appSettingsKey in WebConfigurationManager.AppSettings.AllKeys)
             {
                 if (WebConfigurationManager.AppSettings[appSettingsKey] == " ")
@@ -69,8 +74,8 @@ namespace CompareProxy
 
             var timeToKeep = TimeSpan.FromHours(int.Parse(timeToLiveSettings));
 
-            ExceptionReporting.ShouldThrowOnLicenseFailure = x => x == default(AsposeComponent);
-            ExceptionReporting.ReportCallback = exception => { };
+            FPSBase.ExceptionReporting.ShouldThrowOnLicenseFailure = x => x == default(AsposeComponent);
+            FPSBase.ExceptionReporting.ReportCallback = exception => { };
             PerformanceContext.UseRealPerfCounters = false;
 
             _container = container;
@@ -113,6 +118,18 @@ namespace CompareProxy
             RecurringJob.AddOrUpdate("clean-old-comparisons",
                 () => CleanupComparisons(timeToKeep),
                 Cron.MinuteInterval(15), queue: "cleanup");
+
+            RegisterHealthChecks();
+        }
+
+        static void RegisterHealthChecks()
+        {
+            var redlineFormat = WebConfigurationManager.AppSettings["compareServiceRedlineFormat"];
+            HealthCheck.AddCheck(new AliveCheck());
+            HealthCheck.AddCheck(new LicenseCheck());
+            HealthCheck.AddCheck(new CompareDocsCheck(redlineFormat));
+            HealthCheck.AddCheck(new ComparePdfCheck(redlineFormat));
+            HealthCheck.AddCheck(new AirbrakeCheck());
         }
 
         static void RegisterStorage(Container container)
@@ -141,7 +158,7 @@ namespace CompareProxy
 
             if(!string.IsNullOrEmpty(compareSalt))
                 //encrypt if salt is defined
-                container.Register(() => new EncryptingStorage(factoryFunc(), "encryptionSalt") as IStorage);
+                container.Register(() => new EncryptingStorage(factoryFunc(), compareSalt) as IStorage);
             else
                 container.Register(factoryFunc);
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Taldetix.FPSCore.Extensions;
 
 namespace CompareProxy
 {
@@ -34,8 +33,9 @@ namespace CompareProxy
 
         private string GetPathFor(string key)
         {
-            // Forward slashes in keys become backslashes, so "a/b" maps to root\a\b on Windows.
-            return System.IO.Path.Combine(_rootPath, key.Replace('/','\\'));
+            // Forward slashes in keys become the platform's separator, so "a/b" maps to the file b in
+            // the folder a under the root.
+            return System.IO.Path.Combine(_rootPath, key.Replace('/', System.IO.Path.DirectorySeparatorChar));
         }
 
         public void Store(string key, Stream data)

@@ -19,7 +19,7 @@ namespace CompareProxy
                 var expires = queryString.Get("Expires");
                 if ((signature == null) || (expires == null))
                 {
-                    actionContext.Result = new HttpStatusCodeResult(HttpStatusCode.BadRequest, "Missing signature.");
+                    actionContext.Result = new HttpStatusCodeResult((int)HttpStatusCode.BadRequest, "Missing signature.");
                     return;
                 }
                 var originalSource = queryString["originalSource"];
@@ -30,7 +30,7 @@ namespace CompareProxy
                 long currentTime = (DateTime.Now.ToUniversalTime().Ticks - EPOCH_TICKS) / TimeSpan.TicksPerSecond;
                 if ((signature != realSignature) || (currentTime >= intExpires))
                 {
-                    actionContext.Result = new HttpStatusCodeResult(HttpStatusCode.Forbidden, "Bad signature");
+                    actionContext.Result = new HttpStatusCodeResult((int)HttpStatusCode.Forbidden, "Bad signature");
                     return;
                 }
 

@@ -21,12 +21,12 @@ namespace CompareProxy
             config.Routes.MapHttpRoute(
                 name: "CompareApi",
                 routeTemplate: "api/Compare/{action}",
-                defaults: new { action = "Compare", controller = "" }
+                defaults: new { action = "", controller = "Compare" }
             );
             config.Routes.MapHttpRoute(
                 name: "UiCompareApi",
                 routeTemplate: "api/UICompare/{action}",
-                defaults: new { action = "UICompare", controller = "" }
+                defaults: new { action = "", controller = "UICompare" }
             );
 
             config.Routes.MapHttpRoute(name: "UtilityApi",

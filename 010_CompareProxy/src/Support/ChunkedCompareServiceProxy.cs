@@ -235,7 +235,7 @@ namespace CompareProxy.Support
                         DocumentSource = msource,
                         DocumentDescription = mdesc
                     },
-                    ResponseOption = execParams.ResponseOption
+                    ResponseOption = (CompareSvcProxy.ResponseOptions)execParams.ResponseOption
                 };
 
             var res = RunComparison(p);

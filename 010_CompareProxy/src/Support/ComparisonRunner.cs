@@ -35,7 +35,7 @@ namespace CompareProxy.Support
                 {
                     Original = origb,
                     Modified = modb,
-                    ResponseOption = resultFormat,
+                    ResponseOption = (ResponseOptions)resultFormat,
                     CompareOptions = renderingOptions,
                     OriginalDocumentInfo = originalDocumentInfo,
                     ModifiedDocumentInfo = modifiedDocumentInfo

@@ -41,7 +41,7 @@ namespace CompareProxy.Support
 			_storage = storage;
 		}
 
-		public IResponse StartGet(string root, string originalSourceUrl, string modifiedSourceUrl, string outputFormat, string renderingOptions, string originalSource, string originalDescription, string modifiedSource, string modifiedDescription)
+		public IResponse StartGet(string root, string originalSourceUrl, string modifiedSourceUrl, string outputFormat, string renderingOptions = null, string originalSource = null, string originalDescription = null, string modifiedSource = null, string modifiedDescription = null)
 		{
 			// The external id doubles as the Hangfire hash key that maps to the internal job id,
 			// and as the key of the stored result.

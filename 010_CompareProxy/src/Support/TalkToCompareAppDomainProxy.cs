@@ -1,6 +1,6 @@
 using System;
 using Taldetix.Document.Services.Compare;
-using Taldetix.Document.Services.Compare.Comparer;
+using static Taldetix.Document.Services.Compare.Comparer;
 
 namespace CompareProxy.Support
 {

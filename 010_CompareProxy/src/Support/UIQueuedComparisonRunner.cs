@@ -3,7 +3,7 @@ using Hangfire;
 using CompareProxy.FPSSupport;
 using System.Threading.Tasks;
 using System.Net;
-using FPSBase.CommonObjects;
+using static FPSBase.CommonObjects;
 
 namespace CompareProxy.Support
 {

@@ -6,7 +6,7 @@ using System.Net.Http.Headers;
 using System.Web.Hosting;
 using System.Web.Http;
 using System.Web.Http.Description;
-using FPSBase.CommonObjects;
+using static FPSBase.CommonObjects;
 using Taldetix.FPSCore.Classes.Conversion;
 using CompareProxy.ChangeSummary;
 
