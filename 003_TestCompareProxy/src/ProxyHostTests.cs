@@ -89,8 +89,8 @@ namespace TestCompareProxy
         {
             var controller = new CompareProxy.Controllers.API.CompareController(TestBackgroundRunner.Storage);
             controller.Request = new HttpRequestMessage(HttpMethod.Get, "http://localhost:12345/test/");
-            var response = controller.Enqueue("http://install.docsvendor.example/compare/SampleOriginal.doc",
-                                               "http://install.docsvendor.example/compare/SampleOriginal.doc", "Rtf", "", "", "",
+            var response = controller.Enqueue("http://127.0.0.1:9/compare/SampleOriginal.doc",
+                                               "http://127.0.0.1:9/compare/SampleOriginal.doc", "Rtf", "", "", "",
                                                "", "");
             Assert.AreEqual(System.Net.HttpStatusCode.Accepted, response.StatusCode);
             var locationHeader = response.Headers.Location.ToString();
@@ -109,8 +109,8 @@ namespace TestCompareProxy
             // X-Public-Host replaces the scheme, host and port used in Location; the request path
             // /test/ is not kept.
             controller.Request.Headers.Add("X-Public-Host", "https://compare.docsvendor.example:127");
-            var response = controller.Enqueue("http://install.docsvendor.example/compare/SampleOriginal.doc",
-                                               "http://install.docsvendor.example/compare/SampleOriginal.doc", "Rtf", "", "", "",
+            var response = controller.Enqueue("http://127.0.0.1:9/compare/SampleOriginal.doc",
+                                               "http://127.0.0.1:9/compare/SampleOriginal.doc", "Rtf", "", "", "",
                                                "", "");
             Assert.AreEqual(System.Net.HttpStatusCode.Accepted, response.StatusCode);
             var locationHeader = response.Headers.Location.ToString();
@@ -127,8 +127,8 @@ namespace TestCompareProxy
             controller.Request = new HttpRequestMessage(HttpMethod.Get, "http://localhost:12345/test/");
             // A path inside X-Public-Host is kept ahead of api/Compare/.
             controller.Request.Headers.Add("X-Public-Host", "https://compare.docsvendor.example:127/test");
-            var response = controller.Enqueue("http://install.docsvendor.example/compare/SampleOriginal.doc",
-                                               "http://install.docsvendor.example/compare/SampleOriginal.doc", "Rtf", "", "", "",
+            var response = controller.Enqueue("http://127.0.0.1:9/compare/SampleOriginal.doc",
+                                               "http://127.0.0.1:9/compare/SampleOriginal.doc", "Rtf", "", "", "",
                                                "", "");
             Assert.AreEqual(System.Net.HttpStatusCode.Accepted, response.StatusCode);
             var locationHeader = response.Headers.Location.ToString();

@@ -20,8 +20,10 @@ namespace TestCompareProxy
         protected static AttachedFileInfo GetFile(string relativePath, string description, string overrideFileName = null)
         {
             // When no override is given the attached file name is the last segment of
-            // relativePath, such as Original.rtf.
-            return new AttachedFileInfo(new MemoryStream(File.ReadAllBytes(Path.Combine(Path.Combine(AssemblyDirectory, @"..\..\..\..\..\Test Documents\"), relativePath))),
+            // relativePath, such as Original.rtf. Paths are written with '\', which is turned into
+            // the platform's separator.
+            relativePath = relativePath.Replace('\\', Path.DirectorySeparatorChar);
+            return new AttachedFileInfo(new MemoryStream(File.ReadAllBytes(Path.Combine(Path.Combine(AssemblyDirectory, "..", "..", "..", "Test Documents"), relativePath))),
                 overrideFileName ?? new FileInfo(relativePath).Name, description);
         }
 

@@ -94,7 +94,7 @@ namespace TestCompareProxy
             var data = new byte[] { };
             // The URL is well formed but its content cannot be got, which is reported as 422
             // rather than 400.
-            var response = GetResponseFrom(() => runner.DoCompareGet("http://www.example.com/test1.doc", "http://www.example.com/test1.doc", null, null, null, null, null, null, null).ToHttpResponseMessage());
+            var response = GetResponseFrom(() => runner.DoCompareGet("http://127.0.0.1:9/test1.doc", "http://127.0.0.1:9/test1.doc", null, null, null, null, null, null, null).ToHttpResponseMessage());
             Assert.IsInstanceOf<HttpResponseMessage>(response);
             Assert.AreEqual(422, (int)response.StatusCode);
         }

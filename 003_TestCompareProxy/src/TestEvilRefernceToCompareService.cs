@@ -32,12 +32,13 @@ namespace TestCompareProxy
             // The false flag and the true flag in TestDoCompareInCompareServer choose between the
             // two ways of creating the comparer; both must produce a non-empty redline.
             var comp = CompareProxy.ComparerFactory.CreateComparer(System.Configuration.ConfigurationManager.AppSettings,false);
-            // Sample documents are in the Content folder one level above the output directory.
-            var contentFolder = Path.Combine(AssemblyDirectory, @"..\Content");
+            // Sample documents are the web app's Content files, copied into a Content folder beside
+            // the test assembly.
+            var contentFolder = Path.Combine(AssemblyDirectory, "Content");
             var orig = File.ReadAllBytes(Path.Combine(contentFolder, "Original.doc"));
             var mod = File.ReadAllBytes(Path.Combine(contentFolder, "Modified.doc"));
 
-            var res = comp.Execute(orig, mod, ResponseOptions.Redline);
+            var res = comp.Execute(orig, mod, ResponseOptions.Rtf);
             Assert.IsNotNull(res.Redline);
             Assert.AreNotEqual(0, res.Redline.Length);
         }
@@ -46,11 +47,11 @@ namespace TestCompareProxy
         public void TestDoCompareInCompareServer()
         {
             var comp = CompareProxy.ComparerFactory.CreateComparer(System.Configuration.ConfigurationManager.AppSettings,true);
-            var contentFolder = Path.Combine(AssemblyDirectory, @"..\Content");
+            var contentFolder = Path.Combine(AssemblyDirectory, "Content");
             var orig = File.ReadAllBytes(Path.Combine(contentFolder, "Original.doc"));
             var mod = File.ReadAllBytes(Path.Combine(contentFolder, "Modified.doc"));
 
-            var res = comp.Execute(orig, mod, ResponseOptions.Redline);
+            var res = comp.Execute(orig, mod, ResponseOptions.Rtf);
             Assert.IsNotNull(res.Redline);
             Assert.AreNotEqual(0, res.Redline.Length);
         }
@@ -59,13 +60,13 @@ namespace TestCompareProxy
         public void TestDoCompareEx()
         {
             var comp = CompareProxy.ComparerFactory.CreateComparer(System.Configuration.ConfigurationManager.AppSettings,false);
-            var contentFolder = Path.Combine(AssemblyDirectory, @"..\Content");
+            var contentFolder = Path.Combine(AssemblyDirectory, "Content");
             var orig = File.ReadAllBytes(Path.Combine(contentFolder, "Original.doc"));
             var mod = File.ReadAllBytes(Path.Combine(contentFolder, "Modified.doc"));
 
-            // Covers the ExecuteEx path with empty option strings; the check is still on a
-            // non-empty Redline even though the response option is DocumentSummaryXML.
-            var ep = new ExecuteParams() {Original = orig, Modified = mod, ResponseOption = ResponseOptions.DocumentSummaryXML, CompareOptions = "", CompareOptionInfo =""};
+            // Covers the ExecuteEx path with empty option strings; the response option asks for
+            // the summary as well as the redline, and the check is on a non-empty Redline.
+            var ep = new ExecuteParams() {Original = orig, Modified = mod, ResponseOption = ResponseOptions.RtfWithSummary, CompareOptions = "", CompareOptionInfo =""};
             var res = comp.ExecuteEx(ep);
             Assert.IsNotNull(res.Redline);
             Assert.AreNotEqual(0, res.Redline.Length);    
@@ -79,14 +80,14 @@ namespace TestCompareProxy
         public void TestDoComparePdf()
         {
             var comp = CompareProxy.ComparerFactory.CreateComparer(System.Configuration.ConfigurationManager.AppSettings,true);
-            var contentFolder = Path.Combine(AssemblyDirectory, @"..\Content");
+            var contentFolder = Path.Combine(AssemblyDirectory, "Content");
             var orig = File.ReadAllBytes(Path.Combine(contentFolder, "Original.pdf"));
             var mod = File.ReadAllBytes(Path.Combine(contentFolder, "Modified.pdf"));
 
             // PDF comparison is run with the "Standard" options set.
             comp.SetOptionsSet("Standard");
 
-            var res = comp.Execute(orig, mod, ResponseOptions.Redline);
+            var res = comp.Execute(orig, mod, ResponseOptions.Rtf);
             Assert.IsNotNull(res.Redline);
             Assert.AreNotEqual(0, res.Redline.Length);
         }

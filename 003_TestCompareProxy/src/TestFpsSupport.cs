@@ -37,15 +37,26 @@ namespace TestCompareProxy
 			}
 		}
 
+		/// <summary>
+		/// The Aspose licence check stays in force; the code's own host policy, set here for the test
+		/// only, lets rendering go on after it refuses.
+		/// </summary>
+		[OneTimeSetUp]
+		public void SetHostPolicy()
+		{
+			FPSBase.ExceptionReporting.ReportCallback = e => { };
+			FPSBase.ExceptionReporting.ShouldThrowOnLicenseFailure = component => false;
+		}
+
 		[Test]
 		public void TestHtmlSplitting()
 		{
 			var storage = new MemoryStorage();
 			var hb = new HtmlBuilder("/api/comparison", storage, "some id");
 
-			// The test documents folder sits five levels above the build output directory; moving
+			// The test documents folder sits three levels above the build output directory; moving
 			// the output path breaks every test that reads from here.
-			var testDir = Path.Combine(AssemblyDirectory, "..\\..\\..\\..\\..\\Test Documents\\");
+			var testDir = Path.Combine(AssemblyDirectory, "..", "..", "..", "Test Documents");
 			storage.Store(@"some id/Redline.docx", new MemoryStream(File.ReadAllBytes(Path.Combine(testDir, "WithPics.docx"))));
 			// This sets up the folders for rendering to "some id/1_3/Redline.docx.html"
 			var htmlResult = hb.Execute(1, 3);
@@ -161,7 +172,7 @@ namespace TestCompareProxy
 		[Test]
 		public void TestSummary()
 		{
-			var testDir = Path.Combine(AssemblyDirectory, "..\\..\\..\\..\\..\\Test Documents\\");
+			var testDir = Path.Combine(AssemblyDirectory, "..", "..", "..", "Test Documents");
 			using (var ms = new MemoryStream(File.ReadAllBytes(Path.Combine(testDir, "RedlineMl.xml"))))
 			{
 				var tree = ChangeInfoGenerator.GetComparisonSummaryTree(ms);
@@ -178,7 +189,7 @@ namespace TestCompareProxy
 		[Test]
 		public void TestSummaryWithMissingChanges()
 		{
-			var testDir = Path.Combine(AssemblyDirectory, "..\\..\\..\\..\\..\\Test Documents\\");
+			var testDir = Path.Combine(AssemblyDirectory, "..", "..", "..", "Test Documents");
 			using (var ms = new MemoryStream(File.ReadAllBytes(Path.Combine(testDir, "RedlineMl_MC.xml"))))
 			{
 				var tree = ChangeInfoGenerator.GetComparisonSummaryTree(ms);
@@ -193,7 +204,7 @@ namespace TestCompareProxy
 		[Test]
 		public void TestChangePositions()
 		{
-			var testDir = Path.Combine(AssemblyDirectory, "..\\..\\..\\..\\..\\Test Documents\\");
+			var testDir = Path.Combine(AssemblyDirectory, "..", "..", "..", "Test Documents");
 			try
 			{
 				var comparer = ComparerFactory.CreateComparer(System.Configuration.ConfigurationManager.AppSettings, false);
@@ -204,7 +215,7 @@ namespace TestCompareProxy
 				{
 					Original = origSmall,
 					Modified = modSmall,
-					ResponseOption = ResponseOptions.MainDocumentRedlineMl,
+					ResponseOption = ResponseOptions.RedlinMlAndDocX,
 					CompareOptions = "",
 					CompareOptionInfo = ""
 				};

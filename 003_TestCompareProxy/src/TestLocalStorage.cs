@@ -4,8 +4,8 @@ using System.Linq;
 using System.Threading;
 using CompareProxy;
 using NUnit.Framework;
-using Directory = Alphaleonis.Win32.Filesystem.Directory;
-using Path = Alphaleonis.Win32.Filesystem.Path;
+using Directory = System.IO.Directory;
+using Path = System.IO.Path;
 
 namespace TestCompareProxy
 {

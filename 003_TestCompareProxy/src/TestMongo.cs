@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Web.Configuration;
 using CompareProxy.ComparisonStorage;
 using NUnit.Framework;
 
@@ -9,15 +10,29 @@ namespace TestCompareProxy
 	[TestFixture]
 	public class TestMongo
 	{
-		/// <summary>
-		/// Explicit because it needs a database server listening on the local default port.
-		/// </summary>
-		[Test, Explicit]
+		// URL;DB;BUCKET from the test config; the MongoDB stand-in (stubs/MongoServer) listens on the URL's port.
+		private static readonly string ConnectionParameters = WebConfigurationManager.AppSettings["MongoStorageConnection"];
+		private MongoServer.Server _server;
+
+		[OneTimeSetUp]
+		public void StartServer()
+		{
+			_server = new MongoServer.Server(new Uri(ConnectionParameters.Split(';')[0]).Port);
+			_server.Start();
+		}
+
+		[OneTimeTearDown]
+		public void StopServer()
+		{
+			_server.Stop();
+		}
+
+		[Test]
 		public void TestStoreRetrieve()
 		{
 			// The connection string holds the server URI, database name and bucket, separated by
 			// semicolons.
-			var storage = new MongoStorage("mongodb://127.0.0.1:27017;db;bucket");
+			var storage = new MongoStorage(ConnectionParameters);
 
 			var cacheKey = Guid.NewGuid().ToString();
 
@@ -49,7 +64,7 @@ namespace TestCompareProxy
 			{
 				// A new storage object is created each pass, so the timing includes connection
 				// setup on every iteration.
-				var storage = new MongoStorage("mongodb://127.0.0.1:27017;db;bucket");
+				var storage = new MongoStorage(ConnectionParameters);
 
 				var cacheKey = Guid.NewGuid().ToString();
 				Assert.IsFalse(storage.Exists(cacheKey));

@@ -11,6 +11,9 @@ using Taldetix.FCS.Base;
 
 namespace TestCompareProxy
 {
+    // Document.Services.* (004, 009) makes a global namespace Document, which hides Aspose.Words.Document.
+    using Document = Aspose.Words.Document;
+
     [TestFixture]
     public class TestRenderingOptions
     {
@@ -31,9 +34,9 @@ namespace TestCompareProxy
         public void SetupFixture()
         {
             var assemblyDirectory = Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath);
-            // The sample documents sit five directories above the test assembly output folder;
-            // moving the build output depth breaks every LoadFile call.
-            _dataFolder = Path.Combine(assemblyDirectory, @"..\..\..\..\..\Test Documents");
+            // The sample documents sit three directories above the test assembly output folder
+            // (bin/Debug/net48); moving the build output depth breaks every LoadFile call.
+            _dataFolder = Path.Combine(assemblyDirectory, "..", "..", "..", "Test Documents");
         }
 
         [SetUp]
@@ -231,7 +234,7 @@ namespace TestCompareProxy
         {
             // Paths are relative to the Test Documents folder resolved in SetupFixture, which must
             // have run first.
-            string fullPath = Path.Combine(_dataFolder, path);
+            string fullPath = Path.Combine(_dataFolder, path.Replace('\\', Path.DirectorySeparatorChar));
             var ms = new MemoryStream(File.ReadAllBytes(fullPath));
             return ms;
         }

@@ -24,7 +24,7 @@ namespace Taldetix.WebServices.Support.S3
 
             if (bits.Length < 3) throw new ArgumentException("The uri must have the following format: awsp://server_name/storage_name/storage_key", "uri");
 
-            var serverName = bits[0];
+            var serverName = uri.Host;
             if (string.IsNullOrEmpty(serverName)) serverName = "s3.amazonaws.com";
 
             var bucket = bits[1];
