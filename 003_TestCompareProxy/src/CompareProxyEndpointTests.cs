@@ -11,23 +11,6 @@ using CompareProxy.Support;
 using NUnit.Framework;
 using Taldetix.Document.Services.Compare;
 
-/// <summary>
-/// Runs before every fixture of the assembly. Under Mono's test host, WebConfigurationManager
-/// shows this assembly's settings only until something reads other configuration (a web
-/// request reads system.net), so the classes that keep settings in static fields read them here
-/// first.
-/// </summary>
-[SetUpFixture]
-public class WebConfigurationFirst
-{
-    [OneTimeSetUp]
-    public void ReadWebConfigurationFirst()
-    {
-        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Taldetix.WebServices.Support.UrlContentProvider).TypeHandle);
-        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Taldetix.WebServices.Support.SignatureHelper).TypeHandle);
-    }
-}
-
 namespace TestCompareProxy
 {
     /// <summary>
