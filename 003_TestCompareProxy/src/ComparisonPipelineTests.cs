@@ -6,6 +6,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
+using CompareProxy.ChangeSummary;
 using NUnit.Framework;
 using Taldetix.Document.Services.Compare;
 using Taldetix.Document.Services.Utilities;
@@ -23,8 +24,11 @@ namespace TestCompareProxy
     {
         private static byte[] Rtf(params string[] paragraphs) => RtfConversion.ToRtf(paragraphs);
 
-        private static byte[] Docx(params string[] paragraphs)
+        /// <summary>A .docx with a header (rId8) and one footnote (w:id 1), referenced at the end of the first paragraph.</summary>
+        private static byte[] Docx(string header, string footnote, params string[] paragraphs)
         {
+            const string ns = "xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"";
+            string P(string text, string extra = "") => $"<w:p><w:r><w:t xml:space=\"preserve\">{text}</w:t></w:r>{extra}</w:p>";
             var ms = new MemoryStream();
             using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
             {
@@ -32,10 +36,13 @@ namespace TestCompareProxy
                 {
                     using (var w = new StreamWriter(zip.CreateEntry(name).Open())) w.Write(xml);
                 }
-                Add("[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/word/document.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"/></Types>");
+                Add("[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/word/document.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"/><Override PartName=\"/word/header1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.header+xml\"/><Override PartName=\"/word/footnotes.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.footnotes+xml\"/></Types>");
                 Add("_rels/.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"word/document.xml\"/></Relationships>");
-                Add("word/document.xml", "<w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><w:body>"
-                    + string.Concat(paragraphs.Select(p => $"<w:p><w:r><w:t xml:space=\"preserve\">{p}</w:t></w:r></w:p>")) + "</w:body></w:document>");
+                Add("word/_rels/document.xml.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId8\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/header\" Target=\"header1.xml\"/><Relationship Id=\"rId9\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/footnotes\" Target=\"footnotes.xml\"/></Relationships>");
+                Add("word/header1.xml", $"<w:hdr {ns}>{P(header)}</w:hdr>");
+                Add("word/footnotes.xml", $"<w:footnotes {ns}><w:footnote w:type=\"separator\" w:id=\"0\">{P("")}</w:footnote><w:footnote w:id=\"1\">{P(footnote)}</w:footnote></w:footnotes>");
+                Add("word/document.xml", $"<w:document {ns}><w:body>" + P(paragraphs[0], "<w:r><w:footnoteReference w:id=\"1\"/></w:r>") + string.Concat(paragraphs.Skip(1).Select(p => P(p)))
+                    + "<w:sectPr><w:headerReference w:type=\"default\" r:id=\"rId8\"/></w:sectPr></w:body></w:document>");
             }
             return ms.ToArray();
         }
@@ -92,12 +99,18 @@ namespace TestCompareProxy
         [Test]
         public void DocxComparisonGivesDocxAndPdfRedlines()
         {
-            var data = Convert(Docx("One two three.", "Four five six."), Docx("One two new three.", "Four six."));
+            var data = Convert(Docx("Draft 1", "See the prospectus.", "One two three.", "Four five six."), Docx("Draft 2", "See the revised prospectus.", "One two new three.", "Four six."));
             Assert.AreEqual("docx", data[0].OriginalFileType);
             Assert.IsTrue(data[1].IsConverted);
 
-            var docx = Compare(data[0].Data, data[1].Data, ResponseOptions.DocXWithSummary);
-            AssertCounts(docx.Summary, 1, 1, 0);
+            var docx = Compare(data[0].Data, data[1].Data, ResponseOptions.DocXWithSummary | ResponseOptions.RedlinMl);
+            AssertCounts(docx.Summary, 3, 2, 0);
+            var parts = XDocument.Parse(docx.RedlineMl).Root.Elements("part").ToList();
+            CollectionAssert.AreEqual(new[] { "body", "header", "footnote" }, parts.Select(p => (string)p.Attribute("type")));
+            Assert.AreEqual("2", parts[1].Descendants("ins").Single().Value);
+            Assert.AreEqual("revised ", parts[2].Descendants("ins").Single().Value);
+            var headings = ChangeInfoGenerator.GetComparisonSummaryTree(docx.RedlineMl).children.Select(x => x.name).ToList();
+            Assert.IsTrue(new[] { "Header", "Footnote", "Main Document" }.All(h => headings.Any(x => x.Contains(h))), string.Join(", ", headings));
             using (var zip = new ZipArchive(new MemoryStream(docx.Redline)))
             using (var reader = new StreamReader(zip.GetEntry("word/document.xml").Open()))
                 StringAssert.Contains("five", reader.ReadToEnd());

@@ -46,7 +46,8 @@ namespace TestCompareProxy
         }
 
         /// <summary>
-        /// Three A4 pages, split by page breaks; each page starts with "Page N".
+        /// Three A4 pages, split by page breaks; each page starts with "Page N". Page 1's struck
+        /// words are directly followed by underlined ones, as a replacement shows in a redline.
         /// </summary>
         private static byte[] MakeDocx()
         {
@@ -61,7 +62,11 @@ namespace TestCompareProxy
                         body.AppendChild(new Paragraph(new Run(new Break { Type = BreakValues.Page })));
                     }
                     body.AppendChild(new Paragraph(new Run(new Text($"Page {page} text"))));
-                    body.AppendChild(new Paragraph(new Run(new RunProperties(new Strike()), new Text("removed words"))));
+                    var marked = body.AppendChild(new Paragraph(new Run(new RunProperties(new Strike()), new Text("removed words"))));
+                    if (page == 1)
+                    {
+                        marked.AppendChild(new Run(new RunProperties(new Underline { Val = UnderlineValues.Single }), new Text("added words")));
+                    }
                 }
                 body.AppendChild(new SectionProperties(new PageSize { Width = 11906, Height = 16838 }));
                 doc.AddMainDocumentPart().Document = new DocumentFormat.OpenXml.Wordprocessing.Document(body);
@@ -140,12 +145,12 @@ namespace TestCompareProxy
             var suggestion = new SearchInfo { ReferenceChangeNumber = 2, OffsetFromChangeStart = 20, SearchText = "Page 3 text" };
             var changes = CreateProcessor("").GetChangeLocations(new List<SearchInfo> { suggestion }).Changes;
 
-            CollectionAssert.AreEqual(new[] { 1, 2, 3, -1 }, changes.Select(c => c.ChangeNumber));
-            CollectionAssert.AreEqual(new[] { 1, 2, 3, 3 }, changes.Select(c => c.StartPos.PageNumber));
-            var removed = changes[1].StartPos;
+            CollectionAssert.AreEqual(new[] { 1, 2, 3, 4, -1 }, changes.Select(c => c.ChangeNumber));
+            CollectionAssert.AreEqual(new[] { 1, 1, 2, 3, 3 }, changes.Select(c => c.StartPos.PageNumber));
+            var removed = changes[2].StartPos;
             Assert.That(removed.Location.Top, Is.GreaterThan(0).And.LessThan(removed.Location.Bottom));
             Assert.That(removed.Location.Bottom, Is.LessThan(0.2));
-            Assert.Less(changes[3].StartPos.Location.Top, removed.Location.Top);
+            Assert.Less(changes[4].StartPos.Location.Top, removed.Location.Top);
         }
 
         /// <summary>

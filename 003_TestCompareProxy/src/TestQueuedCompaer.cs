@@ -13,9 +13,6 @@ using Taldetix.FCS.Base;
 
 namespace TestCompareProxy
 {
-    // Document.Services.* (004, 009) makes a global namespace Document, which hides Aspose.Words.Document.
-    using Document = Aspose.Words.Document;
-
     [TestFixture]
     public class TestQueuedCompaer : TestCompareBase
     {

@@ -1,11 +1,23 @@
 // Stand-in for the WSCompose compositor engine (the COM object behind Interop.WSCompose): a plain word comparer,
-// driven through the interop interfaces by CompositorHelper. It reads two RTF files (text only), compares their
-// paragraphs and words (LCS; a deleted run of two or more words that reappears inserted elsewhere is a move) and
-// writes what was asked: Compose -> the RTF redline; Save(*.xml) -> the summary; Save(*.rml) -> RedlineML; Save(*.rtf) -> the redline again.
-// RedlineML written here (the shape the RedlineML reader reads, /work/coord/redlineml-format.md), body only:
-//   <RedlineML><part type="body"><p [mark="ins|del"]><t>same</t><del n="1">old</del><ins n="2">new</ins>
-//   <moveFrom n="3">moved away</moveFrom><moveTo n="4">moved here</moveTo></p>...</part></RedlineML>
-// Summary: <ComparisonSummary><Changes total= insertions= deletions= moves= /> (moves counts moveFrom and moveTo), and the set name.
+// driven through the interop interfaces by CompositorHelper. It reads two RTF files (text only) as stories: the body and
+// each {\header..}/{\footer..} (with l/r/f variants) and {\footnote..} group ({\footnote\ftnalt..}: endnote); it compares each
+// story with the other file's story of its type and place (n-th footnote with n-th footnote), by paragraphs and words (LCS; a
+// deleted run of two or more words that reappears inserted in the same story is a move), and writes what was asked:
+// Compose -> the RTF redline (the groups kept, marked inside); Save(*.xml) -> the summary; Save(*.rml) -> RedlineML; Save(*.rtf) -> the redline again.
+// RedlineML (read by 010's Taldetix.RedlineML.Reader; plain XML, no namespace, unknown elements/attributes ignored):
+//   <RedlineML>
+//     <part type="body|header|footer|footnote|endnote|comment" id="..">   one per story: body first, then the others in the
+//                                          original's order, then those only the modified has (no id). id = the story's order number
+//                                          among the original's stories of its type (1, 2, ..): the .docx's relationship id / w:id
+//                                          does not survive the RTF conversion. This engine writes no comment parts.
+//       <p mark="ins|del">                 one per paragraph in order (empty: <p/>); mark: only in the modified (ins) / original (del)
+//         <t>same</t> <ins n="1">new</ins> <del n="2">old</del> <moveFrom n="3">moved away</moveFrom> <moveTo n="4">moved here</moveTo>
+//       </p>                               in reading order; original text = t+del+moveFrom, modified = t+ins+moveTo; whitespace kept,
+//     </part>                              tab "\t", line break "\n", characters XML forbids (note/header group marks) left out
+//   </RedlineML>
+//   n: 1, 2, 3 .. once per change element, in file order over all parts; a change never spans paragraphs; a replacement is a
+//   del then an ins (two numbers), a move a moveFrom and a moveTo (two numbers); n missing or 0 = unnumbered (not counted).
+// Summary: <ComparisonSummary><Changes total= insertions= deletions= moves= /> over all parts (moves counts moveFrom and moveTo), and the set name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +33,8 @@ namespace Interop.WSCompose
         private const int FormatBold = 0x0002, FormatDoubleStrike = 0x0010, FormatItalic = 0x0080,
             FormatStrike = 0x0800, FormatUnderline = 0x4000, FormatDoubleUnderline = 0x8000;
 
+        private const char Marker = '\u0001';
+
         private readonly Dictionary<int, int> _options = new Dictionary<int, int>();
         private readonly Dictionary<int, string> _stringOptions = new Dictionary<int, string>();
         private readonly Dictionary<int, HighlightStyle> _styles = new Dictionary<int, HighlightStyle>
@@ -30,8 +44,8 @@ namespace Interop.WSCompose
             { (int)Kind.MoveFrom, new HighlightStyle(FormatDoubleStrike, 0x008000) },
             { (int)Kind.MoveTo, new HighlightStyle(FormatDoubleUnderline, 0x008000) },
         };
-        private List<string> _original;
-        private List<Para> _result;
+        private List<Story> _original;
+        private List<Part> _result;
 
         /// <summary>The change kinds; their numbers are the StyleTypes ids SetHighlightStyle receives.</summary>
         private enum Kind { Ins = 0, Del = 1, MoveFrom = 2, MoveTo = 3, Same = -1 }
@@ -56,6 +70,22 @@ namespace Interop.WSCompose
         {
             public string Mark;
             public readonly List<Seg> Segs = new List<Seg>();
+        }
+
+        /// <summary>One story of an RTF input: the body, or a header/footer/footnote group (footnote with \ftnalt: endnote).</summary>
+        private class Story
+        {
+            public string Type = "body", Keyword;
+            public readonly List<string> Paragraphs = new List<string>();
+            public readonly StringBuilder Text = new StringBuilder();
+        }
+
+        /// <summary>A story compared with its counterpart; Order = the modified story's place among the modified's stories (-1: none).</summary>
+        private class Part
+        {
+            public string Type, Keyword, Id;
+            public int Order;
+            public List<Para> Paras;
         }
 
         public bool NotificationListEnabled { get; set; }
@@ -113,27 +143,42 @@ namespace Interop.WSCompose
 
         private static readonly HashSet<string> SkippedDestinations = new HashSet<string>
         {
-            "fonttbl", "colortbl", "stylesheet", "info", "pict", "header", "headerl", "headerr", "headerf", "footer", "footerl",
-            "footerr", "footerf", "footnote", "annotation", "object", "listtable", "listoverridetable", "rsidtbl", "generator",
+            "fonttbl", "colortbl", "stylesheet", "info", "pict", "annotation", "object", "listtable", "listoverridetable", "rsidtbl", "generator",
             "xmlnstbl", "themedata", "colorschememapping", "latentstyles", "datastore", "fldinst", "bkmkstart", "bkmkend"
         };
 
-        /// <summary>The paragraphs of an RTF document as plain text; anything that is not RTF is refused.</summary>
-        internal static List<string> ReadRtf(byte[] data)
+        private static readonly HashSet<string> StoryDestinations = new HashSet<string>
+        {
+            "header", "headerl", "headerr", "headerf", "footer", "footerl", "footerr", "footerf", "footnote"
+        };
+
+        /// <summary>
+        /// The stories of an RTF document (body first, then each header/footer/footnote group as it opens), their paragraphs
+        /// as plain text; where a group opens, its enclosing story's text holds Marker. Anything that is not RTF is refused.
+        /// </summary>
+        private static List<Story> ReadRtf(byte[] data)
         {
             var rtf = Encoding.GetEncoding(1252).GetString(data);
             if (!rtf.TrimStart('\uFEFF', ' ', '\r', '\n', '\t').StartsWith(@"{\rtf"))
                 throw new InvalidDataException("The compositor reads RTF documents only.");
-            var paragraphs = new List<string>();
-            var text = new StringBuilder();
-            var skipDepth = new Stack<bool>();
+            var stories = new List<Story> { new Story() };
+            var story = stories[0];
+            var text = story.Text;
+            var skipDepth = new Stack<Tuple<bool, Story>>();
             bool skipping = false;
             int ucSkip = 1, pendingSkip = 0;
             for (int i = 0; i < rtf.Length; i++)
             {
                 char c = rtf[i];
-                if (c == '{') { skipDepth.Push(skipping); continue; }
-                if (c == '}') { skipping = skipDepth.Count > 0 && skipDepth.Pop(); continue; }
+                if (c == '{') { skipDepth.Push(Tuple.Create(skipping, story)); continue; }
+                if (c == '}')
+                {
+                    var outer = skipDepth.Count > 0 ? skipDepth.Pop() : Tuple.Create(false, story);
+                    skipping = outer.Item1;
+                    if (outer.Item2 != story && text.Length > 0) { story.Paragraphs.Add(text.ToString()); text.Clear(); }
+                    text = (story = outer.Item2).Text;
+                    continue;
+                }
                 if (c == '\r' || c == '\n') continue;
                 if (c != '\\')
                 {
@@ -165,10 +210,18 @@ namespace Interop.WSCompose
                 if (i < rtf.Length && rtf[i] != ' ') i--;
                 if (SkippedDestinations.Contains(word)) { skipping = true; continue; }
                 if (skipping) continue;
+                if (StoryDestinations.Contains(word))
+                {
+                    text.Append(Marker);
+                    stories.Add(story = new Story { Type = word == "footnote" ? word : word.Substring(0, 6), Keyword = word });
+                    text = story.Text;
+                    continue;
+                }
+                if (word == "ftnalt" && story.Type == "footnote") story.Type = "endnote";
                 switch (word)
                 {
                     case "par": case "row": case "sect": case "page":
-                        paragraphs.Add(text.ToString()); text.Clear(); break;
+                        story.Paragraphs.Add(text.ToString()); text.Clear(); break;
                     case "line": text.Append('\n'); break;
                     case "tab": case "cell": text.Append('\t'); break;
                     case "uc": ucSkip = int.Parse(param); break;
@@ -179,8 +232,9 @@ namespace Interop.WSCompose
                         break;
                 }
             }
-            if (text.Length > 0) paragraphs.Add(text.ToString());
-            return paragraphs;
+            foreach (var open in stories.Where(o => o.Text.Length > 0))
+                open.Paragraphs.Add(open.Text.ToString());
+            return stories;
         }
 
         #endregion
@@ -251,6 +305,34 @@ namespace Interop.WSCompose
             return ka.Count + kb.Count == 0 ? 1 : 2.0 * Lcs(ka, kb).Count / (ka.Count + kb.Count);
         }
 
+        /// <summary>
+        /// Each story compared with the modified's story of its type and place (n-th footnote with n-th footnote; none: all
+        /// deleted/inserted): the body first, then the original's stories, then those only the modified has. Changes are
+        /// numbered in that order.
+        /// </summary>
+        private List<Part> Compare(List<Story> original, List<Story> modified)
+        {
+            Story Counterpart(Story story, List<Story> from, List<Story> to) => to.Where(t => t.Type == story.Type).ElementAtOrDefault(from.Where(f => f.Type == story.Type).ToList().IndexOf(story));
+            var parts = new List<Part>();
+            foreach (var story in original.Concat(modified.Where(m => Counterpart(m, modified, original) == null)))
+            {
+                var o = original.Contains(story) ? story : null;
+                var m = o != null ? Counterpart(o, original, modified) : story;
+                parts.Add(new Part
+                {
+                    Type = story.Type,
+                    Keyword = story.Keyword,
+                    Id = o != null && o != original[0] ? (original.Where(f => f.Type == o.Type).ToList().IndexOf(o) + 1).ToString() : null,
+                    Order = modified.IndexOf(m),
+                    Paras = Compare(o?.Paragraphs ?? new List<string>(), m?.Paragraphs ?? new List<string>())
+                });
+            }
+            int n = 0;
+            foreach (var seg in parts.SelectMany(p => p.Paras).SelectMany(p => p.Segs).Where(s => s.Kind != Kind.Same))
+                seg.Number = ++n;
+            return parts;
+        }
+
         private List<Para> Compare(List<string> original, List<string> modified)
         {
             var result = new List<Para>();
@@ -275,9 +357,6 @@ namespace Interop.WSCompose
 
             if (!Option(OptIds.OPTID_MOVES_AS_INSERT_DELETE))
                 FindMoves(result);
-            int n = 0;
-            foreach (var seg in result.SelectMany(p => p.Segs).Where(s => s.Kind != Kind.Same))
-                seg.Number = ++n;
             return result;
         }
 
@@ -297,7 +376,7 @@ namespace Interop.WSCompose
 
         #region writing
 
-        private IEnumerable<Seg> Changes => _result.SelectMany(p => p.Segs).Where(s => s.Kind != Kind.Same);
+        private IEnumerable<Seg> Changes => _result.SelectMany(p => p.Paras).SelectMany(p => p.Segs).Where(s => s.Kind != Kind.Same);
 
         private string WriteSummary()
         {
@@ -325,33 +404,38 @@ namespace Interop.WSCompose
             using (var w = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
             {
                 w.WriteStartElement("RedlineML");
-                w.WriteStartElement("part");
-                w.WriteAttributeString("type", "body");
-                foreach (var p in _result)
+                foreach (var part in _result)
                 {
-                    w.WriteStartElement("p");
-                    if (p.Mark != null) w.WriteAttributeString("mark", p.Mark);
-                    foreach (var s in p.Segs)
+                    w.WriteStartElement("part");
+                    w.WriteAttributeString("type", part.Type);
+                    if (part.Id != null) w.WriteAttributeString("id", part.Id);
+                    foreach (var p in part.Paras)
                     {
-                        w.WriteStartElement(s.Kind == Kind.Same ? "t" : s.Kind == Kind.Ins ? "ins" : s.Kind == Kind.Del ? "del" : s.Kind == Kind.MoveFrom ? "moveFrom" : "moveTo");
-                        if (s.Kind != Kind.Same) w.WriteAttributeString("n", s.Number.ToString());
-                        w.WriteString(XmlText(s.Text));
+                        w.WriteStartElement("p");
+                        if (p.Mark != null) w.WriteAttributeString("mark", p.Mark);
+                        foreach (var s in p.Segs)
+                        {
+                            w.WriteStartElement(s.Kind == Kind.Same ? "t" : s.Kind == Kind.Ins ? "ins" : s.Kind == Kind.Del ? "del" : s.Kind == Kind.MoveFrom ? "moveFrom" : "moveTo");
+                            if (s.Kind != Kind.Same) w.WriteAttributeString("n", s.Number.ToString());
+                            w.WriteString(XmlText(s.Text));
+                            w.WriteEndElement();
+                        }
                         w.WriteEndElement();
                     }
                     w.WriteEndElement();
                 }
                 w.WriteEndElement();
-                w.WriteEndElement();
             }
             return sb.ToString();
         }
 
-        private static string RtfText(string s)
+        private static string RtfText(string s, Func<string> marker)
         {
             var sb = new StringBuilder();
             foreach (char c in s)
             {
-                if (c == '\\' || c == '{' || c == '}') sb.Append('\\').Append(c);
+                if (c == Marker) sb.Append(marker());
+                else if (c == '\\' || c == '{' || c == '}') sb.Append('\\').Append(c);
                 else if (c == '\t') sb.Append(@"\tab ");
                 else if (c == '\n') sb.Append(@"\line ");
                 else if (c > 126 || c < 32) sb.Append(@"\u").Append((short)c).Append('?');
@@ -382,23 +466,36 @@ namespace Interop.WSCompose
                 rtf.Append($@"\red{bgr & 0xFF}\green{(bgr >> 8) & 0xFF}\blue{(bgr >> 16) & 0xFF};");
             }
             rtf.Append("}\r\n\\f0\\fs22\r\n");
-            foreach (var p in _result)
+            // A group opens where the modified's text holds its marker (the original's markers in deleted text are dropped);
+            // stories only the original has follow the body.
+            int next = 0;
+            var byOrder = _result.Where(p => p.Order > 0).ToDictionary(p => p.Order);
+            string Group(Part part) => part == null ? "" : (part.Type.EndsWith("note") ? @"{\super\chftn}" : "")
+                + $@"{{\{(part.Type == "endnote" ? @"footnote\ftnalt" : part.Keyword)} " + Paragraphs(part) + "}";
+            string Paragraphs(Part part)
             {
-                foreach (var s in p.Segs)
+                var text = new StringBuilder();
+                foreach (var p in part.Paras)
                 {
-                    if (s.Kind == Kind.Same) { rtf.Append(RtfText(s.Text)); continue; }
-                    var style = _styles[(int)s.Kind];
-                    rtf.Append($@"{{\cf{Array.IndexOf(kinds, s.Kind) + 1}{RtfFormat(style.Format)} ").Append(RtfText(style.Open + s.Text + style.Close)).Append('}');
+                    foreach (var s in p.Segs)
+                    {
+                        Func<string> marker = () => s.Kind == Kind.Del || s.Kind == Kind.MoveFrom ? "" : Group(byOrder.TryGetValue(++next, out var inner) ? inner : null);
+                        if (s.Kind == Kind.Same) { text.Append(RtfText(s.Text, marker)); continue; }
+                        var style = _styles[(int)s.Kind];
+                        text.Append($@"{{\cf{Array.IndexOf(kinds, s.Kind) + 1}{RtfFormat(style.Format)} ").Append(RtfText(style.Open + s.Text + style.Close, marker)).Append('}');
+                    }
+                    text.Append("\\par\r\n");
                 }
-                rtf.Append("\\par\r\n");
+                return text.ToString();
             }
+            rtf.Append(Paragraphs(_result[0])).Append(string.Concat(_result.Where(p => p.Order < 0).Select(Group)));
             if (Option(OptIds.OPTID_SHOW_STATISTICS))
             {
                 rtf.Append(@"\par\b Redline statistics\b0\par ");
-                rtf.Append(RtfText("Rendering set: " + StringOption(OptIds.OPTID_RENDERING_SET_NAME))).Append(@"\par ");
+                rtf.Append(RtfText("Rendering set: " + StringOption(OptIds.OPTID_RENDERING_SET_NAME), null)).Append(@"\par ");
                 foreach (var line in StringOption(OptIds.OPTID_DOCUMENT_SOURCE).Split('\n').Where(l => l.Length > 0))
-                    rtf.Append(RtfText(line)).Append(@"\par ");
-                rtf.Append(RtfText($"Insertions: {Changes.Count(s => s.Kind == Kind.Ins)}  Deletions: {Changes.Count(s => s.Kind == Kind.Del)}  Moves: {Changes.Count(s => s.Kind == Kind.MoveFrom || s.Kind == Kind.MoveTo)}")).Append(@"\par ");
+                    rtf.Append(RtfText(line, null)).Append(@"\par ");
+                rtf.Append(RtfText($"Insertions: {Changes.Count(s => s.Kind == Kind.Ins)}  Deletions: {Changes.Count(s => s.Kind == Kind.Del)}  Moves: {Changes.Count(s => s.Kind == Kind.MoveFrom || s.Kind == Kind.MoveTo)}", null)).Append(@"\par ");
             }
             rtf.Append("}");
             return rtf.ToString();

@@ -7,12 +7,13 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
+using System.Xml.Linq;
 
 namespace Taldetix.Document.Services.Utilities
 {
     /// <summary>
     /// Brings the inputs into the one format the compositor reads, RTF. RTF passes unchanged; DOCX gives the text of its
-    /// paragraphs; PDF is converted in PdfToWord.exe. Anything else is refused with an InvalidDataException.
+    /// paragraphs, headers, footers and notes; PDF is converted in PdfToWord.exe. Anything else is refused with an InvalidDataException.
     /// </summary>
     public static class RtfConversion
     {
@@ -26,11 +27,12 @@ namespace Taldetix.Document.Services.Utilities
                 if (!data.RequireConversion)
                     continue;
 
-                List<string> paragraphs;
+                Func<string, string> clean = p => postProcess ? Regex.Replace(p, @"[ \u00A0]{2,}", " ").Trim() : p;
+                List<string> paragraphs = null;
                 switch (data.OriginalFileType)
                 {
                     case "docx":
-                        paragraphs = ReadDocxParagraphs(data.Data);
+                        data.Data = DocxToRtf(data.Data, clean, postProcess);
                         break;
                     case "pdf":
                         using (var worker = PipeRemotingClient.Start("PdfToWord.exe"))
@@ -40,9 +42,10 @@ namespace Taldetix.Document.Services.Utilities
                         throw new InvalidDataException($"The {data.DataType} document is a {data.OriginalFileType} file, which cannot be compared.");
                 }
 
-                if (postProcess)
-                    paragraphs = paragraphs.Select(p => Regex.Replace(p, @"[ \u00A0]{2,}", " ").Trim()).Where(p => p.Length > 0).ToList();
-                data.Data = ToRtf(paragraphs);
+                if (postProcess && paragraphs != null)
+                    paragraphs = paragraphs.Select(clean).Where(p => p.Length > 0).ToList();
+                if (paragraphs != null)
+                    data.Data = ToRtf(paragraphs);
                 data.IsConverted = true;
                 data.TimeTaken = timer.ElapsedMilliseconds;
             }
@@ -64,68 +67,90 @@ namespace Taldetix.Document.Services.Utilities
             throw new InvalidDataException("The input is not a document of a known format.");
         }
 
-        /// <summary>The text of each w:p of word/document.xml (tabs and breaks kept, text boxes left out).</summary>
-        private static List<string> ReadDocxParagraphs(byte[] docx)
+        private static readonly XNamespace W = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+        private static readonly XNamespace R = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
+        private const string RtfHead = "{\\rtf1\\ansi\\ansicpg1252\\deff0{\\fonttbl{\\f0\\fswiss Arial;}}\\f0\\fs22\r\n";
+
+        /// <summary>
+        /// A DOCX as plain RTF: each w:p of word/document.xml one \par (tabs and breaks kept, text boxes left out), the last
+        /// of a section \sect; each section's header/footer parts as {\header..}/{\headerf..}/{\headerl..}/{\footer..} groups at
+        /// its start; each footnote/endnote reference as {\super\chftn}{\footnote ..} / {\super\chftn}{\footnote\ftnalt ..}.
+        /// </summary>
+        private static byte[] DocxToRtf(byte[] docx, Func<string, string> clean, bool dropEmpty)
         {
-            const string w = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
-            var paragraphs = new List<string>();
             try
             {
                 using (var zip = new ZipArchive(new MemoryStream(docx), ZipArchiveMode.Read))
                 {
-                    var entry = zip.GetEntry("word/document.xml") ?? throw new InvalidDataException("The DOCX has no word/document.xml.");
-                    using (var reader = XmlReader.Create(entry.Open()))
+                    XElement Part(string name)
                     {
-                        StringBuilder current = null;
-                        while (reader.Read())
-                        {
-                            if (reader.NamespaceURI != w)
-                                continue;
-                            if (reader.NodeType == XmlNodeType.EndElement && reader.LocalName == "p" && current != null)
-                            {
-                                paragraphs.Add(current.ToString());
-                                current = null;
-                            }
-                            if (reader.NodeType != XmlNodeType.Element)
-                                continue;
-                            switch (reader.LocalName)
-                            {
-                                case "txbxContent": reader.Skip(); break;
-                                case "p":
-                                    if (reader.IsEmptyElement) paragraphs.Add("");
-                                    else current = new StringBuilder();
-                                    break;
-                                case "t": current?.Append(reader.ReadElementContentAsString()); break;
-                                case "tab": current?.Append('\t'); break;
-                                case "br": case "cr": current?.Append('\n'); break;
-                            }
-                        }
+                        var entry = zip.GetEntry(name.StartsWith("/") ? name.Substring(1) : "word/" + name);
+                        if (entry == null) return null;
+                        using (var stream = entry.Open()) return XElement.Load(stream);
                     }
+                    var body = Part("document.xml")?.Element(W + "body") ?? throw new InvalidDataException("The DOCX has no word/document.xml.");
+                    var targets = (Part("_rels/document.xml.rels")?.Elements() ?? Enumerable.Empty<XElement>()).ToDictionary(r => (string)r.Attribute("Id"), r => (string)r.Attribute("Target"));
+                    var notes = new[] { "footnote", "endnote" }.SelectMany(kind => Part(kind + "s.xml")?.Elements(W + kind) ?? Enumerable.Empty<XElement>())
+                        .ToDictionary(note => note.Name.LocalName + (string)note.Attribute(W + "id"));
+                    var sections = body.Descendants(W + "sectPr").Where(s => s.Parent == body || s.Parent.Name == W + "pPr").ToList();
+                    int section = 0;
+
+                    string Section() => "\\sectd " + string.Concat(sections.ElementAtOrDefault(section)?.Elements().Where(e => e.Name == W + "headerReference" || e.Name == W + "footerReference")
+                        .Select(e => $"{{\\{e.Name.LocalName.Replace("Reference", "")}{((string)e.Attribute(W + "type") == "first" ? "f" : (string)e.Attribute(W + "type") == "even" ? "l" : "")} "
+                            + Paragraphs(Part(targets[(string)e.Attribute(R + "id")])) + "}") ?? new string[0]);
+
+                    string Paragraphs(XElement story)
+                    {
+                        var rtf = new StringBuilder();
+                        foreach (var p in story?.Descendants(W + "p").Where(p => !p.Ancestors(W + "txbxContent").Any()) ?? new XElement[0])
+                        {
+                            var text = new StringBuilder();
+                            var groups = new Queue<string>();
+                            foreach (var e in p.Descendants().Where(e => e.Parent.Name == W + "r" && !e.Ancestors(W + "txbxContent").Any()))
+                            {
+                                switch (e.Name.LocalName)
+                                {
+                                    case "t": text.Append(e.Value); break;
+                                    case "tab": text.Append('\t'); break;
+                                    case "br": case "cr": text.Append('\n'); break;
+                                    case "footnoteRef": case "endnoteRef": text.Append('\u0001'); groups.Enqueue("{\\super\\chftn}"); break;
+                                    case "footnoteReference": case "endnoteReference":
+                                        if (!notes.TryGetValue(e.Name.LocalName.Replace("Reference", "") + (string)e.Attribute(W + "id"), out var note)) break;
+                                        text.Append('\u0001');
+                                        groups.Enqueue($"{{\\super\\chftn}}{{\\footnote{(note.Name == W + "endnote" ? "\\ftnalt" : "")} {Paragraphs(note)}}}");
+                                        break;
+                                }
+                            }
+                            bool ends = p.Element(W + "pPr")?.Element(W + "sectPr") != null;
+                            var line = clean(text.ToString());
+                            if (dropEmpty && line.Length == 0 && !ends)
+                                continue;
+                            foreach (char c in line)
+                                rtf.Append(c == '\u0001' ? groups.Dequeue() : Escape(c));
+                            if (ends) section++;
+                            rtf.Append(ends ? "\\sect" + Section() : "\\par").Append("\r\n");
+                        }
+                        return rtf.ToString();
+                    }
+
+                    return Encoding.ASCII.GetBytes(RtfHead + Section() + "\r\n" + Paragraphs(body) + "}");
                 }
             }
-            catch (Exception e) when (e is InvalidDataException || e is XmlException)
+            catch (Exception e) when (e is InvalidDataException || e is XmlException || e is KeyNotFoundException)
             {
                 throw new InvalidDataException("The DOCX document cannot be read: " + e.Message, e);
             }
-            return paragraphs;
         }
+
+        private static string Escape(char c) => c == '\\' || c == '{' || c == '}' ? "\\" + c : c == '\t' ? "\\tab " : c == '\n' ? "\\line "
+            : c > 126 || c < 32 ? "\\u" + (short)c + "?" : c.ToString();
 
         /// <summary>A plain RTF document with one \par per paragraph.</summary>
         public static byte[] ToRtf(IEnumerable<string> paragraphs)
         {
-            var rtf = new StringBuilder("{\\rtf1\\ansi\\ansicpg1252\\deff0{\\fonttbl{\\f0\\fswiss Arial;}}\\f0\\fs22\r\n");
+            var rtf = new StringBuilder(RtfHead);
             foreach (var paragraph in paragraphs)
-            {
-                foreach (char c in paragraph)
-                {
-                    if (c == '\\' || c == '{' || c == '}') rtf.Append('\\').Append(c);
-                    else if (c == '\t') rtf.Append("\\tab ");
-                    else if (c == '\n') rtf.Append("\\line ");
-                    else if (c > 126 || c < 32) rtf.Append("\\u").Append((short)c).Append('?');
-                    else rtf.Append(c);
-                }
-                rtf.Append("\\par\r\n");
-            }
+                rtf.Append(string.Concat(paragraph.Select(Escape))).Append("\\par\r\n");
             rtf.Append('}');
             return Encoding.ASCII.GetBytes(rtf.ToString());
         }
