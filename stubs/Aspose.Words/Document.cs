@@ -62,7 +62,7 @@ namespace Aspose.Words
         internal readonly List<Paragraph> Paragraphs;
         internal readonly float PageWidth;
         internal readonly float PageHeight;
-        /// <summary>The DOCX the document was read from, handed back unchanged by a Docx save while nothing was edited.</summary>
+        /// <summary>The DOCX the document was read from, handed back by a Docx save (with its revisions accepted once that is asked).</summary>
         private byte[] _sourceDocx;
         private List<List<Line>> _pages;
 
@@ -125,15 +125,21 @@ namespace Aspose.Words
             return sb.ToString();
         }
 
-        /// <summary>Keeps inserted text as plain text and drops deleted text.</summary>
+        /// <summary>Keeps inserted text as plain text and drops deleted text; a DOCX keeps its package.</summary>
         public void AcceptAllRevisions()
         {
+            if (_sourceDocx != null)
+            {
+                _sourceDocx = DocxRevisions.Accept(_sourceDocx);
+                float width = PageWidth, height = PageHeight;
+                Paragraphs.Clear();
+                Paragraphs.AddRange(DocxReader.Read(_sourceDocx, ref width, ref height));
+            }
             foreach (var p in Paragraphs)
             {
                 p.Runs.RemoveAll(r => r.Deleted);
                 p.Runs.ForEach(r => r.Inserted = false);
             }
-            _sourceDocx = null;
             _pages = null;
         }
 
@@ -289,6 +295,8 @@ namespace Aspose.Words
         public string Text = "";
         public bool Struck;
         public bool Underlined;
+        /// <summary>The strike or underline is doubled, as the redline marks moves.</summary>
+        public bool Double;
         public Color Color;
         public bool Inserted;
         public bool Deleted;
@@ -298,7 +306,7 @@ namespace Aspose.Words
 
         public Run CopyFormat(string text)
         {
-            return new Run { Text = text, Struck = Struck, Underlined = Underlined, Color = Color, Inserted = Inserted, Deleted = Deleted };
+            return new Run { Text = text, Struck = Struck, Underlined = Underlined, Double = Double, Color = Color, Inserted = Inserted, Deleted = Deleted };
         }
     }
 
@@ -315,6 +323,7 @@ namespace Aspose.Words
         public int Column;
         public bool Struck;
         public bool Underlined;
+        public bool Double;
         public Color Color;
     }
 
@@ -405,9 +414,9 @@ namespace Aspose.Words
             {
                 var run = chars[i].Value;
                 var last = line.Segments.LastOrDefault();
-                if (last == null || last.Struck != run.ShowsStruck || last.Underlined != run.ShowsUnderlined || last.Color != run.Color)
+                if (last == null || last.Struck != run.ShowsStruck || last.Underlined != run.ShowsUnderlined || last.Double != run.Double || last.Color != run.Color)
                 {
-                    last = new Segment { Text = "", Column = i - start, Struck = run.ShowsStruck, Underlined = run.ShowsUnderlined, Color = run.Color };
+                    last = new Segment { Text = "", Column = i - start, Struck = run.ShowsStruck, Underlined = run.ShowsUnderlined, Double = run.Double, Color = run.Color };
                     line.Segments.Add(last);
                 }
                 last.Text += chars[i].Key;

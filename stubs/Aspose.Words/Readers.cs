@@ -71,6 +71,7 @@ namespace Aspose.Words
             {
                 Struck = IsOn(rp?.Strike) || IsOn(rp?.DoubleStrike),
                 Underlined = rp?.Underline != null && (rp.Underline.Val == null || rp.Underline.Val.Value != W.UnderlineValues.None),
+                Double = IsOn(rp?.DoubleStrike) || rp?.Underline?.Val?.Value == W.UnderlineValues.Double || r.Ancestors<W.MoveFromRun>().Any() || r.Ancestors<W.MoveToRun>().Any(),
                 Deleted = r.Ancestors<W.DeletedRun>().Any() || r.Ancestors<W.MoveFromRun>().Any(),
                 Inserted = r.Ancestors<W.InsertedRun>().Any() || r.Ancestors<W.MoveToRun>().Any(),
             };
@@ -107,6 +108,7 @@ namespace Aspose.Words
             public bool Skip;
             public bool Struck;
             public bool Underlined;
+            public bool Double;
             public int ColourIndex;
             public bool Inserted;
             public bool Deleted;
@@ -134,7 +136,7 @@ namespace Aspose.Words
                 if (text.Length == 0) return;
                 var run = new Run
                 {
-                    Text = text.ToString(), Struck = state.Struck, Underlined = state.Underlined, Inserted = state.Inserted, Deleted = state.Deleted,
+                    Text = text.ToString(), Struck = state.Struck, Underlined = state.Underlined, Double = state.Double, Inserted = state.Inserted, Deleted = state.Deleted,
                     Color = state.ColourIndex >= 0 && state.ColourIndex < colours.Count ? colours[state.ColourIndex] : Color.Empty
                 };
                 paragraphs.Last().Runs.Add(run);
@@ -285,16 +287,16 @@ namespace Aspose.Words
                         break;
                     case "plain":
                         Flush();
-                        state.Struck = state.Underlined = false;
+                        state.Struck = state.Underlined = state.Double = false;
                         state.ColourIndex = 0;
                         break;
                     case "strike":
                     case "striked":
-                        Flush(); state.Struck = on; break;
+                        Flush(); state.Struck = on; state.Double = on && word == "striked"; break;
                     case "ul": case "uld": case "uldb": case "ulw": case "uldash": case "ulwave": case "ulth":
-                        Flush(); state.Underlined = on; break;
+                        Flush(); state.Underlined = on; state.Double = on && word == "uldb"; break;
                     case "ulnone":
-                        Flush(); state.Underlined = false; break;
+                        Flush(); state.Underlined = state.Double = false; break;
                     case "cf":
                         Flush(); state.ColourIndex = param ?? 0; break;
                     case "deleted":

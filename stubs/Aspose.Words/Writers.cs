@@ -155,7 +155,7 @@ namespace Aspose.Words
 
         public static string Decoration(Segment seg)
         {
-            return string.Join(" ", new[] { seg.Struck ? "line-through" : null, seg.Underlined ? "underline" : null }.Where(x => x != null));
+            return string.Join(" ", new[] { seg.Struck ? "line-through" : null, seg.Underlined ? "underline" : null, seg.Double && (seg.Struck || seg.Underlined) ? "double" : null }.Where(x => x != null));
         }
 
         public static string Hex(Color colour)
@@ -248,8 +248,8 @@ namespace Aspose.Words
                     int start = sb.Length;
                     if (run.Deleted) sb.Append("\\deleted");
                     if (run.Inserted) sb.Append("\\revised");
-                    if (run.Struck) sb.Append("\\strike");
-                    if (run.Underlined) sb.Append("\\ul");
+                    if (run.Struck) sb.Append(run.Double ? "\\striked1" : "\\strike");
+                    if (run.Underlined) sb.Append(run.Double ? "\\uldb" : "\\ul");
                     if (!run.Color.IsEmpty) sb.Append("\\cf").Append(colours.IndexOf(run.Color.ToArgb()) + 1);
                     if (sb.Length > start) sb.Append(' ');
                     sb.Append(Escape(run.Text)).Append('}');
@@ -297,9 +297,9 @@ namespace Aspose.Words
                     foreach (var run in p.Runs)
                     {
                         var properties = new W.RunProperties();
-                        if (run.Struck) properties.AppendChild(new W.Strike());
+                        if (run.Struck) properties.AppendChild(run.Double ? (OpenXmlElement)new W.DoubleStrike() : new W.Strike());
                         if (!run.Color.IsEmpty) properties.AppendChild(new W.Color { Val = $"{run.Color.R:X2}{run.Color.G:X2}{run.Color.B:X2}" });
-                        if (run.Underlined) properties.AppendChild(new W.Underline { Val = W.UnderlineValues.Single });
+                        if (run.Underlined) properties.AppendChild(new W.Underline { Val = run.Double ? W.UnderlineValues.Double : W.UnderlineValues.Single });
                         var r = new W.Run(properties);
                         if (run.Deleted)
                         {

@@ -13,8 +13,8 @@ namespace Taldetix.FPSCore.Classes.Conversion.ChangeFinding
     /// <summary>
     /// Finds the changes of a redline on its rendered pages. Each page is read as SVG: its text
     /// pieces, grouped by paragraph, with their baselines and decoration. A change is a stretch of
-    /// struck or underlined text with no plain text inside; changes are numbered from one in
-    /// document order.
+    /// struck or underlined text in one paragraph with one decoration and colour, as the redline
+    /// marks each inserted, deleted or moved piece; changes are numbered from one in document order.
     /// </summary>
     public class ChangeLocationFinder
     {
@@ -25,6 +25,7 @@ namespace Taldetix.FPSCore.Classes.Conversion.ChangeFinding
             public double Top;
             public double Bottom;
             public bool Marked;
+            public string Style;
             public int Start;
             public string Text;
         }
@@ -64,6 +65,7 @@ namespace Taldetix.FPSCore.Classes.Conversion.ChangeFinding
                             Top = (baseline - size) / height,
                             Bottom = (baseline + size * 0.3) / height,
                             Marked = !string.IsNullOrEmpty((string)text.Attribute("text-decoration")),
+                            Style = (string)text.Attribute("text-decoration") + " " + (string)text.Attribute("fill"),
                             Start = _text.Length,
                             Text = text.Value
                         };
@@ -85,12 +87,12 @@ namespace Taldetix.FPSCore.Classes.Conversion.ChangeFinding
             _changeStarts.Clear();
             for (int i = 0; i < _pieces.Count; i++)
             {
-                if (!_pieces[i].Marked || (i > 0 && _pieces[i - 1].Marked))
+                if (!_pieces[i].Marked || (i > 0 && SameChange(_pieces[i - 1], _pieces[i])))
                 {
                     continue;
                 }
                 int last = i;
-                while (last + 1 < _pieces.Count && _pieces[last + 1].Marked)
+                while (last + 1 < _pieces.Count && SameChange(_pieces[last], _pieces[last + 1]))
                 {
                     last++;
                 }
@@ -98,6 +100,11 @@ namespace Taldetix.FPSCore.Classes.Conversion.ChangeFinding
                 _changes.Add(MakeRange(_changes.Count + 1, _pieces[i], _pieces[last]));
             }
             return new ChangeRanges { Changes = _changes.ToList() };
+        }
+
+        private static bool SameChange(Piece previous, Piece next)
+        {
+            return previous.Marked && next.Marked && previous.Paragraph == next.Paragraph && previous.Style == next.Style;
         }
 
         /// <summary>
