@@ -7,7 +7,8 @@ using NUnit.Framework;
 /// Under Mono, System.Web's HttpRuntime, once it starts in the tests' AppDomain, swaps
 /// ConfigurationManager's config system for the web one, which does not read this assembly's
 /// App.config: every appSetting the code reads would then be empty. It is started here, before
-/// any test, and the App.config system is put back.
+/// any test, and the App.config system is put back. The tests' host policy is set here once:
+/// a refused Aspose licence is reported and processing goes on (the licence stays refused).
 /// </summary>
 [SetUpFixture]
 public class AppConfigSettings
@@ -19,5 +20,8 @@ public class AppConfigSettings
         var appConfig = configSystem.GetValue(null);
         RuntimeHelpers.RunClassConstructor(typeof(System.Web.HttpRuntime).TypeHandle);
         configSystem.SetValue(null, appConfig);
+        FPSBase.ExceptionReporting.ReportCallback = e => { };
+        FPSBase.ExceptionReporting.ShouldThrowOnLicenseFailure = component => false;
+        FPSBase.Classes.PerformanceContext.UseRealPerfCounters = false;
     }
 }

@@ -129,14 +129,12 @@ namespace TestCompareProxy
         }
 
         /// <summary>
-        /// The rendering actions run behind the Words licence check: the test sets the host policy
-        /// that lets a refused licence pass.
+        /// The rendering actions run behind the Words licence check: the tests' host policy
+        /// (AppConfigSettings) lets a refused licence pass.
         /// </summary>
         [Test]
         public void TestViewerRendersPagesBehindTheLicenceCheck()
         {
-            FPSBase.ExceptionReporting.ReportCallback = e => { };
-            FPSBase.ExceptionReporting.ShouldThrowOnLicenseFailure = component => false;
             var storage = new MemoryStorage();
             var actions = new ComparisonActions(storage, StoreComparison(storage));
 

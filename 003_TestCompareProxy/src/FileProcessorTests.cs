@@ -4,9 +4,9 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using Aspose.Words.Saving;
+using CompareProxy.FPSSupport;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
@@ -24,25 +24,17 @@ namespace TestCompareProxy
 {
     /// <summary>
     /// The viewer's rendering jobs through FileProcessor and DOCXProcessor, behind the Words
-    /// licence check: the host policy lets processing go on after the licence is refused.
+    /// licence check: the host policy (AppConfigSettings) lets processing go on after the licence is refused.
     /// </summary>
     [TestFixture]
     public class FileProcessorTests
     {
-        private MemoryContentCache _cache;
-
-        [OneTimeSetUp]
-        public void SetHostPolicy()
-        {
-            ExceptionReporting.ReportCallback = e => { };
-            ExceptionReporting.ShouldThrowOnLicenseFailure = component => false;
-            PerformanceContext.UseRealPerfCounters = false;
-        }
+        private SimpleCache _cache;
 
         [SetUp]
         public void NewCache()
         {
-            _cache = new MemoryContentCache();
+            _cache = new SimpleCache(new MemoryStorage(), new CacheFailureStrategy());
         }
 
         /// <summary>
@@ -77,7 +69,7 @@ namespace TestCompareProxy
         private FileProcessor CreateProcessor(string outputExtension, string key = null)
         {
             var provider = new StreamFileProvider(new MemoryStream(MakeDocx()), "docx", key ?? Guid.NewGuid() + "/Redline.docx", "Redline.docx");
-            return new FileProcessor(new RenderSourceRequest(provider), outputExtension, _cache, new TestReporting(), new TestEnvironment(), new TestSettings());
+            return new FileProcessor(new RenderSourceRequest(provider), outputExtension, _cache, new TestReporting(), null, new TestSettings());
         }
 
         [Test]
@@ -216,120 +208,45 @@ namespace TestCompareProxy
                 base.Close();
             }
         }
+    }
 
-        /// <summary>
-        /// Keeps entries and failures in memory. Failures are stored the way the proxy's failure
-        /// strategy stores them: type name, message, then the serialized exception on the last line.
-        /// </summary>
-        private class MemoryContentCache : StreamContentCache
-        {
-            private readonly Dictionary<string, byte[]> _entries = new Dictionary<string, byte[]>();
+    /// <summary>Host reporting and settings for the FileProcessor fixtures.</summary>
+    internal class TestReporting : IExceptionReporting
+    {
+        public Exception CreateForbiddenHttpResponseException(string message = null) => new UnauthorizedAccessException(message);
+        public void Report(Exception e) { }
+        public void Report(Exception e, Dictionary<string, string> parameters) { }
+        public Exception HandleThumbnailException(Exception exception) => exception;
+        public Exception CreateNoThumbnailContentException() => new InvalidOperationException("no thumbnail");
+    }
 
-            public MemoryContentCache() : base(new LastLineFailureStrategy())
-            {
-            }
-
-            public override ICacheMonitor GetCacheMonitor() => new NoMonitor();
-
-            public override CacheStatus GetCacheStatus(string cacheKey)
-            {
-                if (_entries.ContainsKey(cacheKey)) return new CacheStatus(CacheStatusValues.Cached, DateTime.UtcNow);
-                if (_entries.ContainsKey(cacheKey + ".fail")) return new CacheStatus(CacheStatusValues.NegativeCached, DateTime.UtcNow);
-                return CacheStatus.NotCached;
-            }
-
-            public override void StoreCacheItem(string cacheKey, Stream content)
-            {
-                content.Position = 0;
-                _entries[cacheKey] = new BinaryReader(content).ReadBytes((int)content.Length);
-            }
-
-            public override Stream FetchCacheItem(string cacheKey) => new MemoryStream(_entries[cacheKey]);
-
-            public override void SetNegativeCache(string cacheKey, Exception ex)
-            {
-                _entries[cacheKey + ".fail"] = Encoding.UTF8.GetBytes(FailureStrategy.SerializeException(ex));
-            }
-
-            public override Stream GetNegativeCacheStream(string cacheKey) => new MemoryStream(_entries[cacheKey + ".fail"]);
-        }
-
-        private class LastLineFailureStrategy : ICacheFailureStrategy
-        {
-            public string SerializeException(Exception exception)
-            {
-                var buffer = new MemoryStream();
-                new BinaryFormatter().Serialize(buffer, exception);
-                return $"{exception.GetType().Name}\r\n{exception.Message}\r\n{Convert.ToBase64String(buffer.ToArray())}\r\n";
-            }
-
-            public void ThrowFor(string cacheKey, string negativeCacheReason)
-            {
-                var last = negativeCacheReason.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Last();
-                throw (Exception)new BinaryFormatter().Deserialize(new MemoryStream(Convert.FromBase64String(last)));
-            }
-        }
-
-        private class NoMonitor : ICacheMonitor
-        {
-            public void Dispose() { }
-            public void MarkUsed(string cacheKey) { }
-            public void BeginMonitor() { }
-            public string LockKeyFromCacheKey(string cacheKey) => cacheKey;
-            public ILock GetReaderLock(string lockKey, int waitTimeout) => new NoLock();
-            public IEnumerable<ICacheReport> Reports => null;
-            public void ScanCache() { }
-        }
-
-        private class NoLock : ILock
-        {
-            public void Dispose() { }
-            public bool HasLock => true;
-        }
-
-        private class TestReporting : IExceptionReporting
-        {
-            public Exception CreateForbiddenHttpResponseException(string message = null) => new UnauthorizedAccessException(message);
-            public void Report(Exception e) { }
-            public void Report(Exception e, Dictionary<string, string> parameters) { }
-            public Exception HandleThumbnailException(Exception exception) => exception;
-            public Exception CreateNoThumbnailContentException() => new InvalidOperationException("no thumbnail");
-        }
-
-        private class TestEnvironment : IEnvironment
-        {
-            public string GetTempPath() => Path.GetTempPath();
-            public bool IsTestPath(string path) => false;
-        }
-
-        private class TestSettings : ISettings
-        {
-            public string MapPath(string source) => source;
-            public string BinPath => AppDomain.CurrentDomain.BaseDirectory;
-            public bool ThumbnailMode => false;
-            public bool NoCache => false;
-            public TimeSpan AsposeLoadTimeLimit => TimeSpan.FromSeconds(30);
-            public TimeSpan BackgroundRenderingDelay => TimeSpan.FromSeconds(30);
-            public TimeSpan AsposeConvertTimeLimit => TimeSpan.FromSeconds(30);
-            public TimeSpan AsposeRenderTimeLimit => TimeSpan.FromSeconds(30);
-            public int ThumbnailMaxSizePixels => 300;
-            public int XpdfPageInfoTimeOut => 30000;
-            public int XpdfConvertTimeOut => 30000;
-            public string TempPath => Path.GetTempPath();
-            public TimeSpan AsposeInfoTimeLimit => TimeSpan.FromSeconds(30);
-            public TimeSpan AsposeAppendTimeLimit => TimeSpan.FromSeconds(30);
-            public int ImageMagickIdentifyTimeOut => 30000;
-            public int ImageMagickConvertTimeOut => 30000;
-            public int ThumbnailVideoDelaySeconds => 30;
-            public TimeSpan ThumbnailVideoGenerateTimeLimit => TimeSpan.FromSeconds(30);
-            public long SourceFileMaxSizeBytes => 256 * 1024 * 1024;
-            public string FilesPath => Path.GetTempPath();
-            public string PerfLogPath => Path.GetTempPath();
-            public bool AllowFileURLs => false;
-            public string ThumbnailDefaultImageLocation => "";
-            public TimeSpan ThumbnailSpritingTimeLimit => TimeSpan.FromSeconds(30);
-            public int MaximumPNGSizeBytes => 256 * 1024;
-            public bool DisableBackground => true;
-        }
+    internal class TestSettings : ISettings
+    {
+        public string MapPath(string source) => source;
+        public string BinPath => AppDomain.CurrentDomain.BaseDirectory;
+        public bool ThumbnailMode { get; set; }
+        public bool NoCache => false;
+        public TimeSpan AsposeLoadTimeLimit => TimeSpan.FromSeconds(30);
+        public TimeSpan BackgroundRenderingDelay => TimeSpan.Zero;
+        public TimeSpan AsposeConvertTimeLimit => TimeSpan.FromSeconds(30);
+        public TimeSpan AsposeRenderTimeLimit => TimeSpan.FromSeconds(30);
+        public int ThumbnailMaxSizePixels => 300;
+        public int XpdfPageInfoTimeOut => 30000;
+        public int XpdfConvertTimeOut => 30000;
+        public string TempPath => Path.GetTempPath();
+        public TimeSpan AsposeInfoTimeLimit => TimeSpan.FromSeconds(30);
+        public TimeSpan AsposeAppendTimeLimit => TimeSpan.FromSeconds(30);
+        public int ImageMagickIdentifyTimeOut => 30000;
+        public int ImageMagickConvertTimeOut => 30000;
+        public int ThumbnailVideoDelaySeconds => 30;
+        public TimeSpan ThumbnailVideoGenerateTimeLimit => TimeSpan.FromSeconds(30);
+        public long SourceFileMaxSizeBytes => 256 * 1024 * 1024;
+        public string FilesPath => Path.GetTempPath();
+        public string PerfLogPath => Path.GetTempPath();
+        public bool AllowFileURLs => false;
+        public string ThumbnailDefaultImageLocation => "";
+        public TimeSpan ThumbnailSpritingTimeLimit => TimeSpan.FromSeconds(30);
+        public int MaximumPNGSizeBytes => 256 * 1024;
+        public bool DisableBackground { get; set; } = true;
     }
 }

@@ -65,7 +65,7 @@ namespace TestCompareProxy
         [Test]
         public void TestBase64Url()
         {
-            const string fullUri = "awsp://s3.amazonaws.com/sample-bucket/192.168.3.3/3000/deckversion/3/complete/Original.docx?Expires=1838741950&s3expires=1838741950&Signature=YOUR_SIGNATURE&s3key=YOUR_S3_ACCESS_KEY&s3sign=YOUR_S3_SIGNATURE";
+            const string fullUri = "awsp://127.0.0.1/sample-bucket/192.168.3.3/3000/deckversion/3/complete/Original.docx?Expires=1838741950&s3expires=1838741950&Signature=YOUR_SIGNATURE&s3key=YOUR_S3_ACCESS_KEY&s3sign=YOUR_S3_SIGNATURE&https=false&port=9000&bucket=inpath";
             CompareProxy.SignatureHelper.SecretKey = "YOUR_SECRET_KEY";
             // Base64url form: '+' becomes '-', '/' becomes '_' and '=' padding is dropped, so the
             // value can travel inside a URL.
@@ -75,8 +75,8 @@ namespace TestCompareProxy
             var stream = new MemoryStream();
             provider.GetContent().CopyTo(stream);
             var data = stream.ToArray();
-            // Expected size of the remote sample document. The test is Explicit because it needs
-            // network access and real signing values.
+            // Expected size of the sample document. The test is Explicit because it needs the S3
+            // stand-in (stubs/S3Server) serving it on port 9000 and real signing values.
             Assert.AreEqual(34830, data.Length);
         }
 

@@ -37,17 +37,6 @@ namespace TestCompareProxy
 			}
 		}
 
-		/// <summary>
-		/// The Aspose licence check stays in force; the code's own host policy, set here for the test
-		/// only, lets rendering go on after it refuses.
-		/// </summary>
-		[OneTimeSetUp]
-		public void SetHostPolicy()
-		{
-			FPSBase.ExceptionReporting.ReportCallback = e => { };
-			FPSBase.ExceptionReporting.ShouldThrowOnLicenseFailure = component => false;
-		}
-
 		[Test]
 		public void TestHtmlSplitting()
 		{

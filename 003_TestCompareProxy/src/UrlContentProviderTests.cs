@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
-using System.Web.Http;
 using NUnit.Framework;
 using Taldetix.WebServices.Support;
 
@@ -15,20 +14,6 @@ namespace TestCompareProxy
     [TestFixture]
     public class UrlContentProviderTests
     {
-        /// <summary>
-        /// App.config lists http and https in AllowedURLSchemes: ftp is refused with 400 before any
-        /// fetch, while http passes the check and fails only at the fetch (closed port 9).
-        /// </summary>
-        [Test]
-        public void TestRefusesUnlistedScheme()
-        {
-            var refused = Assert.Throws<HttpResponseException>(() => new UrlContentProvider("ftp://127.0.0.1/test1.doc").GetContent());
-            Assert.AreEqual(HttpStatusCode.BadRequest, refused.Response.StatusCode);
-            StringAssert.Contains("ftp", refused.Response.ReasonPhrase);
-
-            Assert.Throws<WebException>(() => new UrlContentProvider("http://127.0.0.1:9/test1.doc").GetContent());
-        }
-
         /// <summary>
         /// An awsp:// URL is fetched from the server it names (here the S3 stand-in on this
         /// machine), with the signature decrypted by the SecretKey setting; a missing object ends

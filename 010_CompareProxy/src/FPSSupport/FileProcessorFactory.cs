@@ -34,7 +34,7 @@ namespace CompareProxy.FPSSupport
             var renderSourceRequest = new RenderSourceRequest(
                 CreateStorageFileProvider(id, pageRange));
 
-            return new FileProcessor(renderSourceRequest, outputExtension, _cache, _exceptionReporting, _environment, Settings, null);
+            return new FileProcessor(renderSourceRequest, outputExtension, _cache, _exceptionReporting, _environment, Settings);
         }
 
         /// <summary>

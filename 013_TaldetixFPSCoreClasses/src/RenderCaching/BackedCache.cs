@@ -67,38 +67,11 @@ namespace Taldetix.FPSCore.Classes.RenderCaching
     /// <summary>
     /// Used when caching is switched off: the object is created on every request.
     /// </summary>
-    public class DummyBackedCache<T> : IContentCache<T>
+    public class DummyBackedCache<T> : BackedCache<T>
     {
-        public CacheResult<T> GetItem(CachePurpose purpose, string cacheKey, Func<T> createItemFromSource, bool cacheOnly = false, bool cacheFailures = true)
-        {
-            return new CacheResult<T> { Result = cacheOnly ? default(T) : createItemFromSource(), FromCache = false };
-        }
-
-        public CacheStatus GetCacheStatus(string cacheKey) => CacheStatus.NotCached;
-
-        public void StoreCacheItem(string cacheKey, T content)
+        public DummyBackedCache() : base(new DummyCache())
         {
         }
-
-        public T FetchCacheItem(string cacheKey) => default(T);
-
-        public void SetNegativeCache(string cacheKey, Exception ex)
-        {
-        }
-
-        public Stream GetNegativeCacheStream(string cacheKey) => null;
-
-        public void ThrowForNegativeCache(string cacheKey)
-        {
-        }
-
-        public ICacheMonitor GetCacheMonitor() => null;
-
-        public void SetMaxAge(TimeSpan maxAge)
-        {
-        }
-
-        public ICacheFailureStrategy FailureStrategy => null;
     }
 
     /// <summary>

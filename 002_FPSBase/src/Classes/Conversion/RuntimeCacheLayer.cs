@@ -75,31 +75,33 @@ namespace FPSBase.Classes.Conversion
         {
             Interlocked.Increment(ref _removedItems);
 
-            // The lease is taken and released on the same pool thread, as its monitor needs.
-            await Task.Run(() =>
+            using (var lease = await GetLease(arguments))
             {
-                using (var lease = GetLease(arguments))
+                try
                 {
-                    try
+                    IDisposable value = lease.Target as IDisposable;
+                    if (value == null)
                     {
-                        IDisposable value = lease.Target as IDisposable;
-                        if (value == null)
-                        {
-                            return;
-                        }
-                        value.Dispose();
+                        return;
                     }
-                    catch (Exception)
-                    {
-                        // we're in a background thread, just give up
-                    }
+                    value.Dispose();
                 }
-            });
+                catch (Exception)
+                {
+                    // we're in a background thread, just give up
+                }
+            }
         }
 
-        private static Lease<object> GetLease(CacheEntryRemovedArguments arguments)
+        private static Task<Lease<object>> GetLease(CacheEntryRemovedArguments arguments)
         {
-            return new Lease<object>(arguments.CacheItem.Key, arguments.CacheItem.Value);
+            var task = new Task<Lease<object>>(() =>
+            {
+                return new Lease<object>(arguments.CacheItem.Key, arguments.CacheItem.Value);
+            });
+            // Run here, so the await goes on at once on the thread whose monitor the lease holds.
+            task.RunSynchronously();
+            return task;
         }
 
         public static void Add(object objectToCache, string key)
