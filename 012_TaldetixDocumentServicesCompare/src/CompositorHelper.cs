@@ -82,14 +82,7 @@ namespace Taldetix.Document.Services.Compare
             var renderingSets = ConfigurationManager.GetSection("renderingSets") as NameValueCollection;
             if (!string.IsNullOrEmpty(renderingSets?[fileName]))
                 return ResolveFilename(renderingSets[fileName]);
-            var domain = AppDomain.CurrentDomain;
-            foreach (var dir in new[] { domain.BaseDirectory, Path.Combine(domain.BaseDirectory, domain.RelativeSearchPath ?? "bin"), Path.GetDirectoryName(typeof(CompositorHelper).Assembly.Location) })
-            {
-                var candidate = Path.Combine(dir, fileName);
-                if (File.Exists(candidate))
-                    return candidate;
-            }
-            return fileName;
+            return PipeRemotingClient.FindBesideApplication(fileName) ?? fileName;
         }
 
         /// <summary>
