@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text;
 using CompareProxy.ChangeSummary;
 using CompareProxy.Support;
 using DocumentFormat.OpenXml;
@@ -71,6 +72,44 @@ namespace TestCompareProxy
                 CollectionAssert.AreEqual(new[] { "BONDS" }, body.Descendants<W.DeletedRun>().Select(x => x.InnerText));
                 CollectionAssert.AreEqual(new[] { "NOTES", "each year " }, body.Descendants<W.InsertedRun>().Select(x => x.InnerText));
                 Assert.AreEqual("THE BONDSNOTES", body.Elements<W.Paragraph>().First().InnerText);
+            }
+        }
+
+        [Test]
+        public void TrackChangesGivesAParagraphInsertedAfterARemovedOneItsOwnMark()
+        {
+            var storage = new MemoryStorage();
+            storage.Store("c1/RedlineML.xml", new MemoryStream(Encoding.UTF8.GetBytes("<RedlineML><part type=\"body\"><p><t>Alpha one.</t></p><p mark=\"del\"><del n=\"1\">This clause will be removed.</del></p>"
+                + "<p mark=\"ins\"><ins n=\"2\">A new clause is added here.</ins></p><p><t>Omega end.</t></p></part></RedlineML>")));
+            storage.Store("c1/original", Docx("Alpha one.", "This clause will be removed.", "Omega end."));
+            storage.Store("c1/modified", Docx("Alpha one.", "A new clause is added here.", "Omega end."));
+
+            var response = (CompressedStreamResponse)new ComparisonActions(storage, "c1").TrackChanges();
+            using (var doc = WordprocessingDocument.Open(response.Stream, false))
+            {
+                var inserted = doc.MainDocumentPart.Document.Body.Elements<W.Paragraph>().Single(p => p.InnerText == "A new clause is added here.");
+                var mark = inserted.ParagraphProperties.ParagraphMarkRunProperties;
+                Assert.AreEqual(1, mark.Elements<W.Inserted>().Count());
+                Assert.IsEmpty(mark.Elements<W.Deleted>());
+            }
+        }
+
+        [Test]
+        public void TrackChangesOnAComparisonOfPdfsGivesTheirText()
+        {
+            var content = Path.Combine(TestDocuments, "..", "..", "010_CompareProxy", "Content");
+            var storage = new MemoryStorage();
+            storage.Store("c1/RedlineML.xml", new MemoryStream(Encoding.UTF8.GetBytes("<RedlineML><part type=\"body\"><p><t>Sample agreement The parties agree to meet every </t>"
+                + "<del n=\"1\">Monday </del><ins n=\"2\">Tuesday </ins><t>at ten. Payment is due within thirty days. This clause will be removed.</t></p></part></RedlineML>")));
+            storage.Store("c1/original", new MemoryStream(File.ReadAllBytes(Path.Combine(content, "original.pdf"))));
+            storage.Store("c1/modified", new MemoryStream(File.ReadAllBytes(Path.Combine(content, "modified.pdf"))));
+
+            var response = (CompressedStreamResponse)new ComparisonActions(storage, "c1").TrackChanges();
+            using (var doc = WordprocessingDocument.Open(response.Stream, false))
+            {
+                var body = doc.MainDocumentPart.Document.Body;
+                CollectionAssert.AreEqual(new[] { "Monday " }, body.Descendants<W.DeletedRun>().Select(x => x.InnerText));
+                CollectionAssert.AreEqual(new[] { "Tuesday " }, body.Descendants<W.InsertedRun>().Select(x => x.InnerText));
             }
         }
 

@@ -33,9 +33,9 @@ namespace CompareProxy
 
         private string GetPathFor(string key)
         {
-            // Forward slashes in keys become the platform's separator, so "a/b" maps to the file b in
-            // the folder a under the root.
-            return System.IO.Path.Combine(_rootPath, key.Replace('/', System.IO.Path.DirectorySeparatorChar));
+            // Slashes of either kind in keys become the platform's separator, so "a/b" and "a\\b" map to
+            // the file b in the folder a under the root.
+            return System.IO.Path.Combine(_rootPath, key.Replace('/', System.IO.Path.DirectorySeparatorChar).Replace('\\', System.IO.Path.DirectorySeparatorChar));
         }
 
         public void Store(string key, Stream data)

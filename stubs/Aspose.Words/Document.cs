@@ -1,5 +1,6 @@
 // Stand-in for the Aspose.Words document (a plain renderer): keeps paragraphs and runs with struck/underlined/colour,
-// lays them out as fixed lines of a monospaced font and saves or draws them.
+// lays them out as fixed lines of a monospaced font and saves or draws them. A PDF gives its text, read by poppler's
+// pdftotext through the Aspose.Pdf stand-in.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -81,6 +82,10 @@ namespace Aspose.Words
             {
                 throw new UnsupportedFileFormatException("Binary Word documents are not read by this stand-in.");
             }
+            else if (bytes.Length >= 5 && Encoding.ASCII.GetString(bytes, 0, 5) == "%PDF-")
+            {
+                Paragraphs = ReadPdf(bytes);
+            }
             else
             {
                 var text = Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF', ' ', '\r', '\n', '\t');
@@ -95,6 +100,30 @@ namespace Aspose.Words
             return text.Replace("\r\n", "\n").Split('\n', '\r')
                 .Select(line => new Paragraph { Runs = { new Run { Text = line } } })
                 .ToList();
+        }
+
+        /// <summary>Paragraphs as the comparer's PDF conversion reads them: a blank line or a page's end ends one, its lines joined by a space.</summary>
+        private static List<Paragraph> ReadPdf(byte[] bytes)
+        {
+            var source = new Aspose.Pdf.PdfSource(bytes);
+            var text = Aspose.Pdf.Tools.Run("pdftotext", $"-layout -enc UTF-8 \"{source.Path}\" -");
+            GC.KeepAlive(source);
+            var paragraphs = new List<Paragraph>();
+            var lines = new List<string>();
+            foreach (var line in text.Replace("\r", "").Replace("\f", "\n\n").Split('\n').Append(""))
+            {
+                if (line.Trim().Length > 0)
+                {
+                    lines.Add(line.Trim());
+                    continue;
+                }
+                if (lines.Count > 0)
+                {
+                    paragraphs.Add(new Paragraph { Runs = { new Run { Text = string.Join(" ", lines) } } });
+                }
+                lines.Clear();
+            }
+            return paragraphs;
         }
 
         internal List<List<Line>> Pages => _pages ?? (_pages = Layout.Paginate(Paragraphs, PageWidth, PageHeight));

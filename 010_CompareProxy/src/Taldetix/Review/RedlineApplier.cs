@@ -121,6 +121,8 @@ namespace Taldetix.Review.ApplyController
             var pPr = (W.ParagraphProperties)template.ParagraphProperties?.CloneNode(true) ?? new W.ParagraphProperties();
             pPr.RemoveAllChildren<W.SectionProperties>();
             pPr.RemoveAllChildren<W.ParagraphPropertiesChange>();
+            pPr.ParagraphMarkRunProperties?.RemoveAllChildren<W.Inserted>();
+            pPr.ParagraphMarkRunProperties?.RemoveAllChildren<W.Deleted>();
             if (_track)
                 MarkParagraph(pPr, new W.Inserted());
             p.AppendChild(pPr);
