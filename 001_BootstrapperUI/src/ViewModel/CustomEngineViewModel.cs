@@ -1,9 +1,14 @@
+using System;
 using System.Linq;
+using System.Windows.Input;
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+using Microsoft.Win32;
 
 namespace BootstrapperUI.ViewModel {
     /// <summary>
     /// The legacy SOAP engine: not installed (the default), a Windows service on two ports, a
-    /// virtual directory in an existing IIS site, or a new IIS site.
+    /// virtual directory in an existing IIS site, or a new IIS site. The last choice before plan
+    /// and apply, so it also offers to save every setting as a script for a passive install.
     /// </summary>
     public class CustomEngineViewModel : IISSitestViewModelBase {
         private bool _noLegacyApi = true;
@@ -20,7 +25,10 @@ namespace BootstrapperUI.ViewModel {
             TcpPort = 8091;
             Title = BundleModel.TaldetixCompareServerEngine;
             Subtitle = "Please choose whether and how the legacy SOAP API will be installed";
+            SaveScriptCommand = new RelayCommand(SaveScript);
         }
+
+        public ICommand SaveScriptCommand { get; }
 
         public bool NoLegacyApi {
             get { return _noLegacyApi; }
@@ -69,6 +77,21 @@ namespace BootstrapperUI.ViewModel {
             if (UseExistingSite) return !string.IsNullOrEmpty(SelectedSite?.Name) && !string.IsNullOrEmpty(VDirName);
             if (CreateNewSite) return !string.IsNullOrEmpty(NewSiteName) && Model.IsPortAvailable(NewSitePort);
             return false;
+        }
+
+        /// <summary>
+        /// Applies this page's choice, so that the script holds every setting, then writes it to
+        /// the chosen path (SaveScript writes to the path it is given, so the full FileName).
+        /// </summary>
+        private void SaveScript() {
+            var dialog = new SaveFileDialog { Filter = "Batch files (*.bat)|*.bat", FileName = "install.bat" };
+            if (!IsConfigValid() || dialog.ShowDialog() != true) return;
+            OnAdvance();
+            try {
+                Model.SaveScript(dialog.FileName);
+            } catch (Exception ex) {
+                Model.Log(LogLevel.Error, $"The script was not saved: {ex.Message}");
+            }
         }
     }
 }

@@ -29,6 +29,8 @@ namespace BootstrapperUI.ViewModel {
             private set { _message = value; OnPropertyChanged("Message"); }
         }
 
+        public string LicenseInfo => _isValid ? Model.LicenseInfo : null;
+
         public override void OnLoaded() {
             Model.CheckForLocalLicenseFile();
             LicenseFile = Model.GetLicenseFile();
@@ -51,6 +53,7 @@ namespace BootstrapperUI.ViewModel {
                 _isValid = false;
                 Message = "Please choose a licence file.";
             }
+            OnPropertyChanged("LicenseInfo");
             Update();
         }
 
