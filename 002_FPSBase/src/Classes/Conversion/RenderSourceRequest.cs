@@ -63,7 +63,7 @@ namespace FPSBase.Classes.Conversion
                     return cacheKey;
                 }
                 string myBase64 = Convert.ToBase64String(MD5.Create()
-                    .ComputeHash(Encoding.UTF8.GetBytes(myLast)));
+                    .ComputeHash(Encoding.UTF8.GetBytes(myLast))).Replace('/', '_');
                 if (myLast.Contains('.'))
                 {
                     // retain the extension so that file type detection based on file extensions does not trip up
