@@ -212,6 +212,10 @@ namespace FPSBase.Classes.RenderCaching
                                     {
                                         e = e.InnerException;
                                     }
+                                    if (e is OutOfMemoryException)
+                                    {
+                                        throw e;
+                                    }
                                     throw new RenderLoadException("Failed to load document for rendering : " + provider.CacheKey, e);
                                 }
                             }
