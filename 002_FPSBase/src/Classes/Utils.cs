@@ -20,18 +20,22 @@ namespace FPSBase.Classes
             // handled as a single component.
             string[] myPathComponents = directoryName.Split('\\');
             StringBuilder myCurrentPath = new StringBuilder();
+            bool myIsFirstComponent = true;
             foreach (String myPathComponent in myPathComponents)
             {
-                if (myCurrentPath.Length > 0)
+                if (!myIsFirstComponent)
                 {
                     myCurrentPath.Append('\\');
                 }
+                myIsFirstComponent = false;
                 myCurrentPath.Append(myPathComponent);
 
                 var myCurrentPathString = myCurrentPath.ToString();
                 // The drive part alone, such as "C:", holds no separator yet and is skipped rather
                 // than created.
                 if (myCurrentPathString.IndexOf('\\') == -1)
+                    continue;
+                if (myCurrentPathString.Length <= Path.GetPathRoot(directoryName).Length)
                     continue;
                 if (!Directory.Exists(myCurrentPathString))
                 {
