@@ -1128,6 +1128,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
                 this.ExpansionInTwips.Apply(other.ExpansionInTwips);
             }
 
+            if (this.FitToTwipsWidth.IsDefault() && !other.FitToTwipsWidth.IsDefault())
+            {
+                this.FitToTwipsWidth.Apply(other.FitToTwipsWidth);
+            }
+
             // FontNumber treats zero the same as unset, so a zero in this instance is overwritten.
             // It only takes a value from the other set when that value is set and greater than
             // zero. Example: this = 0 and other = 3 gives 3. This = 0 and other = 0 leaves 0. This
@@ -1401,8 +1406,8 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
             }
 
             // Two sets count as equal only when every listed field matches, including whether each
-            // optional value is set. Shading is compared as a reference, so two distinct shading
-            // objects never match, even when their contents agree. Two null shadings do match. The
+            // optional value is set. Shading, Color and Border are compared as references, so two
+            // distinct objects never match, even when their contents agree. Two nulls do match. The
             // fields not listed here play no part in the result.
             return this.FontNameAscii == pOther.FontNameAscii
                 && this.FontNameEastAsia == pOther.FontNameEastAsia
@@ -1441,6 +1446,10 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
                 && this.Superscript == pOther.Superscript
                 && this.SuperscriptPosition == pOther.SuperscriptPosition
                 && this.UnderlineColor == pOther.UnderlineColor
+                && this.UnderlineStyle == pOther.UnderlineStyle
+                && this.FontHighlight == pOther.FontHighlight
+                && object.Equals(this.Color, pOther.Color)
+                && object.Equals(this.Border, pOther.Border)
                 && this.WebHidden == pOther.WebHidden;
         }
     }
