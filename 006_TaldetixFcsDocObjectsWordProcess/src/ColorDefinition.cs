@@ -187,7 +187,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		}
 
 		/// <summary>
-		/// Red, Green, Blue, Default and ThemeShade are always copied. The string fields are copied
+		/// Red, Green, Blue, Default, ThemeTint and ThemeShade are always copied. The string fields are copied
 		/// only when the source's value is non-null, so nulls never erase existing values.
 		/// </summary>
 		public override void Apply(IApplyable otherObject)
@@ -198,7 +198,8 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 				Green = colorDefinition.Green;
 				Blue = colorDefinition.Blue;
 				Default = colorDefinition.Default;
-				// ThemeTint and ColourTableIndex are not copied.
+				// ColourTableIndex is not copied.
+				ThemeTint = colorDefinition.ThemeTint;
 				ThemeShade = colorDefinition.ThemeShade;
 				if (colorDefinition.RGBColor != null)
 				{
