@@ -407,6 +407,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         NoAutoHyphenate.Apply(otherProps.NoAutoHyphenate);
         KeepIntact.Apply(otherProps.KeepIntact);
         KeepWithNext.Apply(otherProps.KeepWithNext);
+        KeepTogether.Apply(otherProps.KeepTogether);
         Level.Apply(otherProps.Level);
         SuppressLineNumbersForThisParagraph.Apply(otherProps.SuppressLineNumbersForThisParagraph);
         WidowOrOrphanControl.Apply(otherProps.WidowOrOrphanControl);
@@ -469,6 +470,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         NoAutoHyphenate.ApplyDefault(otherProps.NoAutoHyphenate);
         KeepIntact.ApplyDefault(otherProps.KeepIntact);
         KeepWithNext.ApplyDefault(otherProps.KeepWithNext);
+        KeepTogether.ApplyDefault(otherProps.KeepTogether);
         Level.ApplyDefault(otherProps.Level);
         SuppressLineNumbersForThisParagraph.ApplyDefault(otherProps.SuppressLineNumbersForThisParagraph);
         WidowOrOrphanControl.ApplyDefault(otherProps.WidowOrOrphanControl);
@@ -576,6 +578,10 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
           if (KeepWithNext.IsDefault() && !otherProps.KeepWithNext.IsDefault())
           {
               KeepWithNext.Apply(otherProps.KeepWithNext);
+          }
+          if (KeepTogether.IsDefault() && !otherProps.KeepTogether.IsDefault())
+          {
+              KeepTogether.Apply(otherProps.KeepTogether);
           }
           if (Level.IsDefault() && !otherProps.Level.IsDefault())
           {
@@ -724,8 +730,8 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
           }
 
           // sub items
-          NumberingProperties = ApplyableHelper.DoApply(NumberingProperties,
-                                                        otherProps.NumberingProperties);
+          NumberingProperties = ApplyableHelper.DoApplyDefault(NumberingProperties,
+                                                               otherProps.NumberingProperties);
       }
     }
     #endregion //ApplyUnsetOnly
@@ -751,6 +757,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
         NoAutoHyphenate == pOther.NoAutoHyphenate &&
         KeepIntact == pOther.KeepIntact &&
         KeepWithNext == pOther.KeepWithNext &&
+        KeepTogether == pOther.KeepTogether &&
         Level == pOther.Level &&
         SuppressLineNumbersForThisParagraph == pOther.SuppressLineNumbersForThisParagraph &&
         WidowOrOrphanControl == pOther.WidowOrOrphanControl &&
