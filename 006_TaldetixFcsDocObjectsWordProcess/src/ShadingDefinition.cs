@@ -91,8 +91,8 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
             // Anything that is not a ShadingDefinition, including null, is silently ignored.
             if (shadingDefinition == null)
                 return;
-            this.ShadingStyle.Apply(shadingDefinition.ShadingStyle);
-            this.ShadingLevel.Apply(shadingDefinition.ShadingLevel);
+            this.m_oShadingStyle.Apply(shadingDefinition.ShadingStyle);
+            this.m_iShadingLevel.Apply(shadingDefinition.ShadingLevel);
             this.PatternColor.Apply(shadingDefinition.PatternColor);
             this.FillColor.Apply(shadingDefinition.FillColor);
         }
@@ -102,8 +102,8 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
             var shadingDefinition = defaultValues as ShadingDefinition;
             if (shadingDefinition == null)
                 return;
-            this.ShadingStyle.ApplyDefault(shadingDefinition.ShadingStyle);
-            this.ShadingLevel.ApplyDefault(shadingDefinition.ShadingLevel);
+            this.m_oShadingStyle.ApplyDefault(shadingDefinition.ShadingStyle);
+            this.m_iShadingLevel.ApplyDefault(shadingDefinition.ShadingLevel);
             this.PatternColor.ApplyDefault(shadingDefinition.PatternColor);
             this.FillColor.ApplyDefault(shadingDefinition.FillColor);
         }
