@@ -16,8 +16,8 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		public enum VAlignment
 		{
 			NotSet = 0,
-			Center = 1,
-			Column = 2,
+			Top = 1,
+			Center = 2,
 			Bottom = 3,
 			Inside = 4,
 			Outside = 5
