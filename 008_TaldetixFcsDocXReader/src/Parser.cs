@@ -302,7 +302,10 @@ namespace Taldetix.Fcs.DocXReader
 		public void Dispose()
 		{
 			// Clears the reader from the context first so nothing uses it after it is closed.
-			m_startXMLConsumer.Context.Reader = null;
+			if (m_startXMLConsumer.Context != null)
+			{
+				m_startXMLConsumer.Context.Reader = null;
+			}
 			m_documentReader.Close();
 			m_inputStream.Close();
 		}
