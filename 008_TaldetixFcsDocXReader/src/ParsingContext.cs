@@ -675,16 +675,19 @@ namespace Taldetix.Fcs.DocXReader
                 p.FormattingEncountered = false;
             }
 
-			if (m_iTableDepth > 0)
+			if (m_iTableDepth > 0 && m_tableStyleNames.Count > 0)
 			{
 				if (p.ParagraphFormatting.ParagraphProperties == null)
 				{
 					p.ParagraphFormatting.ParagraphProperties = new ParagraphProperties();
 				}
 				
-				// Table stack will NOT be empty otherwise count > 0 would not be true. Therefore use <Stac>.Peek()
-				p.ParagraphFormatting.ParagraphProperties.StyleName = m_tableStyleNames.Peek().styleName;
-				p.ParagraphFormatting.ParagraphProperties.StyleId = m_tableStyleNames.Peek().styleName;
+				// Table stack is not empty here, checked above. Therefore use <Stac>.Peek()
+				if (String.IsNullOrEmpty(p.ParagraphFormatting.ParagraphProperties.StyleId))
+				{
+					p.ParagraphFormatting.ParagraphProperties.StyleName = m_tableStyleNames.Peek().styleName;
+					p.ParagraphFormatting.ParagraphProperties.StyleId = m_tableStyleNames.Peek().styleName;
+				}
 				return;
 			}
 
