@@ -106,8 +106,9 @@ namespace Taldetix.Fcs.DocXReader
 			}
 			if (!reader.IsStartElement() || reader.IsEmptyElement)
 			{
-				// A new Field(false) closes the field; for an empty fldSimple the Begin object is
-				// never emitted, only this closing object.
+				// A new Field(false) closes the field; if no child emitted the Begin object yet,
+				// it is emitted here before this closing object.
+				AddCompletedObject(m_dataObject);
 				AddCompletedObject(new Field(false));
 				IsFinished = true;
 				m_dataObject = null;
