@@ -23,10 +23,6 @@ namespace Taldetix.Fcs.DocXReader
 
 			this.HandleAndDispatchStartNode<NoteReference>(reader, ref m_dataObject);
 
-            // int.Parse throws on a missing or non-numeric id; m_id must be set before the parse,
-            // because AddElement matches against it.
-            m_id = int.Parse(reader.GetAttribute("id", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"));
-
             // The footnotes part is found by content type and read by a FootnotesEndnotesConsumer;
             // its output comes back through AddElement.
             using (Parser pr = Context.RelatedParserProvider.GetRelatedParserByRelationType("application/vnd.openxmlformats-officedocument.wordprocessingml.footnotes+xml", this, new ParserProvider.ConsumerFactoryMethod (ConsumerFactory))) 
@@ -121,6 +117,8 @@ namespace Taldetix.Fcs.DocXReader
 
 				m_dataObject.CustomMark = GetAttrValueAsBool(reader, "customMarkFollows", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 				m_dataObject.Id = (int) GetAttrValueAsInt32(reader, "id", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+				// m_id is taken at the start tag, because AddElement matches against it.
+				m_id = m_dataObject.Id;
 			
 		}
 
