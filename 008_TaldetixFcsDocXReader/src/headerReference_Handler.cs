@@ -12,6 +12,7 @@ namespace Taldetix.Fcs.DocXReader
     {
         private HeaderFooter m_dataObject;
         bool m_bSeenOurStartNode = false;
+        string m_relationId = null;
 
         #region "Post processing activities"
         /// <summary>
@@ -22,7 +23,7 @@ namespace Taldetix.Fcs.DocXReader
         {
             HandleAndDispatchStartNode(reader, ref m_dataObject);
 
-            string id = reader.GetAttribute("id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+            string id = m_relationId;
 
             if (string.IsNullOrEmpty(id)) return;
 
@@ -101,6 +102,7 @@ namespace Taldetix.Fcs.DocXReader
                 if (!m_bSeenOurStartNode)
                 {
                     HandleStartNode(reader);
+                    m_relationId = reader.GetAttribute("id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
                     m_bSeenOurStartNode = true;
                 }
                 else
