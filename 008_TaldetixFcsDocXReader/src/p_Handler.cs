@@ -174,8 +174,9 @@ namespace Taldetix.Fcs.DocXReader
             {
                 if(Context != null)
                     Context.NotifyEndOfNodeNamed("p");
-                // A new closing marker is emitted. It is not m_dataObject, which a self-closing p
-                // never emits, so that case yields only the closer.
+                // An opener not yet emitted (a p with no content children) goes out first.
+                AddCompletedObject(m_dataObject);
+                // A new closing marker is then emitted. It is not m_dataObject.
                 AddCompletedObject(new Paragraph(false));
                 IsFinished = true;
                 m_dataObject = null;
