@@ -119,16 +119,16 @@ namespace Taldetix.Fcs.DocXReader
                     break;
 
                 case "rFonts":
-                    // All eight font names are assigned on every rFonts element, so a later rFonts
-                    // replaces every earlier value, even for attributes it leaves out.
-                    m_dataObject.FontNameAscii = GetAttributeValue(reader, "ascii", STR_WORDPROCESSINGML_NAMESPACE);
-                    m_dataObject.FontNameEastAsia = GetAttributeValue(reader, "eastAsia", STR_WORDPROCESSINGML_NAMESPACE);
-                    m_dataObject.FontNameCs = GetAttributeValue(reader, "cs", STR_WORDPROCESSINGML_NAMESPACE);
-                    m_dataObject.FontNameHAnsi = GetAttributeValue(reader, "hAnsi", STR_WORDPROCESSINGML_NAMESPACE);
-                    m_dataObject.ThemeFontNameAscii = GetAttributeValue(reader, "asciiTheme", STR_WORDPROCESSINGML_NAMESPACE);
-                    m_dataObject.ThemeFontNameEastAsia = GetAttributeValue(reader, "eastAsiaTheme", STR_WORDPROCESSINGML_NAMESPACE);
-                    m_dataObject.ThemeFontNameBidi = GetAttributeValue(reader, "csTheme", STR_WORDPROCESSINGML_NAMESPACE);
-                    m_dataObject.ThemeFontNameHAnsi = GetAttributeValue(reader, "hAnsiTheme", STR_WORDPROCESSINGML_NAMESPACE);
+                    // A font name is only replaced when the rFonts element gives that attribute;
+                    // attributes it leaves out keep their earlier values.
+                    m_dataObject.FontNameAscii = GetAttributeValue(reader, "ascii", STR_WORDPROCESSINGML_NAMESPACE) ?? m_dataObject.FontNameAscii;
+                    m_dataObject.FontNameEastAsia = GetAttributeValue(reader, "eastAsia", STR_WORDPROCESSINGML_NAMESPACE) ?? m_dataObject.FontNameEastAsia;
+                    m_dataObject.FontNameCs = GetAttributeValue(reader, "cs", STR_WORDPROCESSINGML_NAMESPACE) ?? m_dataObject.FontNameCs;
+                    m_dataObject.FontNameHAnsi = GetAttributeValue(reader, "hAnsi", STR_WORDPROCESSINGML_NAMESPACE) ?? m_dataObject.FontNameHAnsi;
+                    m_dataObject.ThemeFontNameAscii = GetAttributeValue(reader, "asciiTheme", STR_WORDPROCESSINGML_NAMESPACE) ?? m_dataObject.ThemeFontNameAscii;
+                    m_dataObject.ThemeFontNameEastAsia = GetAttributeValue(reader, "eastAsiaTheme", STR_WORDPROCESSINGML_NAMESPACE) ?? m_dataObject.ThemeFontNameEastAsia;
+                    m_dataObject.ThemeFontNameBidi = GetAttributeValue(reader, "csTheme", STR_WORDPROCESSINGML_NAMESPACE) ?? m_dataObject.ThemeFontNameBidi;
+                    m_dataObject.ThemeFontNameHAnsi = GetAttributeValue(reader, "hAnsiTheme", STR_WORDPROCESSINGML_NAMESPACE) ?? m_dataObject.ThemeFontNameHAnsi;
                     break;
 
                 case "rPrChange":
@@ -178,12 +178,10 @@ namespace Taldetix.Fcs.DocXReader
                     break;
 
                 case "vertAlign":
-                    // Only superscript and subscript set a flag, and only to true. Any other value
-                    // leaves both flags as they were, so an earlier true is never cleared here.
-                    if (GetAttributeValue(reader, STR_VAL, STR_WORDPROCESSINGML_NAMESPACE) == STR_SUPERSCRIPT)
-                        m_dataObject.Superscript = true;
-                    if (GetAttributeValue(reader, STR_VAL, STR_WORDPROCESSINGML_NAMESPACE) == STR_SUBSCRIPT)
-                        m_dataObject.Subscript = true;
+                    // Each flag is set from the value, so superscript and subscript exclude each
+                    // other and any other value clears both.
+                    m_dataObject.Superscript = GetAttributeValue(reader, STR_VAL, STR_WORDPROCESSINGML_NAMESPACE) == STR_SUPERSCRIPT;
+                    m_dataObject.Subscript = GetAttributeValue(reader, STR_VAL, STR_WORDPROCESSINGML_NAMESPACE) == STR_SUBSCRIPT;
                     break;
 
                 default:
