@@ -137,6 +137,11 @@ namespace Taldetix.Fcs.DocXReader
                     m_dataObject = null;
                     break;
                 case "lock":
+                    if (m_dataObject == null)
+                    {
+                        m_dataObject = new Shape(false);
+                        m_dataObject.FcsType = Shape.FcsShapeType.Shape;
+                    }
                     m_dataObject.Lock = reader.GetAttribute("aspectratio");
                     m_dataObject.Ext = reader.GetAttribute("ext", "urn:schemas-microsoft-com:vml");
                     break;
