@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 using Taldetix.Fcs.Base;
 using Taldetix.Fcs.DocObjects.WordProcessor;
@@ -19,25 +20,38 @@ namespace Taldetix.Fcs.DocXReader
             int sequence = 0;
             foreach (var iter in m_dataObject.Styles)
             {
-                Style val = iter.Value;
-                val.StyleIndex = sequence;
-                // Non-character styles with no paragraph properties take neither branch and keep
-                // their parent, linked and next indexes unresolved.
-                if (val.Type != Style.StyleTypes.Character && val.FCSFormatting.ParagraphProperties != null)
-                {
-                    // Widow/orphan control is always switched on for these styles. Indents left at
-                    // their default become 0.
-                    val.FCSFormatting.ParagraphProperties.WidowOrOrphanControl = true;
-                    if (val.FCSFormatting.ParagraphProperties.IndentLeft.IsDefault())
-                        val.FCSFormatting.ParagraphProperties.IndentLeft = 0;
-                    if (val.FCSFormatting.ParagraphProperties.IndentRight.IsDefault())
-                        val.FCSFormatting.ParagraphProperties.IndentRight = 0;
-                    ApplyFormattingToNonCharStyle(iter.Value);
-                }
-                else if (val.Type == Style.StyleTypes.Character)
-                    ApplyFormattingToCharStyle(val);
+                iter.Value.StyleIndex = sequence;
                 sequence++;
             }
+            HashSet<string> processed = new HashSet<string>();
+            foreach (var iter in m_dataObject.Styles)
+                ProcessStyle(iter.Value, processed);
+        }
+
+        // Parents are processed before their children so inherited properties are complete.
+        private void ProcessStyle(Style val, HashSet<string> processed)
+        {
+            if (!processed.Add(val.Id))
+                return;
+            Style parent;
+            if (val.ParentStyleId != null
+                && m_dataObject.Styles.TryGetValue(val.ParentStyleId, out parent))
+                ProcessStyle(parent, processed);
+            // Non-character styles with no paragraph properties take neither branch and keep
+            // their parent, linked and next indexes unresolved.
+            if (val.Type != Style.StyleTypes.Character && val.FCSFormatting.ParagraphProperties != null)
+            {
+                // Widow/orphan control is always switched on for these styles. Indents left at
+                // their default become 0.
+                val.FCSFormatting.ParagraphProperties.WidowOrOrphanControl = true;
+                if (val.FCSFormatting.ParagraphProperties.IndentLeft.IsDefault())
+                    val.FCSFormatting.ParagraphProperties.IndentLeft = 0;
+                if (val.FCSFormatting.ParagraphProperties.IndentRight.IsDefault())
+                    val.FCSFormatting.ParagraphProperties.IndentRight = 0;
+                ApplyFormattingToNonCharStyle(val);
+            }
+            else if (val.Type == Style.StyleTypes.Character)
+                ApplyFormattingToCharStyle(val);
         }
 
         private void ApplyFormattingToNonCharStyle(Style aStyle)
