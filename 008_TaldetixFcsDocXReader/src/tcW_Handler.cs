@@ -4,7 +4,7 @@ namespace Taldetix.Fcs.DocXReader
 {
     /// <summary>
     /// Consumes one w:tcW element: the width comes from w on the start tag, and the unit comes from
-    /// type when the element completes.
+    /// type on the start tag.
     /// </summary>
     internal class tcW_Handler : XMLConsumer
     {
@@ -13,8 +13,8 @@ namespace Taldetix.Fcs.DocXReader
 
         private void PostProcess(XmlReader reader)
         {
-            // Uses the reader at the closing point; on a self-closing tcW that is still the start
-            // tag, so type can be read there.
+            // Uses the reader at the closing point. An end tag has no type, which keeps the unit
+            // read at the start tag; on a self-closing tcW this is still the start tag.
             HandletcWNodetypeAttribute(GetAttributeValue(reader, "type", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"));
         }
         
@@ -59,6 +59,7 @@ namespace Taldetix.Fcs.DocXReader
         {
             // The value is cast to int.
             m_dataObject.PreferredWidth = (int) XMLConsumer.GetAttrValueAsInt32(reader, "w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            HandletcWNodetypeAttribute(GetAttributeValue(reader, "type", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"));
         }
 
         public override void HandleNode(XmlReader reader)
