@@ -32,19 +32,21 @@ namespace Taldetix.Fcs.DocXReader
                 case DRAWINGMLMAIN_accessor.FOLHLINK:
 
 
-                    // A colour is committed only when the next colour slot starts, and only if a
-                    // sysClr or srgbClr filled it.
+                    // A colour is committed when the next colour slot or the major font starts, and
+                    // only if a sysClr or srgbClr filled it.
                     UpdateCurrentColorDefinition();
                     m_currentCD.ThemeName = reader.LocalName;
                     break;
                 case DRAWINGMLMAIN_accessor.SYSCLR:
 
                     // Attributes are read by position. The first is taken as the system colour
-                    // name and the second as the last colour, which must be hex.
+                    // name and the second, when present, as the last colour, which must be hex.
                     m_currentCD.SystemColorName = reader.GetAttribute(0);
-                    m_currentCD.LastColor = reader.GetAttribute(1);
-
-                    UpdateCurrentColorDefinitionRGB(m_currentCD.LastColor);
+                    if (reader.AttributeCount > 1)
+                    {
+                        m_currentCD.LastColor = reader.GetAttribute(1);
+                        UpdateCurrentColorDefinitionRGB(m_currentCD.LastColor);
+                    }
                     shouldAdd = true;
 
                     break;
@@ -55,6 +57,9 @@ namespace Taldetix.Fcs.DocXReader
                     shouldAdd = true;
                     break;
                 case DRAWINGMLMAIN_accessor.MAJORFONT:
+                    // The font scheme follows the colour scheme, so the last colour is committed
+                    // here, before colours of the format scheme can overwrite it.
+                    UpdateCurrentColorDefinition();
                     if (m_dataObject.MajorThemeFontDefinition == null)
                         m_dataObject.MajorThemeFontDefinition = new ThemeFontDefinition();
                     SubConsumer = new themeFontDefinition_Handler(m_dataObject.MajorThemeFontDefinition, this.Context);
