@@ -40,7 +40,7 @@ namespace TestCompareProxy
             Assert.IsTrue(root.children.Last().name.Contains("Main Document"));
             var footnote = (SummaryChangeNode)root.children.Single(x => x.name.Contains("Footnote")).children.Single();
             Assert.AreEqual(11, footnote.FirstChangeNumber);
-            Assert.AreEqual(@"<span><span class=""ins"" chnum=""11"">final </span><span>offering circular.</span></span>", footnote.MarkedUpChangeText);
+            Assert.AreEqual(@"<span><span>See the </span><span class=""ins"" chnum=""11"">final </span><span>offering circular.</span></span>", footnote.MarkedUpChangeText);
         }
 
         [Test]

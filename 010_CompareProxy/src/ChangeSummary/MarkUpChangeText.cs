@@ -20,7 +20,7 @@ namespace CompareProxy.ChangeSummary
         /// Stores whether the visitor is currently collecting text nodes or has skipped the text before the changes.
         /// Also controls whether to ignore text node after the change if the _noContext flag is set.
         /// </summary>
-        private bool _collect;
+        private bool _collect = true;
 
         /// <summary>
         /// Whether to skip the fragments of text before and after the changes.
