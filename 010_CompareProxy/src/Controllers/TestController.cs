@@ -119,7 +119,7 @@ namespace CompareProxy.Controllers
             {
                 // Only HttpException becomes a response, with its message as the reason phrase.
                 // Other exceptions propagate.
-                return new HttpResponseMessage((System.Net.HttpStatusCode)e.WebEventCode)
+                return new HttpResponseMessage((System.Net.HttpStatusCode)e.GetHttpCode())
                 {
                     ReasonPhrase = e.Message
                 };
