@@ -61,9 +61,13 @@ namespace CompareProxy.FPSSupport
 
         public override void Close()
         {
+            if (!_impl.CanRead)
+            {
+                return;
+            }
             // Rewind first, otherwise Store would read from the end and save nothing.
             _impl.Position = 0;
-            // Each Close stores again, so closing twice would store a second time.
+            // Only the first Close stores; later calls find the buffer closed and return.
             _comparisonStore.Store(_resourceId, _impl);
             _impl.Close();
         }
