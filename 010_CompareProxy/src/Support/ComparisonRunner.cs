@@ -126,8 +126,11 @@ namespace CompareProxy.Support
             if (src is MemoryStream ms) return ms.ToArray();
             if (src.CanSeek)
             {
+                src.Position = 0;
                 var bytes = new byte[src.Length];
-                src.Read(bytes, 0, bytes.Length);
+                int total = 0, n;
+                while (total < bytes.Length && (n = src.Read(bytes, total, bytes.Length - total)) > 0) total += n;
+                if (total < bytes.Length) Array.Resize(ref bytes, total);
                 return bytes;
             }
 
