@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Net.Http;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 using log4net;
@@ -22,7 +23,7 @@ namespace CompareProxy.Support
                 // only when their task completes.
                 stopwatch.Stop();
 
-                var res = task.Result;
+                var res = task.IsFaulted ? null : task.Result;
                 var ex = task.Exception;
 
                 if (res != null)
@@ -43,6 +44,7 @@ namespace CompareProxy.Support
                     LogManager.GetLogger(GetType()).Error($"500 {uri} {request.Method} {ex}");
                     foreach (var innerEx in ex.InnerExceptions)
                         LogManager.GetLogger(GetType()).Error($"500 {uri} {request.Method} {innerEx}");
+                    ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
                 }
 
                 // The response is passed on unchanged.
