@@ -164,7 +164,15 @@ namespace Taldetix.Fcs.Base
                         if (lower_case_module.IndexOf("tests.dll") != -1) continue;
 
                         // Try to find a match
-                        ConstructorInfo module_ctor = CheckModuleForImplementation(sModule, key);
+                        ConstructorInfo module_ctor = null;
+                        try
+                        {
+                            module_ctor = CheckModuleForImplementation(sModule, key);
+                        }
+                        catch (Exception)
+                        {
+                            // This module can't be examined; carry on with the next one.
+                        }
 
                         // Exit if we found what we wanted
                         if (module_ctor != null) return module_ctor;
