@@ -323,20 +323,18 @@ namespace Taldetix.FPSCore.Classes.Conversion
         public static Metafile CreateMetafile(Size sz)
         {
             Graphics g = null;
-            using (var stream = new MemoryStream())
+            var stream = new MemoryStream();
+            // A Graphics object for the screen supplies the reference device context the
+            // metafile needs. The context must be released before that Graphics is disposed.
+            using (g = Graphics.FromHwndInternal(IntPtr.Zero))
             {
-                // A Graphics object for the screen supplies the reference device context the
-                // metafile needs. The context must be released before that Graphics is disposed.
-                using (g = Graphics.FromHwndInternal(IntPtr.Zero))
-                {
-                    IntPtr hdc = g.GetHdc();
-                    var rectMetaFile = new RectangleF(new Point(0, 0), sz);
-                    // The bounds are given in pixels and only EMF+ records are written. The
-                    // metafile records into the MemoryStream that this using block disposes.
-                    var metafile = new Metafile(stream, hdc, rectMetaFile,MetafileFrameUnit.Pixel,EmfType.EmfPlusOnly);
-                    g.ReleaseHdc();
-                    return metafile;
-                }
+                IntPtr hdc = g.GetHdc();
+                var rectMetaFile = new RectangleF(new Point(0, 0), sz);
+                // The bounds are given in pixels and only EMF+ records are written. The
+                // metafile records into the MemoryStream, which is left open for recording.
+                var metafile = new Metafile(stream, hdc, rectMetaFile,MetafileFrameUnit.Pixel,EmfType.EmfPlusOnly);
+                g.ReleaseHdc();
+                return metafile;
             }
         }
 
