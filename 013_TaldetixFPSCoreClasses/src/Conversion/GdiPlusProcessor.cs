@@ -124,7 +124,9 @@ namespace Taldetix.FPSCore.Classes.Conversion
                 // created on an indexed bitmap, which later resizing would need.
                 if (!IsIndexed(raw))
                 {
-                    return raw;
+                    var copy = new Bitmap(raw);
+                    raw.Dispose();
+                    return copy;
                 }
 
                 var result = raw.Clone(new Rectangle(0, 0, raw.Width, raw.Height), PixelFormat.Format32bppArgb);
