@@ -96,9 +96,9 @@ namespace Taldetix.FPSCore.Classes.Conversion
 
         private string CreateTempFileName()
         {
-            // Needs the constructor that takes an environment; the other one leaves _environment
-            // null.
-            var tempFolder = _environment.GetTempPath();
+            // The constructor without an environment leaves _environment null; the system temp
+            // path is used then.
+            var tempFolder = _environment != null ? _environment.GetTempPath() : Path.GetTempPath();
             if (!Alphaleonis.Win32.Filesystem.Directory.Exists(tempFolder))
             {
                 Alphaleonis.Win32.Filesystem.Directory.CreateDirectory(tempFolder);
