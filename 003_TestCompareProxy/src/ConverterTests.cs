@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -99,6 +100,23 @@ namespace TestCompareProxy
             StringAssert.Contains("Second page", new StreamReader(Processor(pdf, "pdf", key, "html").ConvertPageToHtml(2)).ReadToEnd());
             StringAssert.Contains("/Count 1", Latin1(Processor(pdf, "pdf", key, "pdf").ConvertPageToPdf(2)));
             CollectionAssert.AreEqual(pdf, new BinaryReader(Processor(pdf, "pdf", key, "pdf").ConvertToFileTypeFromOfficeDocument()).ReadBytes(pdf.Length + 1));
+        }
+
+        [Test]
+        public void PdfPageRatiosDoNotDependOnTheServerCulture()
+        {
+            var pdf = Encoding.ASCII.GetBytes(Encoding.ASCII.GetString(MakePdf(false, Tuple.Create(612, 792, "A4 page"))).Replace("[0 0 612 792]", "[0 0 595.276 841.89]"));
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.AreEqual(595.276 / 841.89, (double)Processor(pdf, "pdf", Key(), "").GetPageRatios(1, 10).pages[0].ratio, 0.001);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                CultureInfo.DefaultThreadCurrentCulture = null;
+            }
         }
 
         [Test]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -72,8 +73,8 @@ namespace Taldetix.FPSCore.Classes.Conversion
                                 // so indexes 0, 2 and 4 hold page, width and height.
                                 var dimensions = MatchRegex(@"^Page\s+(?<value>.*?)$", line).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                                 var pageNumber = int.Parse(dimensions[0]);
-                                var width = double.Parse(dimensions[2]);
-                                var height = double.Parse(dimensions[4]);
+                                var width = double.Parse(dimensions[2], CultureInfo.InvariantCulture);
+                                var height = double.Parse(dimensions[4], CultureInfo.InvariantCulture);
                                 result.PageRatios.Add(new page_ratio
                                 {
                                     page = pageNumber,
