@@ -406,7 +406,10 @@ namespace Taldetix.FPSCore.Classes
             if (decodedImage == null) { return null; }
 
             var imageBytes = new MemoryStream();
-            decodedImage.Save(imageBytes, GetImageFormat());
+            using (decodedImage)
+            {
+                decodedImage.Save(imageBytes, GetImageFormat());
+            }
             return imageBytes;
         }
 
