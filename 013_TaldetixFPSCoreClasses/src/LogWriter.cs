@@ -71,7 +71,7 @@ namespace Taldetix.FPSCore.Classes
 
         private Stream OpenLogFile()
         {
-            return new FileStream(Path.Combine(_logFolder, $"{_prefix}_{_writerDate.Year:D04}{_writerDate.Month:D02}{_writerDate.Day:D02}.log"), FileMode.Create, FileAccess.Write, FileShare.Read);
+            return new FileStream(Path.Combine(_logFolder, $"{_prefix}_{_writerDate.Year:D04}{_writerDate.Month:D02}{_writerDate.Day:D02}.log"), FileMode.Append, FileAccess.Write, FileShare.Read);
         }
 
         public void Dispose() => Dispose(true);
