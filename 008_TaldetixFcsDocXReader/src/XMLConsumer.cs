@@ -89,10 +89,12 @@ namespace Taldetix.Fcs.DocXReader
 
         /// <summary>
         /// Dispatches the object, then nulls the caller's reference so it cannot be queued twice.
+        /// An end tag has no attributes, so the start node is read again only from a start tag.
         /// </summary>
         protected void HandleAndDispatchStartNode<T>(XmlReader reader, ref T objToDispatch) where T : class
         {
-            HandleStartNode(reader);
+            if (reader.IsStartElement())
+                HandleStartNode(reader);
             AddCompletedObject(objToDispatch);
             objToDispatch = null;
         }
