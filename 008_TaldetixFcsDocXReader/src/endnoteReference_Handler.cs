@@ -24,10 +24,6 @@ namespace Taldetix.Fcs.DocXReader
 			// the constructors.
 			this.HandleAndDispatchStartNode<NoteReference>(reader, ref m_dataObject);
 
-            // int.Parse throws if the id attribute is missing or not an integer; m_id must be set
-            // before the parse below, because AddElement matches against it.
-            m_id = int.Parse(reader.GetAttribute("id", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"));
-
             // The endnotes part is found by content type; its elements are read by a
             // FootnotesEndnotesConsumer and return through AddElement.
             using (Parser p = Context.RelatedParserProvider.GetRelatedParserByRelationType("application/vnd.openxmlformats-officedocument.wordprocessingml.endnotes+xml", this, new ParserProvider.ConsumerFactoryMethod (ConsumerFactory)))
@@ -125,6 +121,8 @@ namespace Taldetix.Fcs.DocXReader
 				// number.
 				m_dataObject.CustomMark = GetAttrValueAsBool(reader, "customMarkFollows", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 				m_dataObject.Id = (int) GetAttrValueAsInt32(reader, "id", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+				// m_id is taken at the start tag, because AddElement matches against it.
+				m_id = m_dataObject.Id;
 			
 		}
 
