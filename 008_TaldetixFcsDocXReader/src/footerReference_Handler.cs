@@ -19,12 +19,10 @@ namespace Taldetix.Fcs.DocXReader
 		/// <param name="reader">The reader.</param>
 		private void PostProcess(XmlReader reader)
 		{
-			// Re-reads the start node into m_dataObject before the relationship id is taken from
-			// the reader.
+			// Dispatches the start object, so the footer part's content follows it.
 			this.HandleAndDispatchStartNode<HeaderFooter>(reader, ref m_dataObject);
-			// The id is in the relationships namespace, not the WordML one used for the type
-			// attribute.
-			string  id = reader.GetAttribute("id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+			// The relationship id was read at the start tag; an end tag has no attributes.
+			string  id = m_relationId;
 			
 			// Without a relationship id the footer part is not parsed, but the closing
 			// HeaderFooter marker is still added by the caller.
@@ -137,6 +135,9 @@ namespace Taldetix.Fcs.DocXReader
                 if (m_bSeenOurStartNode == false)
                 {
                     HandleStartNode(reader);
+                    // The id is in the relationships namespace, not the WordML one used for the type
+                    // attribute.
+                    m_relationId = reader.GetAttribute("id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
                     m_bSeenOurStartNode = true;
                 }
                 else
@@ -168,6 +169,7 @@ namespace Taldetix.Fcs.DocXReader
 		#region implementation
         private HeaderFooter m_dataObject = null;
         private bool m_bSeenOurStartNode = false;
+        private string m_relationId = null;
 		#endregion implementation
 
 
