@@ -162,6 +162,25 @@ namespace TestCompareProxy
         }
 
         [Test]
+        public void ReferencesWrittenWithEndTagsAreFollowed()
+        {
+            var elements = Read("<w:p><w:r><w:footnoteReference w:id=\"1\"></w:footnoteReference></w:r></w:p>"
+                + "<w:sectPr><w:headerReference w:type=\"default\" r:id=\"rIdH\"></w:headerReference></w:sectPr>");
+
+            Assert.AreEqual(1, elements.OfType<NoteReference>().Single().Id);
+            CollectionAssert.AreEqual(new[] { "Note text", "Header text" }, elements.OfType<TextContent>().Select(t => t.Content));
+        }
+
+        [Test]
+        public void EmptyParagraphAndSimpleFieldKeepTheirOpeners()
+        {
+            var elements = Read("<w:p/><w:p><w:fldSimple w:instr=\"PAGE\"/></w:p>");
+
+            StringAssert.Contains("+Paragraph -Paragraph +Paragraph +Field -Field -Paragraph", Trace(elements));
+            Assert.AreEqual("PAGE", elements.OfType<Field>().First().InstructionText);
+        }
+
+        [Test]
         public void UnusedReaderDisposesQuietly()
         {
             Assert.DoesNotThrow(() => new Reader().Dispose());
