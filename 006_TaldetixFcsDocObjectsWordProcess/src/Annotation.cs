@@ -11,29 +11,29 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 	[Serializable]
 	public class Annotation : DestinationElement
 	{
-		private string ga;
+		private string _id;
 
-		private string gb;
+		private string _author;
 
-		private string gc;
+		private string _parentAnnotationId;
 
-		private string gd;
+		private string _initials;
 
-		private ValueType ge;
+		private ValueType _time;
 
-		private int gf;
+		private int _referenceId;
 
-		private Picture gg;
+		private Picture _annotationIcon;
 
 		public string Id
 		{
 			get
 			{
-				return ga;
+				return _id;
 			}
 			set
 			{
-				ga = value;
+				_id = value;
 			}
 		}
 
@@ -41,11 +41,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gb;
+				return _author;
 			}
 			set
 			{
-				gb = value;
+				_author = value;
 			}
 		}
 
@@ -53,11 +53,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gc;
+				return _parentAnnotationId;
 			}
 			set
 			{
-				gc = value;
+				_parentAnnotationId = value;
 			}
 		}
 
@@ -65,11 +65,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gd;
+				return _initials;
 			}
 			set
 			{
-				gd = value;
+				_initials = value;
 			}
 		}
 
@@ -81,11 +81,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return ge;
+				return _time;
 			}
 			set
 			{
-				ge = value;
+				_time = value;
 			}
 		}
 
@@ -96,11 +96,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gf;
+				return _referenceId;
 			}
 			set
 			{
-				gf = value;
+				_referenceId = value;
 			}
 		}
 
@@ -108,11 +108,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gg;
+				return _annotationIcon;
 			}
 			set
 			{
-				gg = value;
+				_annotationIcon = value;
 			}
 		}
 

@@ -11,9 +11,9 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 	[Serializable]
 	public class AnnotationReference : ContentElement
 	{
-		private int gh;
+		private int _id;
 
-		private bool gi;
+		private bool _isStart;
 
 		/// <summary>
 		/// Numeric id, unlike Annotation.Id, which is a string.
@@ -22,11 +22,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gh;
+				return _id;
 			}
 			set
 			{
-				gh = value;
+				_id = value;
 			}
 		}
 
@@ -39,12 +39,12 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return gi;
+				return _isStart;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				gi = value;
+				_isStart = value;
 			}
 		}
 

@@ -11,9 +11,9 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 	[Serializable]
 	public class Bookmark : ContentElement
 	{
-		private string gj;
+		private string _name;
 
-		private bool gk;
+		private bool _isStart;
 
 		/// <summary>
 		/// No uniqueness or null check is made on the name.
@@ -22,11 +22,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gj;
+				return _name;
 			}
 			set
 			{
-				gj = value;
+				_name = value;
 			}
 		}
 
@@ -38,12 +38,12 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return gk;
+				return _isStart;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				gk = value;
+				_isStart = value;
 			}
 		}
 

@@ -52,28 +52,28 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 			Frame
 		}
 
-		private BorderStyle gl;
+		private BorderStyle _borderLineStyle;
 
 		/// <summary>
 		/// Width and spacing are raw shorts with no range check.
 		/// </summary>
-		private short gm;
+		private short _penWidth;
 
-		private ColorDefinition gn;
+		private ColorDefinition _colorInfo;
 
-		private short go;
+		private short _space;
 
-		private bool gp;
+		private bool _noBorderOnTableCell;
 
 		public BorderStyle BorderLineStyle
 		{
 			get
 			{
-				return gl;
+				return _borderLineStyle;
 			}
 			set
 			{
-				gl = value;
+				_borderLineStyle = value;
 			}
 		}
 
@@ -81,11 +81,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gm;
+				return _penWidth;
 			}
 			set
 			{
-				gm = value;
+				_penWidth = value;
 			}
 		}
 
@@ -93,11 +93,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gn;
+				return _colorInfo;
 			}
 			set
 			{
-				gn = value;
+				_colorInfo = value;
 			}
 		}
 
@@ -105,11 +105,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return go;
+				return _space;
 			}
 			set
 			{
-				go = value;
+				_space = value;
 			}
 		}
 
@@ -118,12 +118,12 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 			[return: System.Runtime.InteropServices.MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return gp;
+				return _noBorderOnTableCell;
 			}
 			[param: System.Runtime.InteropServices.MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				gp = value;
+				_noBorderOnTableCell = value;
 			}
 		}
 
@@ -133,7 +133,7 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		/// </summary>
 		public Border()
 		{
-			gn = new ColorDefinition();
+			_colorInfo = new ColorDefinition();
 		}
 	}
 }

@@ -11,27 +11,27 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 	/// </summary>
 	public class BorderDefinition : IApplyable
 	{
-		private Border hb;
+		private Border _top;
 
-		private Border hc;
+		private Border _bottom;
 
-		private Border hd;
+		private Border _left;
 
-		private Border he;
+		private Border _right;
 
-		private Border hf;
+		private Border _box;
 
-		private Border hg;
+		private Border _borderBar;
 
-		private Border hh;
+		private Border _between;
 
-		private Border hi;
+		private Border _horizontalInside;
 
-		private Border hj;
+		private Border _verticalInside;
 
-		private Border hk;
+		private Border _topLeftToBottomRight;
 
-		private Border hl;
+		private Border _topRightToBottomLeft;
 
 		/// <summary>
 		/// Empty, so copying one BorderDefinition onto another changes nothing.
@@ -59,11 +59,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hb;
+				return _top;
 			}
 			set
 			{
-				hb = value;
+				_top = value;
 			}
 		}
 
@@ -71,11 +71,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hc;
+				return _bottom;
 			}
 			set
 			{
-				hc = value;
+				_bottom = value;
 			}
 		}
 
@@ -83,11 +83,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hd;
+				return _left;
 			}
 			set
 			{
-				hd = value;
+				_left = value;
 			}
 		}
 
@@ -95,11 +95,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return he;
+				return _right;
 			}
 			set
 			{
-				he = value;
+				_right = value;
 			}
 		}
 
@@ -107,11 +107,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hf;
+				return _box;
 			}
 			set
 			{
-				hf = value;
+				_box = value;
 			}
 		}
 
@@ -119,11 +119,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hg;
+				return _borderBar;
 			}
 			set
 			{
-				hg = value;
+				_borderBar = value;
 			}
 		}
 
@@ -131,11 +131,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hh;
+				return _between;
 			}
 			set
 			{
-				hh = value;
+				_between = value;
 			}
 		}
 
@@ -143,11 +143,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hi;
+				return _horizontalInside;
 			}
 			set
 			{
-				hi = value;
+				_horizontalInside = value;
 			}
 		}
 
@@ -155,11 +155,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hj;
+				return _verticalInside;
 			}
 			set
 			{
-				hj = value;
+				_verticalInside = value;
 			}
 		}
 
@@ -167,11 +167,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hk;
+				return _topLeftToBottomRight;
 			}
 			set
 			{
-				hk = value;
+				_topLeftToBottomRight = value;
 			}
 		}
 
@@ -179,11 +179,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return hl;
+				return _topRightToBottomLeft;
 			}
 			set
 			{
-				hl = value;
+				_topRightToBottomLeft = value;
 			}
 		}
 	}

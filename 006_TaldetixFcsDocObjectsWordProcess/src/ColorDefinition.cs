@@ -10,27 +10,27 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 	[Serializable]
 	public class ColorDefinition : IApplyable
 	{
-		private byte gq;
+		private byte _red;
 
-		private byte gr;
+		private byte _green;
 
-		private byte gs;
+		private byte _blue;
 
-		private bool gt;
+		private bool _default;
 
-		private string gu;
+		private string _rgbColor;
 
-		private string gv;
+		private string _themeColor;
 
-		private int gw;
+		private int _themeShade;
 
-		private int gx;
+		private int _themeTint;
 
-		private string gy;
+		private string _themeName;
 
-		private string gz;
+		private string _systemColorName;
 
-		private string ha;
+		private string _lastColor;
 
 		/// <summary>
 		/// Public field, unlike the other members, which sit behind properties.
@@ -56,11 +56,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gq;
+				return _red;
 			}
 			set
 			{
-				gq = value;
+				_red = value;
 			}
 		}
 
@@ -68,11 +68,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gr;
+				return _green;
 			}
 			set
 			{
-				gr = value;
+				_green = value;
 			}
 		}
 
@@ -80,11 +80,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gs;
+				return _blue;
 			}
 			set
 			{
-				gs = value;
+				_blue = value;
 			}
 		}
 
@@ -93,12 +93,12 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 			[return: System.Runtime.InteropServices.MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return gt;
+				return _default;
 			}
 			[param: System.Runtime.InteropServices.MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				gt = value;
+				_default = value;
 			}
 		}
 
@@ -106,11 +106,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gu;
+				return _rgbColor;
 			}
 			set
 			{
-				gu = value;
+				_rgbColor = value;
 			}
 		}
 
@@ -118,11 +118,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gv;
+				return _themeColor;
 			}
 			set
 			{
-				gv = value;
+				_themeColor = value;
 			}
 		}
 
@@ -130,11 +130,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gw;
+				return _themeShade;
 			}
 			set
 			{
-				gw = value;
+				_themeShade = value;
 			}
 		}
 
@@ -142,11 +142,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gx;
+				return _themeTint;
 			}
 			set
 			{
-				gx = value;
+				_themeTint = value;
 			}
 		}
 
@@ -154,11 +154,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gy;
+				return _themeName;
 			}
 			set
 			{
-				gy = value;
+				_themeName = value;
 			}
 		}
 
@@ -166,11 +166,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return gz;
+				return _systemColorName;
 			}
 			set
 			{
-				gz = value;
+				_systemColorName = value;
 			}
 		}
 
@@ -178,11 +178,11 @@ namespace Taldetix.Fcs.DocObjects.WordProcessor
 		{
 			get
 			{
-				return ha;
+				return _lastColor;
 			}
 			set
 			{
-				ha = value;
+				_lastColor = value;
 			}
 		}
 
