@@ -71,7 +71,7 @@ namespace Taldetix.Fcs.DocXReader
                     if (aStyle.FCSFormatting.CharacterProperties == null)
                         aStyle.FCSFormatting.CharacterProperties = new CharacterProperties();
 
-                    // CustAsp #18615 - only inherit the formatting if it is not already set on this style
+                    // Only inherit the formatting if it is not already set on this style
                     aStyle.FCSFormatting.CharacterProperties.ApplyUnsetOnly(styleTemp.FCSFormatting.CharacterProperties);
                 }
                 // With no explicit next style, the parent becomes the next style, so the lookup
