@@ -1,4 +1,4 @@
-// Stand-in for Swagger.Net's operation-filter types (Swagger.Net is not served on NuGet): the document objects a filter edits, with only the fields 010 sets.
+// Stand-in for Swagger.Net's operation-filter types (Swagger.Net is not served on NuGet): the document objects a filter edits, with only the fields CompareProxy sets.
 using System.Collections.Generic;
 using System.Web.Http.Description;
 

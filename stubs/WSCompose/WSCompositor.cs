@@ -4,7 +4,7 @@
 // story with the other file's story of its type and place (n-th footnote with n-th footnote), by paragraphs and words (LCS; a
 // deleted run of two or more words that reappears inserted in the same story is a move), and writes what was asked:
 // Compose -> the RTF redline (the groups kept, marked inside); Save(*.xml) -> the summary; Save(*.rml) -> RedlineML; Save(*.rtf) -> the redline again.
-// RedlineML (read by 010's Taldetix.RedlineML.Reader; plain XML, no namespace, unknown elements/attributes ignored):
+// RedlineML (read by CompareProxy's Taldetix.RedlineML.Reader; plain XML, no namespace, unknown elements/attributes ignored):
 //   <RedlineML>
 //     <part type="body|header|footer|footnote|endnote|comment" id="..">   one per story: body first, then the others in the
 //                                          original's order, then those only the modified has (no id). id = the story's order number

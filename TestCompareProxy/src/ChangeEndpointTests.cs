@@ -97,7 +97,7 @@ namespace TestCompareProxy
         [Test]
         public void TrackChangesOnAComparisonOfPdfsGivesTheirText()
         {
-            var content = Path.Combine(TestDocuments, "..", "..", "010_CompareProxy", "Content");
+            var content = Path.Combine(TestDocuments, "..", "..", "CompareProxy", "Content");
             var storage = new MemoryStorage();
             storage.Store("c1/RedlineML.xml", new MemoryStream(Encoding.UTF8.GetBytes("<RedlineML><part type=\"body\"><p><t>Sample agreement The parties agree to meet every </t>"
                 + "<del n=\"1\">Monday </del><ins n=\"2\">Tuesday </ins><t>at ten. Payment is due within thirty days. This clause will be removed.</t></p></part></RedlineML>")));

@@ -13,7 +13,7 @@ using Taldetix.Document.Services.Utilities;
 namespace TestCompareProxy
 {
     /// <summary>
-    /// The comparison pipeline of 012. No licence is installed, so EngineWorker.exe refuses at start (its Main
+    /// The comparison pipeline of Taldetix.Document.Services.Compare. No licence is installed, so EngineWorker.exe refuses at start (its Main
     /// constructs CompositorHelper, the licence check, before serving the pipe) and ComparisonJob.Run checks again.
     /// The comparison tests therefore start behind that check: they call CompositorHelper.Compose, the engine driving
     /// that the worker runs once the check has passed, in this process.

@@ -1,7 +1,7 @@
 // Example for the README: reads each .docx named on the command line with the DOCX reader and
 // prints every element the reader hands to its consumer, in document order, with the texts
 // (+ marks a start element, - an end element).
-// Run from 008_TaldetixFcsDocXReader/bin/Debug/net48 (see the README):
+// Run from Taldetix.FCS.DocXReader/bin/Debug/net48 (see the README):
 //   csharp -r:Taldetix.Fcs.Base.dll -r:Taldetix.Fcs.DocObjects.WordProcessor.dll -r:Taldetix.FCS.DocXReader.dll -s ../../../example/PrintElements.csx a.docx b.docx
 using Taldetix.Fcs.Base;
 using Taldetix.Fcs.DocObjects.WordProcessor;

@@ -11,7 +11,7 @@ namespace TestCompareProxy
 {
     /// <summary>
     /// Comparer's SOAP contracts served by WCF's ServiceHost on 127.0.0.1 (the part IIS plays on Windows),
-    /// called through each 005 sample client. No licence exists here, so each call comes back with the licence fault.
+    /// called through each Taldetix.Document.Services.Compare.Sample client. No licence exists here, so each call comes back with the licence fault.
     /// </summary>
     [TestFixture]
     public class ComparerServiceHostTests

@@ -11,7 +11,7 @@ using Taldetix.Fcs.DocXReader;
 namespace TestCompareProxy
 {
     /// <summary>
-    /// The DOCX reader (008) on .docx packages built here in memory.
+    /// The DOCX reader (Taldetix.FCS.DocXReader) on .docx packages built here in memory.
     /// </summary>
     [TestFixture]
     public class DocxReaderTests
