@@ -127,15 +127,10 @@ namespace CompareProxy.Support
             if (src.CanSeek)
             {
                 src.Position = 0;
-                var bytes = new byte[src.Length];
-                int total = 0, n;
-                while (total < bytes.Length && (n = src.Read(bytes, total, bytes.Length - total)) > 0) total += n;
-                if (total < bytes.Length) Array.Resize(ref bytes, total);
-                return bytes;
             }
 
-            // A non-seekable stream has no Length, so it is copied in 4096-byte chunks until Read
-            // returns 0.
+            // Copied in 4096-byte chunks until Read returns 0, so a Read that returns fewer bytes
+            // than asked loses nothing.
             using (var dest = new MemoryStream())
             {
                 var buffer = new byte[4096];
