@@ -11,13 +11,6 @@ namespace Taldetix.Fcs.DocXReader
         private Taldetix.Fcs.DocObjects.WordProcessor.CellWidth m_dataObject;
         private bool m_bSeenOurStartNode;
 
-        private void PostProcess(XmlReader reader)
-        {
-            // Uses the reader at the closing point. An end tag has no type, which keeps the unit
-            // read at the start tag; on a self-closing tcW this is still the start tag.
-            HandletcWNodetypeAttribute(GetAttributeValue(reader, "type", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"));
-        }
-        
         /// <summary>
         /// An unknown or missing type keeps the current PreferredWidthUnits. Example: w="2400" with
         /// type="dxa" gives width 2400 in Twips.
@@ -86,7 +79,6 @@ namespace Taldetix.Fcs.DocXReader
             }
             if (!reader.IsStartElement() || reader.IsEmptyElement)
             {
-                this.PostProcess(reader);
                 this.AddCompletedObject(m_dataObject);
                 IsFinished = true;
                 m_dataObject = null;
