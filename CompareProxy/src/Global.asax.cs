@@ -192,7 +192,7 @@ namespace CompareProxy
                 if(httpCode == 500 && (httpEx.HResult >= 400) && (httpEx.HResult <= 505))
                     httpCode = httpEx.HResult;
 
-                var message = httpEx.Message;
+                var message = HttpUtility.HtmlEncode(httpEx.Message);
                 
                 Response.Write(message);
                 Response.StatusCode = httpCode;
@@ -201,7 +201,7 @@ namespace CompareProxy
                 return;
             }
             Response.StatusCode = 500;
-            Response.Write("<p>" + exc.Message.Replace("\r", "<br>") + "</p>\n");
+            Response.Write("<p>" + HttpUtility.HtmlEncode(exc.Message).Replace("\r", "<br>") + "</p>\n");
             Server.ClearError();
         }
     }
