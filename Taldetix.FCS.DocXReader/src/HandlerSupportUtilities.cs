@@ -671,8 +671,8 @@ namespace Taldetix.Fcs.DocXReader
 		}
 
 		/// <summary>
-		/// The numeric codes stored here differ from the horizontal ones: top is 2 and center is 1
-		/// here. Unknown keywords add no item.
+		/// Vertical codes run in the order absolute, top, center, bottom, inside, outside, giving 0
+		/// to 5, as ShapeProperty.VAlignment numbers them. Unknown keywords add no item.
 		/// </summary>
 		static void ResolvePositionVertical(string position, ShapeProperties shapeProps)
 		{
@@ -684,12 +684,12 @@ namespace Taldetix.Fcs.DocXReader
 					break;
 
 				case "top":
-					ShapeProperty topProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 2);
+					ShapeProperty topProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 1);
 					shapeProps.Items.Add(topProp);
 					break;
 
 				case "center":
-					ShapeProperty ctrProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 1);
+					ShapeProperty ctrProp = new ShapeProperty(ShapeProperty.PropertyType.PosV, 2);
 					shapeProps.Items.Add(ctrProp);
 					break;
 

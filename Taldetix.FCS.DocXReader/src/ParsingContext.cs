@@ -44,6 +44,9 @@ namespace Taldetix.Fcs.DocXReader
         Stack<TableStyleData> m_tableStyleNames = new Stack<TableStyleData>();
 
         internal SectionFormatting m_SectionFormattingFromLastParagraph = null;
+
+        // Bookmark names by id: a bookmark end carries only the id of its start.
+        internal Dictionary<string, string> m_BookmarkNamesById = new Dictionary<string, string>();
         ParserProvider m_relatedParserProvider;
 
         internal struct TableStyleData

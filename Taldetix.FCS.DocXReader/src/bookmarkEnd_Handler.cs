@@ -5,7 +5,7 @@ namespace Taldetix.Fcs.DocXReader
 
     /// <summary>
     /// Reads one bookmark end element into a Bookmark marked as an end, taking its name from the
-    /// same attribute as a start marker.
+    /// start with the same id, as the end element carries only the id.
     /// </summary>
     internal class bookmarkEnd_Handler : XMLConsumer
     {
@@ -26,8 +26,10 @@ namespace Taldetix.Fcs.DocXReader
 
         protected override void HandleStartNode(XmlReader reader)
         {
-            this.m_dataObject.Name =
-                GetAttributeValue(reader, "name", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            string name;
+            this.Context.m_BookmarkNamesById.TryGetValue(
+                GetAttributeValue(reader, "id", "http://schemas.openxmlformats.org/wordprocessingml/2006/main") ?? "", out name);
+            this.m_dataObject.Name = name;
         }
 
         public override void HandleNode(XmlReader reader)

@@ -26,8 +26,10 @@ namespace Taldetix.Fcs.DocXReader
 
         protected override void HandleStartNode(XmlReader reader)
         {
-            // Only the name attribute is taken; other attributes of the element are not read.
+            // The name is taken, and kept under the id for the matching end; other attributes of
+            // the element are not read.
             this.m_dataObject.Name = GetAttributeValue(reader, "name", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            this.Context.m_BookmarkNamesById[GetAttributeValue(reader, "id", "http://schemas.openxmlformats.org/wordprocessingml/2006/main") ?? ""] = this.m_dataObject.Name;
         }
 
         public override void HandleNode(XmlReader reader)

@@ -27,10 +27,6 @@ namespace Taldetix.Fcs.DocXReader
 			{
 				pr.Parse();
 			}
-
-			// Cleared here and cleared again by the caller after it is added, so the object added
-			// as completed is null.
-			m_dataObject = null;
 		}
 
 		// Allow us to alter e.g. Post-Process Inlines mode

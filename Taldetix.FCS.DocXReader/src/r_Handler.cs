@@ -77,7 +77,7 @@ namespace Taldetix.Fcs.DocXReader
             {
 
                 // Properties are filled in place rather than emitted, so the opening object is
-                // held back until the rPr sub consumer completes.
+                // held back until the first content child or the run's end.
                 case "rPr":
                     // Created lazily so a run without rPr carries no properties object.
                     if (m_dataObject.Properties == null) { m_dataObject.Properties = new CharacterProperties(); }
@@ -95,8 +95,10 @@ namespace Taldetix.Fcs.DocXReader
                     break;
 
                 // ptab fills a part of the opening object in place, so, like rPr, emission waits
-                // for the sub consumer to complete.
+                // for the sub consumer to complete. After content has flushed the opening object,
+                // the tab has nothing left to fill and is read past.
                 case "ptab":
+                    if (m_dataObject == null) { SubConsumer = new ptab_Handler(Context); break; }
                     if (m_dataObject.AbsPosTabChar == null) { m_dataObject.AbsPosTabChar = new AbsolutePositionTabChar(); }
                     SubConsumer = new ptab_Handler(m_dataObject.AbsPosTabChar, Context);
                     break;
@@ -318,16 +320,8 @@ namespace Taldetix.Fcs.DocXReader
         public override void OnSubConsumerComplete(object subConsumerOutput)
         {
 
-           // After rPr completes, the now-filled formatting is emitted and cleared, so later
-           // children pass null instead of emitting it twice.
-           if (subConsumerOutput is CharacterProperties)
-            {
-                AddCompletedObject(m_dataObject);
-                m_dataObject = null;
-            }
-
-           // Same as for rPr: the opening object goes out only after its tab part is filled. If
-           // rPr came earlier this emits null.
+           // The opening object goes out only after its tab part is filled; the filled rPr waits
+           // for content, so a ptab after it still fills the same object.
            if (subConsumerOutput is AbsolutePositionTabChar)
             {
                 AddCompletedObject(m_dataObject);

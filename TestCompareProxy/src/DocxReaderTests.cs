@@ -36,14 +36,14 @@ namespace TestCompareProxy
         }
 
         /// <summary>
-        /// A package with the main part, footnotes and a header; settings, styles and font
+        /// A package with the main part, footnotes, comments and a header; settings, styles and font
         /// table only when asked for.
         /// </summary>
         private static byte[] MakeDocx(string body, bool optionalParts)
         {
             var parts = new Dictionary<string, string>();
-            var overrides = new List<string> { "/word/document.xml|document.main+xml", "/word/footnotes.xml|footnotes+xml", "/word/header1.xml|header+xml" };
-            var rels = new List<string> { "rIdF|footnotes|footnotes.xml", "rIdH|header|header1.xml" };
+            var overrides = new List<string> { "/word/document.xml|document.main+xml", "/word/footnotes.xml|footnotes+xml", "/word/header1.xml|header+xml", "/word/comments.xml|comments+xml" };
+            var rels = new List<string> { "rIdF|footnotes|footnotes.xml", "rIdH|header|header1.xml", "rIdC|comments|comments.xml" };
             if (optionalParts)
             {
                 overrides.AddRange(new[] { "/word/settings.xml|settings+xml", "/word/styles.xml|styles+xml", "/word/fontTable.xml|fontTable+xml" });
@@ -59,6 +59,7 @@ namespace TestCompareProxy
                 + string.Concat(rels.Select(r => r.Split('|')).Select(r => "<Relationship Id=\"" + r[0] + "\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/" + r[1] + "\" Target=\"" + r[2] + "\"/>")) + "</Relationships>";
             parts["word/footnotes.xml"] = "<w:footnotes " + W + "><w:footnote w:type=\"separator\" w:id=\"-1\"><w:p><w:r><w:separator/></w:r></w:p></w:footnote>"
                 + "<w:footnote w:id=\"1\"><w:p><w:r><w:t>Note text</w:t></w:r></w:p></w:footnote></w:footnotes>";
+            parts["word/comments.xml"] = "<w:comments " + W + "><w:comment w:id=\"0\" w:author=\"A\"><w:p><w:r><w:t>Comment text</w:t></w:r></w:p></w:comment></w:comments>";
             parts["word/header1.xml"] = "<w:hdr " + W + "><w:p><w:r><w:t>Header text</w:t></w:r></w:p></w:hdr>";
             parts["word/document.xml"] = "<w:document " + W + "><w:body>" + body + "</w:body></w:document>";
 
@@ -143,6 +144,16 @@ namespace TestCompareProxy
         }
 
         [Test]
+        public void ShapeVerticalPositionsKeepTheirCodes()
+        {
+            var elements = Read("<w:p><w:r><w:pict><v:shape id=\"s1\" style=\"mso-position-vertical:top\"/></w:pict></w:r><w:r><w:pict><v:shape id=\"s2\" style=\"mso-position-vertical:center\"/></w:pict></w:r></w:p>");
+
+            var positions = elements.OfType<Shape>().Where(s => s.Properties != null)
+                .SelectMany(s => s.Properties.Items.Where(i => i.Type == ShapeProperty.PropertyType.PosV)).Select(i => i.Data.iData);
+            CollectionAssert.AreEqual(new[] { (int)ShapeProperty.VAlignment.Top, (int)ShapeProperty.VAlignment.Center }, positions);
+        }
+
+        [Test]
         public void CellInsetAndOutsetBordersKeepTheirStyle()
         {
             var elements = Read("<w:tbl><w:tblPr/><w:tr><w:tc><w:tcPr><w:tcBorders><w:top w:val=\"inset\"/><w:bottom w:val=\"outset\"/></w:tcBorders></w:tcPr><w:p/></w:tc></w:tr></w:tbl>");
@@ -178,6 +189,31 @@ namespace TestCompareProxy
 
             StringAssert.Contains("+Paragraph -Paragraph +Paragraph +Field -Field -Paragraph", Trace(elements));
             Assert.AreEqual("PAGE", elements.OfType<Field>().First().InstructionText);
+        }
+
+        [Test]
+        public void BookmarkEndsAndCommentReferencesKeepTheirMarkers()
+        {
+            var elements = Read("<w:p><w:bookmarkStart w:id=\"0\" w:name=\"Intro\"/><w:r><w:t>x</w:t></w:r><w:bookmarkEnd w:id=\"0\"/>"
+                + "<w:r><w:commentReference w:id=\"0\"/></w:r></w:p>");
+
+            CollectionAssert.AreEqual(new[] { "Intro", "Intro" }, elements.OfType<Bookmark>().Select(b => b.Name));
+            Assert.IsFalse(elements.OfType<Bookmark>().Last().IsStart);
+            StringAssert.Contains("+Annotation +Paragraph +CharacterFormatting TextContent'Comment text' -CharacterFormatting -Paragraph -Annotation AnnotationReference", Trace(elements));
+        }
+
+        [Test]
+        public void PositionTabFillsTheRunsFormattingAfterItsProperties()
+        {
+            var elements = Read("<w:p><w:r><w:rPr><w:b/></w:rPr><w:ptab w:alignment=\"right\" w:relativeTo=\"margin\" w:leader=\"none\"/></w:r>"
+                + "<w:r><w:br/><w:ptab w:alignment=\"center\" w:relativeTo=\"margin\" w:leader=\"none\"/></w:r></w:p>");
+
+            var opening = elements.OfType<CharacterFormatting>().First(f => f.IsStart && f.Properties != null);
+            Assert.IsTrue((bool)opening.Properties.Bold);
+            Assert.AreEqual(AbsolutePositionTabChar.TabAlignment.Right, opening.AbsPosTabChar.Alignment);
+            var trace = Trace(elements);
+            StringAssert.Contains("+Paragraph +CharacterFormatting -CharacterFormatting +CharacterFormatting BreakCharacter", trace);
+            StringAssert.EndsWith("-CharacterFormatting -Paragraph -Document", trace);
         }
 
         [Test]
